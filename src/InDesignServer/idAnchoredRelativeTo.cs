@@ -1,0 +1,17 @@
+namespace InDesignServer
+{
+    using System.Diagnostics.CodeAnalysis;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+    
+    
+    [TypeIdentifier("1ad16367-2368-4bb7-a8d9-388cac9a844e", "InDesignServer.idAnchoredRelativeTo")]
+    public enum idAnchoredRelativeTo
+    {
+        idColumnEdge = 1095787375,
+        idTextFrame = 1954051174,
+        idPageMargins = 1095789927,
+        idPageEdge = 1095790695,
+        idAnchorLocation = 1095786862,
+    }
+}

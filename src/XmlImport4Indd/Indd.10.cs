@@ -1,0 +1,280 @@
+using System;
+using IXVEZO_Library;
+using System.Xml;
+using NLog;
+using NLog.Targets;
+
+namespace XmlImport4Indd
+{
+    public partial class Indd : IDisposable
+    {
+        private void AddCharacters(object containerText, XmlNode charNode, FormatStyle format)
+        {
+            InDesignServer.InsertionPoint indesignoPointLocal;
+            foreach (XmlNode node in charNode.ChildNodes)
+            {
+                if (node.NodeType == XmlNodeType.Text || node.NodeType == XmlNodeType.EntityReference)
+                {
+                    indesignoPointLocal = null;
+                    if(containerText is InDesignServer.TextFrame)
+                    {
+                        indesignoPointLocal = ((dynamic)containerText).ParentStory.InsertionPoints.LastItem();
+                    }
+                    else
+                    {
+                        indesignoPointLocal = ((dynamic)containerText).InsertionPoints.LastItem();
+                    }
+                    if (format.Italic == FormatStyle.Status.activated)
+                    {
+                        try
+                        {
+                            format.ItalicStyle = indesignoPointLocal.FontStyle;
+                            indesignoPointLocal.FontStyle = format.ItalicStyle;
+                        }
+                        catch
+                        {
+                            Log.Info("Italic font not found : using skew");
+                            indesignoPointLocal.Skew = format.ItalicSkew;
+                        } // La mise en italique fonctionne seulement si la fonte italique est installée sur le système
+                    }
+                    else if (format.Italic == FormatStyle.Status.unactivated)
+                    {
+                        indesignoPointLocal.FontStyle = format.ItalicStyle;
+                        indesignoPointLocal.Skew = format.ItalicSkew;
+                    }
+                    if (format.Underline == FormatStyle.Status.activated)
+                    {
+                        indesignoPointLocal.Underline = format.UnderlineStyle;
+                        Log.Info("Start Undeline: " + node.Value);
+                    }
+                    else if (format.Underline == FormatStyle.Status.unactivated)
+                    {
+                        indesignoPointLocal.Underline = format.UnderlineStyle; 
+                        Log.Info("End Underline: " + node.Value);
+                    }
+                    if (format.Bold == FormatStyle.Status.activated)
+                    {
+                        try
+                        {
+                            format.StrokeWeight = indesignoPointLocal.StrokeWeight;
+                            format.BoldStyle = indesignoPointLocal.FontStyle;
+                            indesignoPointLocal.FontStyle = format.BoldStyle;
+                        }
+                        catch
+                        {
+                            // La mise en gras fonctionne seulement si la fonte gras est installée sur le système
+                            // Sinon on simule le gras on augmetant l'épaisseur du trait
+                            Log.Info("Bold font not found : using default StrokeWeight");
+                            indesignoPointLocal.OverprintStroke = true;
+                            indesignoPointLocal.StrokeWeight = format.StrokeWeight * 2;
+                        }
+                    }
+                    else if (format.Bold == FormatStyle.Status.unactivated)
+                    {
+                        indesignoPointLocal.FontStyle = format.BoldStyle;
+                        // Reset StrokeWeight
+                        indesignoPointLocal.StrokeWeight = format.StrokeWeight;
+                    }
+                    if (format.Superscript == FormatStyle.Status.activated)
+                    {
+                        indesignoPointLocal.Position = format.SuperscriptStyle;
+                    }
+                    else if (format.Superscript == FormatStyle.Status.unactivated)
+                    {
+                        indesignoPointLocal.Position = format.SuperscriptStyle;
+                    }
+                    if (format.Subscript == FormatStyle.Status.activated)
+                    {
+                        indesignoPointLocal.Position = format.SubscriptStyle;
+                    }
+                    else if (format.Subscript == FormatStyle.Status.unactivated)
+                    {
+                        indesignoPointLocal.Position = format.SubscriptStyle;
+                    }
+
+                    bool sendCharacter = true;
+                    if (PlugIn != null)
+                    {
+                        try
+                        {
+                            dynamic _x = indesignoPointLocal;
+                            sendCharacter = PlugIn.Before_InsertCharacter(ref _x, containerText, node);
+                            indesignoPointLocal = _x;
+                        }
+                        catch (NotImplementedException e1)
+                        {
+                            Log.ErrorException("The method Before_InsertCharacter is not implemented", e1);
+                        }
+                        catch (Exception e)
+                        {
+                            Log.ErrorException("Error in plugin for the method Before_InsertCharacter", e);
+                            sendCharacter = false;
+                            throw e;
+                        }
+                    }
+                    if (sendCharacter)
+                    {
+                        indesignoPointLocal.Contents = FormatNodeValue(node.Value);
+                    }
+                    if(PlugIn != null)
+                    {
+                        try
+                        {
+                            dynamic _insertionPoint = indesignoPointLocal;
+                            PlugIn.After_InsertCharacter(ref _insertionPoint, containerText, node);
+                            indesignoPointLocal = _insertionPoint;
+                        }
+                        catch (NotImplementedException e2)
+                        {
+                            Log.ErrorException("The method After_InsertCharacter is not implemented", e2);
+                        }
+                        catch (Exception e3)
+                        {
+                            Log.ErrorException("Error in plugin for the method After_InsertCharacter", e3);
+                            throw e3;
+                        }
+                    }
+                    continue;
+                }
+                switch (node.Name)
+                {
+                    case "u":
+                        format.Underline = FormatStyle.Status.activated;
+                        AddCharacters(containerText, node, format);
+
+                        format.Underline = FormatStyle.Status.unactivated;
+                        break;
+                    case "i":
+                        format.Italic = FormatStyle.Status.activated;
+                        AddCharacters(containerText, node, format);
+                        format.Italic = FormatStyle.Status.unactivated;
+                        break;
+                    case "b":
+                        format.Bold = FormatStyle.Status.activated;
+                        AddCharacters(containerText, node, format);
+                        format.Bold = FormatStyle.Status.unactivated;
+                        break;
+                    case "sup":
+                        format.Superscript = FormatStyle.Status.activated;
+                        AddCharacters(containerText, node, format);
+                        format.Superscript = FormatStyle.Status.unactivated;
+                        break;
+                    case "sub":
+                        format.Subscript = FormatStyle.Status.activated;
+                        AddCharacters(containerText, node, format);
+                        format.Subscript = FormatStyle.Status.unactivated;
+                        break;
+                    case "char":
+                        string unicode = IXVEZO_Library.XML.GetAttribute("unicode", node);
+                        if (!string.IsNullOrEmpty(unicode))
+                        {
+                            InDesignServer.InsertionPoint insertionPoint = ((dynamic)containerText).InsertionPoints.LastItem();
+                            bool sendCharacterChar = true;
+                            if (PlugIn != null)
+                            {
+                                try
+                                {
+                                    dynamic _x = insertionPoint;
+                                    sendCharacterChar = PlugIn.Before_InsertCharacter(ref _x, containerText, node);
+                                    insertionPoint = _x;
+                                }
+                                catch (NotImplementedException e1)
+                                {
+                                    Log.ErrorException("The method Before_InsertCharacter is not implemented", e1);
+                                }
+                                catch (Exception e)
+                                {
+                                    Log.ErrorException("Error in plugin for the method Before_InsertCharacter", e);
+                                    sendCharacterChar = false;
+                                    throw e;
+                                }
+                            }
+                            if (sendCharacterChar)
+                            {
+                                insertionPoint.Contents = string.Format("<{0}>", unicode);
+                            }
+                            if (PlugIn != null)
+                            {
+                                try
+                                {
+                                    dynamic _insertionPoint = insertionPoint;
+                                    PlugIn.After_InsertCharacter(ref _insertionPoint, containerText, node);
+                                    insertionPoint = _insertionPoint;
+                                }
+                                catch (NotImplementedException e2)
+                                {
+                                    Log.ErrorException("The method After_InsertCharacter is not implemented", e2);
+                                }
+                                catch (Exception e3)
+                                {
+                                    Log.ErrorException("Error in plugin for the method After_InsertCharacter", e3);
+                                    throw e3;
+                                }
+                            }
+                            insertionPoint = null;
+                        }
+                        break;
+                    case "anchor":
+                        AddAnchor(containerText, node, format);
+                        break;
+                    default:
+                        string charName = node.Name;
+                        var oSpecialCharType = InDesignServer.idSpecialCharacters.idEnSpace;
+                        try
+                        {
+                            oSpecialCharType = (InDesignServer.idSpecialCharacters)Enum.Parse(oSpecialCharType.GetType(), ConvertOption(charName), true);
+                            InDesignServer.InsertionPoint insertionPoint = ((dynamic)containerText).InsertionPoints.LastItem();
+                            bool sendCharacterSpecial = true;
+                            if (PlugIn != null)
+                            {
+                                try
+                                {
+                                    dynamic _x = insertionPoint;
+                                    sendCharacterSpecial = PlugIn.Before_InsertCharacter(ref _x, containerText, node);
+                                    insertionPoint = _x;
+                                }
+                                catch (NotImplementedException e1)
+                                {
+                                    Log.ErrorException("The method Before_InsertCharacter is not implemented", e1);
+                                }
+                                catch (Exception e)
+                                {
+                                    Log.ErrorException("Error in plugin for the method Before_InsertCharacter", e);
+                                    sendCharacterSpecial = false;
+                                    throw e;
+                                }
+                            }
+                            if (sendCharacterSpecial)
+                            {
+                                insertionPoint.Contents = oSpecialCharType;
+                            }                                
+                            if (PlugIn != null)
+                            {
+                                try
+                                {
+                                    dynamic _insertionPoint = insertionPoint;
+                                    PlugIn.After_InsertCharacter(ref _insertionPoint, containerText, node);
+                                    insertionPoint = _insertionPoint;
+                                }
+                                catch (NotImplementedException e2)
+                                {
+                                    Log.ErrorException("The method After_InsertCharacter is not implemented", e2);
+                                }
+                                catch (Exception e3)
+                                {
+                                    Log.ErrorException("Error in plugin for the method After_InsertCharacter", e3);
+                                    throw e3;
+                                }
+                            }
+                            insertionPoint = null;
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.ErrorException("Error whil adding a special character", ex);
+                        }
+                        break;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using InDesignServer;
+using DAJ_Library;
+using System;
+using System.Xml;
+
+namespace XmlImport4Indd
+{
+   public partial class Indd: IDisposable
+   {
+      void FitArticleItem(dynamic pageItem, XmlWriter writer)
+      {
+         string contentType;
+         switch ((idContentType)GetContentType(pageItem))
+         {
+            case idContentType.idGraphicType:
+               contentType = "Image";
+               break;
+            case idContentType.idTextType:
+               contentType = "Text";
+               break;
+            default:
+               if (pageItem is Group)
+               {
+                  PageItems items = pageItem.PageItems;
+                  int iLoop = items.Count;
+                  for (int xLoop = 1; xLoop <= iLoop; xLoop++)
+                     FitArticleItem(items[xLoop], writer);
+               }
+               return;
+         }
+         writer.WriteStartElement("Item");
+         writer.WriteAttributeString("Id", pageItem.Id.ToString());
+         writer.WriteAttributeString("Kind", contentType);
+         dynamic bounds = pageItem.GeometricBounds;
+         writer.WriteAttributeString("Top", bounds[0].ToString());
+         writer.WriteAttributeString("Left", bounds[1].ToString());
+         writer.WriteAttributeString("Bottom", bounds[2].ToString());
+         writer.WriteAttributeString("Right", bounds[3].ToString());
+         writer.WriteAttributeString("Width", (bounds[3] - bounds[1]).ToString());
+         writer.WriteAttributeString("Height", (bounds[2] - bounds[0]).ToString());
+         writer.WriteEndElement();
+      }
+
+   }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using System.Linq;
+using InDesignServer;
+using IDApp = InDesignServer.InDesignApplication;
+
+namespace XmlImport4Indd {
+  public partial class Indd : IDisposable {
+    void RelinkImage(dynamic item, string path) {
+      dynamic pageItems = item.PageItems;
+      int count = pageItems.Count;
+      for(int j = 1; j<=count; j++) {
+        dynamic pageItem = pageItems[j];
+        if(((InDesignServer.idContentType)GetContentType(pageItem)).Equals(InDesignServer.idContentType.idGraphicType)) {
+          if(!Directory.Exists(path)) {
+            Directory.CreateDirectory(path);
+          }
+          dynamic AllGrapThatNeedsRelink = pageItem.AllGraphics;
+          if(AllGrapThatNeedsRelink.Count>0) {
+            dynamic CurGraph = AllGrapThatNeedsRelink[1];
+            dynamic Bounds = CurGraph.GeometricBounds;
+            if(CurGraph.ItemLink!=null) {
+              InDesignServer.Link link = CurGraph.ItemLink;
+              string from = link.FilePath.ToString();
+              string fileName = link.Name;
+              string to = System.IO.Path.Combine(path, fileName);
+              File.Copy(from, to, true);
+              CurGraph.Delete();
+              dynamic placedGraphic = pageItem.Place(to);
+              dynamic placedItem = placedGraphic[1];
+              placedItem.GeometricBounds = Bounds;
+            }
+          }
+        } else if(pageItem is InDesignServer.Group) {
+          RelinkImage(pageItem, path);
+        }
+      }
+    }
+  }
+}
