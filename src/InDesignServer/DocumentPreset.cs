@@ -6,7 +6,7 @@ namespace InDesignServer
   using System.Runtime.InteropServices;
   using System.Security;
 
-  [DefaultMember("Name"), Guid("50A1B8D7-8481-4982-9C26-2CAC271A8C39"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+  [DefaultMember("Name"), Guid("50A1B8D7-8481-4982-9C26-2CAC271A8C39"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
   public interface DocumentPreset
   {
     string Name
@@ -16,12 +16,12 @@ namespace InDesignServer
     }
     [DispId(1684368495), MethodImpl(MethodImplOptions.PreserveSig)]
     void Delete();
-    object PageHeight
+    dynamic PageHeight
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1885890420)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1885890420)] [param: In, MarshalAs(UnmanagedType.Struct)] set;
     }
-    object PageWidth
+    dynamic PageWidth
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1886872692)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1886872692)] [param: In, MarshalAs(UnmanagedType.Struct)] set;
@@ -36,67 +36,67 @@ namespace InDesignServer
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668246627)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668246627)] [param: In] set;
     }
-    object ColumnGutter
+    dynamic ColumnGutter
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668246631)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668246631)] [param: In, MarshalAs(UnmanagedType.Struct)] set;
     }
-    object Top
+    dynamic Top
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1835102836)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1835102836)] [param: In, MarshalAs(UnmanagedType.Struct)] set;
     }
-    object Bottom
+    dynamic Bottom
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1835102818)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1835102818)] [param: In, MarshalAs(UnmanagedType.Struct)] set;
     }
-    object Left
+    dynamic Left
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1835102828)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1835102828)] [param: In, MarshalAs(UnmanagedType.Struct)] set;
     }
-    object Right
+    dynamic Right
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1835102834)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1835102834)] [param: In, MarshalAs(UnmanagedType.Struct)] set;
     }
-    object DocumentBleedInsideOrLeftOffset
+    dynamic DocumentBleedInsideOrLeftOffset
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1651270761)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1651270761)] [param: In, MarshalAs(UnmanagedType.Struct)] set;
     }
-    object DocumentBleedTopOffset
+    dynamic DocumentBleedTopOffset
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1651270772)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1651270772)] [param: In, MarshalAs(UnmanagedType.Struct)] set;
     }
-    object DocumentBleedOutsideOrRightOffset
+    dynamic DocumentBleedOutsideOrRightOffset
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1651270767)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1651270767)] [param: In, MarshalAs(UnmanagedType.Struct)] set;
     }
-    object DocumentBleedBottomOffset
+    dynamic DocumentBleedBottomOffset
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1651270754)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1651270754)] [param: In, MarshalAs(UnmanagedType.Struct)] set;
     }
-    object SlugInsideOrLeftOffset
+    dynamic SlugInsideOrLeftOffset
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1936484201)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1936484201)] [param: In, MarshalAs(UnmanagedType.Struct)] set;
     }
-    object SlugTopOffset
+    dynamic SlugTopOffset
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1936484212)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1936484212)] [param: In, MarshalAs(UnmanagedType.Struct)] set;
     }
-    object SlugRightOrOutsideOffset
+    dynamic SlugRightOrOutsideOffset
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1936484207)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1936484207)] [param: In, MarshalAs(UnmanagedType.Struct)] set;
     }
-    object SlugBottomOffset
+    dynamic SlugBottomOffset
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1936484194)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1936484194)] [param: In, MarshalAs(UnmanagedType.Struct)] set;

@@ -6,10 +6,10 @@ namespace InDesignServer
   using System.Runtime.InteropServices;
   using System.Security;
 
-  [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("CAC0FDBA-A897-4663-A9D9-43F4EB8C3118"), TypeIdentifier]
+  [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("CAC0FDBA-A897-4663-A9D9-43F4EB8C3118")]
   public interface DocumentPresets : IEnumerable
   {
-    object this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
+    dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)] [return: MarshalAs(UnmanagedType.IDispatch)] get;
     }

@@ -7,7 +7,7 @@ namespace InDesignServer
   using System.Runtime.InteropServices;
   using System.Security;
 
-  [DefaultMember("Item"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("1A5E8DB5-3443-11D1-803C-0060B03C02E4"), ComImport]
+  [DefaultMember("Item"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("1A5E8DB5-3443-11D1-803C-0060B03C02E4"), ComImport]
   public interface Documents : IEnumerable
   {
     [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668441452)]

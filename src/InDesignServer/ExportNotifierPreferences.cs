@@ -9,7 +9,6 @@ namespace InDesignServer
 	#region TLI Imported Interfaces
 
     [ComImport()]
-    [TypeIdentifier()]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [Guid("A3736549-4F5C-11D2-AB07-00C04FA349C7")]
     [DefaultMember("Name")]
@@ -30,7 +29,6 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("A373654A-4F5C-11D2-AB07-00C04FA349C7")]
 	public interface PDFExportPresets : IEnumerable
@@ -42,7 +40,7 @@ namespace InDesignServer
 			get;
 		}
 
-		object this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
+		dynamic this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
 		{
 			[DispId(0)]
 			[return: MarshalAs(UnmanagedType.IDispatch)]
@@ -53,11 +51,10 @@ namespace InDesignServer
 		[DispId(1718186611)]
 		[return: MarshalAs(UnmanagedType.IDispatch)]
 		[MethodImpl(MethodImplOptions.PreserveSig)]
-		object FirstItem();
+		dynamic FirstItem();
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("49173ED6-8B86-11D1-8065-0060B03C02E4")]
 	[DefaultMember("Name")]
@@ -87,7 +84,7 @@ namespace InDesignServer
 			get;
 		}
 
-		object MasterPageItems
+		dynamic MasterPageItems
 		{
 			[DispId(1836083059)]
 			[return: MarshalAs(UnmanagedType.Struct)]
@@ -95,7 +92,7 @@ namespace InDesignServer
 			get;
 		}
 
-		object AppliedMaster
+		dynamic AppliedMaster
 		{
 			[DispId(1886216563)]
 			[return: MarshalAs(UnmanagedType.Struct)]
@@ -129,7 +126,7 @@ namespace InDesignServer
 			set;
 		}
 
-		object Parent
+		dynamic Parent
 		{
 			[DispId(1885434469)]
 			[return: MarshalAs(UnmanagedType.Struct)]
@@ -155,7 +152,6 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("D7D2C131-D321-11D1-AAA2-00C04FA349C7")]
 	public interface PageItems : IEnumerable
@@ -167,7 +163,7 @@ namespace InDesignServer
 			get;
 		}
 
-		object this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
+		dynamic this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
 		{
 			[DispId(0)]
 			[return: MarshalAs(UnmanagedType.IDispatch)]
@@ -178,11 +174,10 @@ namespace InDesignServer
 		[DispId(1718186611)]
 		[return: MarshalAs(UnmanagedType.IDispatch)]
 		[MethodImpl(MethodImplOptions.PreserveSig)]
-		object FirstItem();
+		dynamic FirstItem();
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("49173ED7-8B86-11D1-8065-0060B03C02E4")]
 	public interface Pages : IEnumerable
@@ -199,7 +194,7 @@ namespace InDesignServer
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		Page Add([In][Optional][DefaultParameterValue(idLocationOptions.idUnknown)] idLocationOptions At, [In][Optional][MarshalAs(UnmanagedType.Struct)] object Reference);
 
-		object this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
+		dynamic this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
 		{
 			[DispId(0)]
 			[return: MarshalAs(UnmanagedType.IDispatch)]
@@ -209,7 +204,6 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("496F0BE1-7834-11D2-AAF0-00C04FA37726")]
 	[DefaultMember("Name")]
@@ -230,12 +224,11 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("496F0BE2-7834-11D2-AAF0-00C04FA37726")]
 	public interface ParagraphStyles : IEnumerable
 	{
-		object this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
+		dynamic this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
 		{
 			[DispId(0)]
 			[return: MarshalAs(UnmanagedType.IDispatch)]
@@ -245,7 +238,6 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("7761757E-D3DE-11D1-AAA6-00C04FA349C7")]
 	[DefaultMember("Name")]
@@ -276,7 +268,6 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("7761757A-D3DE-11D1-AAA6-00C04FA349C7")]
 	[DefaultMember("Name")]
@@ -307,7 +298,6 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("7761757B-D3DE-11D1-AAA6-00C04FA349C7")]
 	[DefaultMember("Item")]
@@ -320,13 +310,12 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("9FE13A74-A89B-4EF7-B6E1-1DCB6489D026")]
 	[DefaultMember("Name")]
 	public interface Row
 	{
-		object Height
+		dynamic Height
 		{
 			[DispId(1751607412)]
 			[return: MarshalAs(UnmanagedType.Struct)]
@@ -350,7 +339,7 @@ namespace InDesignServer
 			set;
 		}
 
-		object MinimumHeight
+		dynamic MinimumHeight
 		{
 			[DispId(1299081332)]
 			[return: MarshalAs(UnmanagedType.Struct)]
@@ -373,12 +362,11 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("C4B2153C-014C-4AA7-AED0-510F6C770F19")]
 	public interface Rows : IEnumerable
 	{
-		object this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
+		dynamic this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
 		{
 			[DispId(0)]
 			[return: MarshalAs(UnmanagedType.IDispatch)]
@@ -388,12 +376,11 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("3C5D982B-F5F2-40D7-AC27-991D1A532E04")]
 	public interface ScriptPreference
 	{
-		object MeasurementUnit
+		dynamic MeasurementUnit
 		{
 			[DispId(1299469684)]
 			[return: MarshalAs(UnmanagedType.Struct)]
@@ -408,7 +395,6 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("2407F2DA-4E36-11D1-8047-0060B03C02E4")]
 	[DefaultMember("Name")]
@@ -440,12 +426,11 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("2407F2DB-4E36-11D1-8047-0060B03C02E4")]
 	public interface Spreads : IEnumerable
 	{
-		object this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
+		dynamic this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
 		{
 			[DispId(0)]
 			[return: MarshalAs(UnmanagedType.IDispatch)]
@@ -455,7 +440,6 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("A3736540-4F5C-11D2-AB07-00C04FA349C7")]
 	public interface Stories : IEnumerable
@@ -467,7 +451,7 @@ namespace InDesignServer
 			get;
 		}
 
-		object this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
+		dynamic this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
 		{
 			[DispId(0)]
 			[return: MarshalAs(UnmanagedType.IDispatch)]
@@ -477,13 +461,12 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("EE96407F-06C6-11D2-AAC9-00C04FA349C7")]
 	[DefaultMember("Name")]
 	public interface Story
 	{
-		object Contents
+		dynamic Contents
 		{
 			[DispId(1885564532)]
 			[return: MarshalAs(UnmanagedType.Struct)]
@@ -503,7 +486,7 @@ namespace InDesignServer
 			get;
 		}
 
-		object TextContainers
+		dynamic TextContainers
 		{
 			[DispId(1937007475)]
 			[return: MarshalAs(UnmanagedType.Struct)]
@@ -541,7 +524,6 @@ namespace InDesignServer
 	}
 
 	[ComImport()]
-	[TypeIdentifier()]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[Guid("B36EB9CA-8E4B-4A1C-B81A-E8FAE5C6AE65")]
 	[DefaultMember("Name")]

@@ -7,7 +7,7 @@ namespace InDesignServer
   using System.Runtime.InteropServices;
   using System.Security;
 
-  [Guid("EE964062-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Item"), ComImport, TypeIdentifier]
+  [Guid("EE964062-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Item"), ComImport]
   public interface Groups : IEnumerable
   {
     [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668441452)]

@@ -6,7 +6,7 @@ namespace InDesignServer
   using System.Runtime.InteropServices;
   using System.Security;
 
-  [Guid("EE964079-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Name"), ComImport, TypeIdentifier]
+  [Guid("EE964079-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Name"), ComImport]
   public interface Guide
   {
     idHorizontalOrVertical Orientation
@@ -15,7 +15,7 @@ namespace InDesignServer
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1735357044)] [param: In] set;
     }
 
-    object Location
+    dynamic Location
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1819239265)] [return: MarshalAs(UnmanagedType.Struct)] get;
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(1819239265)] [param: In, MarshalAs(UnmanagedType.Struct)] set;

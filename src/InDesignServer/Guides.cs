@@ -6,10 +6,10 @@ namespace InDesignServer
   using System.Runtime.InteropServices;
   using System.Security;
 
-  [Guid("EE96407A-06C6-11D2-AAC9-00C04FA349C7"), ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+  [Guid("EE96407A-06C6-11D2-AAC9-00C04FA349C7"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
   public interface Guides : IEnumerable
   {
-    object this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
+    dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)] [return: MarshalAs(UnmanagedType.IDispatch)] get;
     }

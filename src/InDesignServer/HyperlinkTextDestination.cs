@@ -6,7 +6,7 @@ namespace InDesignServer
   using System.Runtime.InteropServices;
   using System.Security;
 
-  [DefaultMember("Name"), Guid("1CF1952D-1BEB-41ED-8F24-8A3056383FFE"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+  [DefaultMember("Name"), Guid("1CF1952D-1BEB-41ED-8F24-8A3056383FFE"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
   public interface HyperlinkTextDestination
   {
     string Name

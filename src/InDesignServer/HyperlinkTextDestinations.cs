@@ -6,10 +6,10 @@ namespace InDesignServer
   using System.Runtime.InteropServices;
   using System.Security;
 
-  [InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("016C7F8B-7B5B-496A-A230-41130D0552B4"), ComImport, TypeIdentifier]
+  [InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("016C7F8B-7B5B-496A-A230-41130D0552B4"), ComImport]
   public interface HyperlinkTextDestinations : IEnumerable
   {
-    object this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
+    dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)] [return: MarshalAs(UnmanagedType.IDispatch)] get;
     }

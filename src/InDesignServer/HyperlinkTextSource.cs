@@ -6,7 +6,7 @@ namespace InDesignServer
   using System.Runtime.InteropServices;
   using System.Security;
 
-  [Guid("F6691161-E334-4BD8-991B-91F924372AAD"), DefaultMember("Name"), ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+  [Guid("F6691161-E334-4BD8-991B-91F924372AAD"), DefaultMember("Name"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
   public interface HyperlinkTextSource
   {
     string Name

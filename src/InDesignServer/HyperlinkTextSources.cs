@@ -6,10 +6,10 @@ namespace InDesignServer
   using System.Runtime.InteropServices;
   using System.Security;
 
-  [InterfaceType(ComInterfaceType.InterfaceIsIDispatch), ComImport, TypeIdentifier, Guid("683407C3-81E1-41D4-8157-8DE8E85F0DB5")]
+  [InterfaceType(ComInterfaceType.InterfaceIsIDispatch), ComImport, Guid("683407C3-81E1-41D4-8157-8DE8E85F0DB5")]
   public interface HyperlinkTextSources : IEnumerable
   {
-    object this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
+    dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
     {
       [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)] [return: MarshalAs(UnmanagedType.IDispatch)] get;
     }

@@ -9,7 +9,6 @@ namespace InDesignServer {
 	/// </summary>
 	[ComImport]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifier]
     [Guid("2AEDEE08-3B9C-43A1-8D17-E51098755F02")]
 	[DefaultMember("Name")]
 	public interface Cell {
@@ -63,7 +62,6 @@ namespace InDesignServer {
 	/// </summary>
 	[ComImport]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	[Guid ( "32123964-F287-47F8-A447-F291E6C4E2C8" ) ]
 	public interface Cells : System.Collections.IEnumerable {
 
@@ -76,7 +74,7 @@ namespace InDesignServer {
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.IDispatch)]
 		[DispId(0)]
-		object this[[In, MarshalAs(UnmanagedType.Struct)] object Index] {[MethodImpl(MethodImplOptions.PreserveSig)] [DispId(0)][return: MarshalAs ( UnmanagedType.IDispatch )]  get;}
+		dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index] {[MethodImpl(MethodImplOptions.PreserveSig)] [DispId(0)][return: MarshalAs ( UnmanagedType.IDispatch )]  get;}
 	}
 
 	/// <summary>
@@ -84,7 +82,6 @@ namespace InDesignServer {
 	/// </summary>
 	[ComImport]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	[Guid ( "EE964064-06C6-11D2-AAC9-00C04FA349C7" ) ]
 	public interface Character {
 
@@ -104,7 +101,6 @@ namespace InDesignServer {
 	/// </summary>
 	[ComImport]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	[Guid ( "496F0BE5-7834-11D2-AAF0-00C04FA37726" ) ]
 	[DefaultMember("Name")]
 	public interface CharacterStyle {
@@ -127,7 +123,6 @@ namespace InDesignServer {
 	/// </summary>
 	[ComImport]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	[Guid ( "496F0BE6-7834-11D2-AAF0-00C04FA37726" ) ]
 	public interface CharacterStyles : System.Collections.IEnumerable {
 
@@ -140,7 +135,7 @@ namespace InDesignServer {
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.IDispatch)]
 		[DispId(0)]
-		object this[[In, MarshalAs(UnmanagedType.Struct)] object Index] {[MethodImpl(MethodImplOptions.PreserveSig)] [DispId(0)][return: MarshalAs ( UnmanagedType.IDispatch )]  get;}
+		dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index] {[MethodImpl(MethodImplOptions.PreserveSig)] [DispId(0)][return: MarshalAs ( UnmanagedType.IDispatch )]  get;}
 	}
 
 	/// <summary>
@@ -148,7 +143,6 @@ namespace InDesignServer {
 	/// </summary>
 	[ComImport]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	[Guid ( "9806F57B-EF22-4BC6-8FF8-8F167156A0AB" ) ]
 	[DefaultMember("Name")]
 	public interface Column {
@@ -169,7 +163,6 @@ namespace InDesignServer {
 	/// </summary>
 	[ComImport]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	[Guid ( "5ECDD72C-719B-49A7-9F08-D581A33A9EB6" ) ]
 	public interface Columns : System.Collections.IEnumerable {
 
@@ -182,7 +175,7 @@ namespace InDesignServer {
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.IDispatch)]
 		[DispId(0)]
-		object this[[In, MarshalAs(UnmanagedType.Struct)] object Index] {[MethodImpl(MethodImplOptions.PreserveSig)] [DispId(0)][return: MarshalAs ( UnmanagedType.IDispatch )]  get;}
+		dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index] {[MethodImpl(MethodImplOptions.PreserveSig)] [DispId(0)][return: MarshalAs ( UnmanagedType.IDispatch )]  get;}
 	}
 
 
@@ -192,7 +185,6 @@ namespace InDesignServer {
 	/// </summary>
 	[ComImport]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	[Guid ( "1A5E8DB4-3443-11D1-803C-0060B03C02E4" ) ]
 	[DefaultMember("Name")]
 	public interface Document {
@@ -307,7 +299,7 @@ namespace InDesignServer {
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.Struct)]
 		[DispId(2053468783)]
-		object ZeroPoint {[MethodImpl(MethodImplOptions.PreserveSig)][DispId(2053468783)][return: MarshalAs(UnmanagedType.Struct)] get;[DispId(2053468783)][MethodImpl(MethodImplOptions.PreserveSig)] [param:In, MarshalAs(UnmanagedType.Struct)] set;}
+		dynamic ZeroPoint {[MethodImpl(MethodImplOptions.PreserveSig)][DispId(2053468783)][return: MarshalAs(UnmanagedType.Struct)] get;[DispId(2053468783)][MethodImpl(MethodImplOptions.PreserveSig)] [param:In, MarshalAs(UnmanagedType.Struct)] set;}
 
 		/// <summary>
 		/// DISPID 1886675303 .
@@ -463,7 +455,6 @@ namespace InDesignServer {
 	/// </summary>
 	[ComImport]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	[Guid ( "EE964063-06C6-11D2-AAC9-00C04FA349C7" ) ]
 	public interface DocumentPreference {
 
@@ -476,7 +467,7 @@ namespace InDesignServer {
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.Struct)]
 		[DispId(1885890420)]
-		object PageHeight {[MethodImpl(MethodImplOptions.PreserveSig)][DispId(1885890420)][return: MarshalAs(UnmanagedType.Struct)] get;[DispId(1885890420)][MethodImpl(MethodImplOptions.PreserveSig)] [param:In, MarshalAs(UnmanagedType.Struct)] set;}
+		dynamic PageHeight {[MethodImpl(MethodImplOptions.PreserveSig)][DispId(1885890420)][return: MarshalAs(UnmanagedType.Struct)] get;[DispId(1885890420)][MethodImpl(MethodImplOptions.PreserveSig)] [param:In, MarshalAs(UnmanagedType.Struct)] set;}
 
 		/// <summary>
 		/// DISPID 1886872692 .
@@ -487,7 +478,7 @@ namespace InDesignServer {
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.Struct)]
 		[DispId(1886872692)]
-		object PageWidth {[MethodImpl(MethodImplOptions.PreserveSig)][DispId(1886872692)][return: MarshalAs(UnmanagedType.Struct)] get;[DispId(1886872692)][MethodImpl(MethodImplOptions.PreserveSig)] [param:In, MarshalAs(UnmanagedType.Struct)] set;}
+		dynamic PageWidth {[MethodImpl(MethodImplOptions.PreserveSig)][DispId(1886872692)][return: MarshalAs(UnmanagedType.Struct)] get;[DispId(1886872692)][MethodImpl(MethodImplOptions.PreserveSig)] [param:In, MarshalAs(UnmanagedType.Struct)] set;}
 
 		/// <summary>
 		/// DISPID 1936748143 .
@@ -503,7 +494,6 @@ namespace InDesignServer {
 	/// </summary>
 	[ComImport]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	[Guid ( "2EB70FA1-4D1D-11D4-A6A4-00C04F78AAC5" ) ]
 	public interface Books : System.Collections.IEnumerable {
 
@@ -531,7 +521,7 @@ namespace InDesignServer {
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.IDispatch)]
 		[DispId(0)]
-		object this[[In, MarshalAs(UnmanagedType.Struct)] object Index] {[MethodImpl(MethodImplOptions.PreserveSig)] [DispId(0)][return: MarshalAs ( UnmanagedType.IDispatch )]  get;}
+		dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index] {[MethodImpl(MethodImplOptions.PreserveSig)] [DispId(0)][return: MarshalAs ( UnmanagedType.IDispatch )]  get;}
 	}
 
 	/// <summary>
@@ -539,7 +529,6 @@ namespace InDesignServer {
 	/// </summary>
 	[ComImport]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	[Guid ( "2EB70FA3-4D1D-11D4-A6A4-00C04F78AAC5" ) ]
 	public interface BookContents : System.Collections.IEnumerable {
 
@@ -567,6 +556,6 @@ namespace InDesignServer {
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.IDispatch)]
 		[DispId(0)]
-		object this[[In, MarshalAs(UnmanagedType.Struct)] object Index] {[MethodImpl(MethodImplOptions.PreserveSig)] [DispId(0)][return: MarshalAs ( UnmanagedType.IDispatch )]  get;}
+		dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index] {[MethodImpl(MethodImplOptions.PreserveSig)] [DispId(0)][return: MarshalAs ( UnmanagedType.IDispatch )]  get;}
 	}
 }

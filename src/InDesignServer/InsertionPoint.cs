@@ -3,7 +3,7 @@ namespace InDesignServer
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE964071-06C6-11D2-AAC9-00C04FA349C7")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE964071-06C6-11D2-AAC9-00C04FA349C7")]
     public interface InsertionPoint
     {
         [MethodImpl(MethodImplOptions.PreserveSig), DispId(0x434f7672)]
@@ -20,7 +20,7 @@ namespace InDesignServer
             get;
         }
 
-        object ParentTextFrames
+        dynamic ParentTextFrames
         {
             [return: MarshalAs(UnmanagedType.Struct)]
             [DispId(0x70547853), MethodImpl(MethodImplOptions.PreserveSig)]
@@ -64,7 +64,7 @@ namespace InDesignServer
             set;
         }
 
-        object StrokeWeight
+        dynamic StrokeWeight
         {
             [return: MarshalAs(UnmanagedType.Struct)]
             [DispId(0x6c6e7774), MethodImpl(MethodImplOptions.PreserveSig)]
@@ -83,21 +83,21 @@ namespace InDesignServer
             set;
         }
 
-        object Baseline
+        dynamic Baseline
         {
             [return: MarshalAs(UnmanagedType.Struct)]
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(0x70426173)]
             get;
         }
 
-        object HorizontalOffset
+        dynamic HorizontalOffset
         {
             [return: MarshalAs(UnmanagedType.Struct)]
             [DispId(0x70484f66), MethodImpl(MethodImplOptions.PreserveSig)]
             get;
         }
 
-        object Contents
+        dynamic Contents
         {
             [return: MarshalAs(UnmanagedType.Struct)]
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(0x70636e74)]

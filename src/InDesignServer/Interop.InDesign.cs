@@ -4,7 +4,7 @@ namespace InDesignServer
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier, Guid("C7389C0F-88CA-4F14-9F2B-DE5D00EE1AD8")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("C7389C0F-88CA-4F14-9F2B-DE5D00EE1AD8")]
     public interface StrokeStyles : System.Collections.IEnumerable
     {
         int Count
@@ -12,7 +12,7 @@ namespace InDesignServer
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668183141)]
             get;
         }
-        object this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
+        dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)]
             [return: MarshalAs(UnmanagedType.IDispatch)]
@@ -20,7 +20,7 @@ namespace InDesignServer
         }
     }
 
-    [ComImport, Guid("A3736550-4F5C-11D2-AB07-00C04FA349C7"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, Guid("A3736550-4F5C-11D2-AB07-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Swatches : System.Collections.IEnumerable
     {
         int Count
@@ -28,7 +28,7 @@ namespace InDesignServer
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668183141)]
             get;
         }
-        object this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
+        dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)]
             [return: MarshalAs(UnmanagedType.IDispatch)]
@@ -36,7 +36,7 @@ namespace InDesignServer
         }
     }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("228D58D8-A479-11D4-80C5-00C04F603A14"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("228D58D8-A479-11D4-80C5-00C04F603A14")]
     public interface TOCStyles : System.Collections.IEnumerable
     {
         int Count
@@ -44,7 +44,7 @@ namespace InDesignServer
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668183141)]
             get;
         }
-        object this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
+        dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)]
             [return: MarshalAs(UnmanagedType.IDispatch)]
@@ -52,12 +52,12 @@ namespace InDesignServer
         }
     }
 
-    [ComImport, Guid("9CDC7984-8607-455F-818E-8BE6F828DEEC"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Name"), TypeIdentifier]
+    [ComImport, Guid("9CDC7984-8607-455F-818E-8BE6F828DEEC"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Name")]
     public interface Table
     {
         [MethodImpl(MethodImplOptions.PreserveSig), DispId(1684368495)]
         void Delete();
-        object Height
+        dynamic Height
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1751607412)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -66,7 +66,7 @@ namespace InDesignServer
             [param: In, MarshalAs(UnmanagedType.Struct)]
             set;
         }
-        object Width
+        dynamic Width
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(2003072872)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -75,7 +75,7 @@ namespace InDesignServer
             [param: In, MarshalAs(UnmanagedType.Struct)]
             set;
         }
-        object TopBorderStrokeWeight
+        dynamic TopBorderStrokeWeight
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1413641079)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -84,7 +84,7 @@ namespace InDesignServer
             [param: In, MarshalAs(UnmanagedType.Struct)]
             set;
         }
-        object LeftBorderStrokeWeight
+        dynamic LeftBorderStrokeWeight
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1279423351)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -93,7 +93,7 @@ namespace InDesignServer
             [param: In, MarshalAs(UnmanagedType.Struct)]
             set;
         }
-        object BottomBorderStrokeWeight
+        dynamic BottomBorderStrokeWeight
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1111651191)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -102,7 +102,7 @@ namespace InDesignServer
             [param: In, MarshalAs(UnmanagedType.Struct)]
             set;
         }
-        object RightBorderStrokeWeight
+        dynamic RightBorderStrokeWeight
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1380086647)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -141,7 +141,7 @@ namespace InDesignServer
         }
     }
 
-    [ComImport, TypeIdentifier, DefaultMember("Item"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("FF49C1CA-AF19-458E-AF21-0C3A797E8F89")]
+    [ComImport, DefaultMember("Item"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("FF49C1CA-AF19-458E-AF21-0C3A797E8F89")]
     public interface Tables : System.Collections.IEnumerable
     {
         [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668441452)]
@@ -149,10 +149,10 @@ namespace InDesignServer
         Table Add([In, Optional, DefaultParameterValue(idLocationOptions.idUnknown)] idLocationOptions To, [In, Optional, MarshalAs(UnmanagedType.Struct)] object Reference);
     }
 
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE964072-06C6-11D2-AAC9-00C04FA349C7")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE964072-06C6-11D2-AAC9-00C04FA349C7")]
     public interface TextColumn
     {
-        object HorizontalOffset
+        dynamic HorizontalOffset
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1883787110)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -160,7 +160,7 @@ namespace InDesignServer
         }
     }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("77617588-D3DE-11D1-AAA6-00C04FA349C7"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("77617588-D3DE-11D1-AAA6-00C04FA349C7")]
     public interface TextColumns : System.Collections.IEnumerable
     {
         int Count
@@ -168,7 +168,7 @@ namespace InDesignServer
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668183141)]
             get;
         }
-        object this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
+        dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)]
             [return: MarshalAs(UnmanagedType.IDispatch)]
@@ -176,13 +176,13 @@ namespace InDesignServer
         }
         [MethodImpl(MethodImplOptions.PreserveSig), DispId(1718186611)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
-        object FirstItem();
+        dynamic FirstItem();
         [MethodImpl(MethodImplOptions.PreserveSig), DispId(1818325876)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
-        object LastItem();
+        dynamic LastItem();
     }
 
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Name"), Guid("77617580-D3DE-11D1-AAA6-00C04FA349C7")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Name"), Guid("77617580-D3DE-11D1-AAA6-00C04FA349C7")]
     public interface TextFrame
     {
         [MethodImpl(MethodImplOptions.PreserveSig), DispId(1684368495)]
@@ -195,7 +195,7 @@ namespace InDesignServer
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
         }
-        object GeometricBounds
+        dynamic GeometricBounds
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1734504036)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -215,7 +215,7 @@ namespace InDesignServer
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1331057222)]
             get;
         }
-        object PreviousTextFrame
+        dynamic PreviousTextFrame
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1886681190)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -224,7 +224,7 @@ namespace InDesignServer
             [param: In, MarshalAs(UnmanagedType.Struct)]
             set;
         }
-        object NextTextFrame
+        dynamic NextTextFrame
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1853126758)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -233,7 +233,7 @@ namespace InDesignServer
             [param: In, MarshalAs(UnmanagedType.Struct)]
             set;
         }
-        object Contents
+        dynamic Contents
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1885564532)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -242,7 +242,7 @@ namespace InDesignServer
             [param: In, MarshalAs(UnmanagedType.Struct)]
             set;
         }
-        object FillColor
+        dynamic FillColor
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1718379372)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -259,7 +259,7 @@ namespace InDesignServer
             [param: In]
             set;
         }
-        object StrokeWeight
+        dynamic StrokeWeight
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1819178868)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -268,7 +268,7 @@ namespace InDesignServer
             [param: In, MarshalAs(UnmanagedType.Struct)]
             set;
         }
-        object StrokeType
+        dynamic StrokeType
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1937011833)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -320,7 +320,7 @@ namespace InDesignServer
         }
     }
 
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE96406E-06C6-11D2-AAC9-00C04FA349C7")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE96406E-06C6-11D2-AAC9-00C04FA349C7")]
     public interface TextFramePreference
     {
         int TextColumnCount
@@ -331,7 +331,7 @@ namespace InDesignServer
             [param: In]
             set;
         }
-        object TextColumnFixedWidth
+        dynamic TextColumnFixedWidth
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668052836)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -340,7 +340,7 @@ namespace InDesignServer
             [param: In, MarshalAs(UnmanagedType.Struct)]
             set;
         }
-        object InsetSpacing
+        dynamic InsetSpacing
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1768846196)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -351,7 +351,7 @@ namespace InDesignServer
         }
     }
 
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("77617581-D3DE-11D1-AAA6-00C04FA349C7"), DefaultMember("Item")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("77617581-D3DE-11D1-AAA6-00C04FA349C7"), DefaultMember("Item")]
     public interface TextFrames : System.Collections.IEnumerable
     {
         [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668441452)]
@@ -359,7 +359,7 @@ namespace InDesignServer
         TextFrame Add([In, Optional, MarshalAs(UnmanagedType.Struct)] object Layer, [In, Optional, DefaultParameterValue(idLocationOptions.idUnknown)] idLocationOptions At, [In, Optional, MarshalAs(UnmanagedType.Struct)] object Reference);
     }
 
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE96407E-06C6-11D2-AAC9-00C04FA349C7")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE96407E-06C6-11D2-AAC9-00C04FA349C7")]
     public interface Texts : System.Collections.IEnumerable
     {
         int Count
@@ -367,7 +367,7 @@ namespace InDesignServer
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668183141)]
             get;
         }
-        object this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
+        dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)]
             [return: MarshalAs(UnmanagedType.IDispatch)]

@@ -3,7 +3,7 @@ namespace InDesignServer
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier, Guid("60B35A5A-5069-4FD9-B5BD-E5CFE1E10F99")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("60B35A5A-5069-4FD9-B5BD-E5CFE1E10F99")]
     public interface JPEGExportPreference
     {
         bool ExportingSpread

@@ -4,7 +4,7 @@ namespace InDesignServer
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [ComImport, Guid("8A157BC0-8B82-4B3E-A40B-C6CD28E2843E"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+    [ComImport, Guid("8A157BC0-8B82-4B3E-A40B-C6CD28E2843E"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Libraries : IEnumerable
     {
         [return: MarshalAs(UnmanagedType.Interface)]
@@ -17,7 +17,7 @@ namespace InDesignServer
             get;
         }
 
-        object this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
+        dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
         {
             [return: MarshalAs(UnmanagedType.IDispatch)]
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)]

@@ -4,7 +4,7 @@ namespace InDesignServer
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [DefaultMember("Name"), TypeIdentifier, ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("225075A4-3679-4E79-AE8B-2A211BE0C054")]
+    [DefaultMember("Name"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("225075A4-3679-4E79-AE8B-2A211BE0C054")]
     public interface Library
     {
         [DispId(0x636c6f73), MethodImpl(MethodImplOptions.PreserveSig)]

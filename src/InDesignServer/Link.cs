@@ -4,7 +4,7 @@ namespace InDesignServer
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("77617589-D3DE-11D1-AAA6-00C04FA349C7"), ComImport, DefaultMember("Name"), TypeIdentifier]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("77617589-D3DE-11D1-AAA6-00C04FA349C7"), ComImport, DefaultMember("Name")]
     public interface Link
     {
         string Name
@@ -14,7 +14,7 @@ namespace InDesignServer
             get;
         }
 
-        object FilePath
+        dynamic FilePath
         {
             [return: MarshalAs(UnmanagedType.Struct)]
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(0x70617468)]

@@ -3,7 +3,7 @@ namespace InDesignServer
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE964073-06C6-11D2-AAC9-00C04FA349C7")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE964073-06C6-11D2-AAC9-00C04FA349C7")]
     public interface MarginPreference
     {
         int ColumnCount
@@ -15,7 +15,7 @@ namespace InDesignServer
             set;
         }
 
-        object Top
+        dynamic Top
         {
             [return: MarshalAs(UnmanagedType.Struct)]
             [DispId(0x6d617274), MethodImpl(MethodImplOptions.PreserveSig)]
@@ -25,7 +25,7 @@ namespace InDesignServer
             set;
         }
 
-        object Bottom
+        dynamic Bottom
         {
             [return: MarshalAs(UnmanagedType.Struct)]
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(0x6d617262)]
@@ -35,7 +35,7 @@ namespace InDesignServer
             set;
         }
 
-        object Left
+        dynamic Left
         {
             [return: MarshalAs(UnmanagedType.Struct)]
             [DispId(0x6d61726c), MethodImpl(MethodImplOptions.PreserveSig)]
@@ -45,7 +45,7 @@ namespace InDesignServer
             set;
         }
 
-        object Right
+        dynamic Right
         {
             [return: MarshalAs(UnmanagedType.Struct)]
             [DispId(0x6d617272), MethodImpl(MethodImplOptions.PreserveSig)]
@@ -55,7 +55,7 @@ namespace InDesignServer
             set;
         }
 
-        object ColumnsPositions
+        dynamic ColumnsPositions
         {
             [return: MarshalAs(UnmanagedType.Struct)]
             [DispId(0x63706f73), MethodImpl(MethodImplOptions.PreserveSig)]

@@ -4,12 +4,12 @@ namespace InDesignServer
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [ComImport, Guid("C66E87FA-079A-11D2-AA63-00C04F99131A"), TypeIdentifier, DefaultMember("Name"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, Guid("C66E87FA-079A-11D2-AA63-00C04F99131A"), DefaultMember("Name"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface MasterSpread
     {
         [DispId(0x64757065), MethodImpl(MethodImplOptions.PreserveSig)]
         [return: MarshalAs(UnmanagedType.Struct)]
-        object Duplicate([Optional, DefaultParameterValue(idLocationOptions.idAtEnd), In] idLocationOptions To, [MarshalAs(UnmanagedType.Struct), In, Optional] object Reference);
+        dynamic Duplicate([Optional, DefaultParameterValue(idLocationOptions.idAtEnd), In] idLocationOptions To, [MarshalAs(UnmanagedType.Struct), In, Optional] object Reference);
 
         string Name
         {
@@ -28,7 +28,7 @@ namespace InDesignServer
             set;
         }
 
-        object AppliedMaster
+        dynamic AppliedMaster
         {
             [return: MarshalAs(UnmanagedType.Struct)]
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(0x706d6173)]

@@ -4,7 +4,7 @@ namespace InDesignServer
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("1265ADB6-27FB-11D2-AA6D-00C04F99131A")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("1265ADB6-27FB-11D2-AA6D-00C04F99131A")]
     public interface MasterSpreads : IEnumerable
     {
         int Count
@@ -13,7 +13,7 @@ namespace InDesignServer
             get;
         }
 
-        object this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
+        dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
         {
             [return: MarshalAs(UnmanagedType.IDispatch)]
             [DispId(0), MethodImpl(MethodImplOptions.PreserveSig)]

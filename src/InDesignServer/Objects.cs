@@ -4,7 +4,7 @@ namespace InDesignServer
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("CF550CEA-6B35-47B3-9149-5819BF3E7F35")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("CF550CEA-6B35-47B3-9149-5819BF3E7F35")]
     public interface Objects : IEnumerable
     {
         int Count
@@ -13,7 +13,7 @@ namespace InDesignServer
             get;
         }
 
-        object this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
+        dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
         {
             [return: MarshalAs(UnmanagedType.IDispatch)]
             [DispId(0), MethodImpl(MethodImplOptions.PreserveSig)]

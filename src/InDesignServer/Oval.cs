@@ -4,7 +4,7 @@ namespace InDesignServer
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [DefaultMember("Name"), TypeIdentifier, Guid("77617578-D3DE-11D1-AAA6-00C04FA349C7"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [DefaultMember("Name"), Guid("77617578-D3DE-11D1-AAA6-00C04FA349C7"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Oval
     {
         [DispId(0x64656c6f), MethodImpl(MethodImplOptions.PreserveSig)]

@@ -3,10 +3,10 @@ namespace InDesignServer
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [ComImport, Guid("496F0BE0-7834-11D2-AAF0-00C04FA37726"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, Guid("496F0BE0-7834-11D2-AAF0-00C04FA37726"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface PDFExportPreference
     {
-        object PageRange
+        dynamic PageRange
         {
             [return: MarshalAs(UnmanagedType.Struct)]
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(0x70637479)]

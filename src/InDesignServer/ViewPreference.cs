@@ -7,7 +7,6 @@ namespace InDesignServer
     
     
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("EE964077-06C6-11D2-AAC9-00C04FA349C7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface ViewPreference

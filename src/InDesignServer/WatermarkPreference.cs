@@ -7,7 +7,6 @@ namespace InDesignServer
     
     
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("74DD09E5-8658-4C1B-A418-073ECF955393")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface WatermarkPreference

@@ -7,7 +7,6 @@ namespace InDesignServer
     
     
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("88E69192-43A2-11D4-BE38-005004B43E1C")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface XMLElement
@@ -16,10 +15,10 @@ namespace InDesignServer
         Story ParentStory { [return: MarshalAs(UnmanagedType.Interface)] [MethodImpl(MethodImplOptions.PreserveSig)] [DispId(1937011312)] get; }
 
         [DispId(1481460852)]
-        object MarkupTag { [return: MarshalAs(UnmanagedType.Struct)] [MethodImpl(MethodImplOptions.PreserveSig)] [DispId(1481460852)] get; [param: In()] [param: MarshalAs(UnmanagedType.Struct)] [MethodImpl(MethodImplOptions.PreserveSig)] [DispId(1481460852)] set; }
+        dynamic MarkupTag { [return: MarshalAs(UnmanagedType.Struct)] [MethodImpl(MethodImplOptions.PreserveSig)] [DispId(1481460852)] get; [param: In()] [param: MarshalAs(UnmanagedType.Struct)] [MethodImpl(MethodImplOptions.PreserveSig)] [DispId(1481460852)] set; }
 
         [DispId(1482911348)]
-        object XMLContent { [return: MarshalAs(UnmanagedType.Struct)] [MethodImpl(MethodImplOptions.PreserveSig)] [DispId(1482911348)] get; }
+        dynamic XMLContent { [return: MarshalAs(UnmanagedType.Struct)] [MethodImpl(MethodImplOptions.PreserveSig)] [DispId(1482911348)] get; }
 
         [DispId(1229201440)]
         int Id { [MethodImpl(MethodImplOptions.PreserveSig)] [DispId(1229201440)] get; }

@@ -8,7 +8,6 @@ namespace InDesignServer
     
     
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("02D7A301-43A3-11D4-BE38-005004B43E1C")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface XMLElements : IEnumerable
@@ -17,6 +16,6 @@ namespace InDesignServer
         int Count { [MethodImpl(MethodImplOptions.PreserveSig)] [DispId(1668183141)] get; }
 
         [DispId(0)]
-        object this[[In()] [MarshalAs(UnmanagedType.Struct)] object Index] { [return: MarshalAs(UnmanagedType.IDispatch)] [MethodImpl(MethodImplOptions.PreserveSig)] [DispId(0)] get; }
+        dynamic this[[In()] [MarshalAs(UnmanagedType.Struct)] object Index] { [return: MarshalAs(UnmanagedType.IDispatch)] [MethodImpl(MethodImplOptions.PreserveSig)] [DispId(0)] get; }
     }
 }

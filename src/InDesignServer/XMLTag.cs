@@ -8,7 +8,6 @@ namespace InDesignServer
     
     
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("1DAF831A-ABD6-4DE7-8ADF-A93FC2319046")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Name")]

@@ -8,7 +8,6 @@ namespace InDesignServer
     
     
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("ABD4CBB2-0CFE-11D1-801D-0060B03C02E4")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Name")]
@@ -17,7 +16,7 @@ namespace InDesignServer
         [DispId(1868853091)]
         [return: MarshalAs(UnmanagedType.Struct)]
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        object Open([In()] [MarshalAs(UnmanagedType.Struct)] object From, [In()] idOpenOptions OpenOption = idOpenOptions.idDefault);
+        dynamic Open([In()] [MarshalAs(UnmanagedType.Struct)] object From, [In()] idOpenOptions OpenOption = idOpenOptions.idDefault);
 
         [DispId(1903520116)]
         [MethodImpl(MethodImplOptions.PreserveSig)]

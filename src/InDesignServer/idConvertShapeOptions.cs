@@ -5,7 +5,6 @@ namespace InDesignServer
     using System.Runtime.InteropServices;
     
     
-    [TypeIdentifier("1ad16367-2368-4bb7-a8d9-388cac9a844e", "InDesignServer.idConvertShapeOptions")]
     public enum idConvertShapeOptions
     {
         idConvertToRectangle = 1129534021,

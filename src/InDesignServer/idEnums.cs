@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 
 namespace InDesignServer
 {
-	[TypeIdentifier("1ad16367-2368-4bb7-a8d9-388cac9a844e", "InDesignServer.idStoryTypes")]
 	public enum idStoryTypes
 	{
 		idRegularStory = 1919382388,
@@ -10,7 +9,6 @@ namespace InDesignServer
 		idIndexingStory = 1768190836
 	}
 
-	[TypeIdentifier("1ad16367-2368-4bb7-a8d9-388cac9a844e", "InDesignServer.idTextWrapModes")]
 	public enum idTextWrapModes
 	{
 		idNone = 1852796517,
@@ -20,7 +18,6 @@ namespace InDesignServer
 		idContour = 1835233134
 	}
 
-	[TypeIdentifier("1ad16367-2368-4bb7-a8d9-388cac9a844e", "InDesignServer.idTextWrapSideOptions")]
 	public enum idTextWrapSideOptions
 	{
 		idBothSides = 1953981043,
@@ -31,7 +28,6 @@ namespace InDesignServer
 		idLargestArea = 1953975411
 	}
 
-	[TypeIdentifier("1ad16367-2368-4bb7-a8d9-388cac9a844e", "InDesignServer.idVerticalAlignment")]
 	public enum idVerticalAlignment
 	{
 		idTopAlign = 1953460256,
@@ -39,7 +35,6 @@ namespace InDesignServer
 		idCenterAlign = 1667591796
 	}
 
-	[TypeIdentifier("1ad16367-2368-4bb7-a8d9-388cac9a844e", "InDesignServer.idVerticalJustification")]
 	public enum idVerticalJustification
 	{
 		idTopAlign = 1953460256,
@@ -48,7 +43,6 @@ namespace InDesignServer
 		idJustifyAlign = 1785951334
 	}
 
-	[TypeIdentifier("1ad16367-2368-4bb7-a8d9-388cac9a844e", "InDesignServer.idVerticallyRelativeTo")]
 	public enum idVerticallyRelativeTo
 	{
 		idColumnEdge = 1095787375,
@@ -65,7 +59,6 @@ namespace InDesignServer
 		idEmboxBottom = 1096183106
 	}
 
-	[TypeIdentifier("1ad16367-2368-4bb7-a8d9-388cac9a844e", "InDesignServer.idWatermarkHorizontalPositionEnum")]
 	public enum idWatermarkHorizontalPositionEnum
 	{
 		idWatermarkHLeft = 1883787372,
@@ -73,7 +66,6 @@ namespace InDesignServer
 		idWatermarkHRight = 1883787378
 	}
 
-	[TypeIdentifier("1ad16367-2368-4bb7-a8d9-388cac9a844e", "InDesignServer.idWatermarkVerticalPositionEnum")]
 	public enum idWatermarkVerticalPositionEnum
 	{
 		idWatermarkVTop = 1884704884,

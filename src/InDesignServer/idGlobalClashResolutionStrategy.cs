@@ -5,7 +5,6 @@ namespace InDesignServer
     using System.Runtime.InteropServices;
     
     
-    [TypeIdentifier("1ad16367-2368-4bb7-a8d9-388cac9a844e", "InDesignServer.idGlobalClashResolutionStrategy")]
     public enum idGlobalClashResolutionStrategy
     {
         idLoadAllWithOverwrite = 1279350607,

@@ -5,7 +5,6 @@ namespace InDesignServer
     using System.Runtime.InteropServices;
     
     
-    [TypeIdentifier("1ad16367-2368-4bb7-a8d9-388cac9a844e", "InDesignServer.idSaveOptions")]
     public enum idSaveOptions
     {
         idNo = 1852776480,

@@ -2,13 +2,32 @@ using System;
 using System.Collections;
 using System.Runtime.InteropServices;
 using System.Reflection;
-using InDesign;
+using InDesign = InDesignServer;
 
 namespace XmlImport4Indd
 {
     class COMInterface
     {
         private ArrayList _interfaces = new ArrayList();
+
+        /// <summary>
+        /// Binds to the server registered under the moniker: on Windows through COM, elsewhere the
+        /// object that the running server registered with AppDomain.CurrentDomain.SetData.
+        /// </summary>
+        public static object BindToMoniker(string monikerName)
+        {
+            if (OperatingSystem.IsWindows())
+            {
+                return Marshal.BindToMoniker(monikerName);
+            }
+            object application = AppDomain.CurrentDomain.GetData(monikerName);
+            if (application == null)
+            {
+                // MK_E_UNAVAILABLE, as COM answers when no object is registered under the name
+                throw new COMException("Operation unavailable: " + monikerName, unchecked((int)0x800401E3));
+            }
+            return application;
+        }
 
         ~COMInterface()
         {

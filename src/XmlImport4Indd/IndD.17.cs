@@ -1,6 +1,5 @@
 using System;
 using System.Xml.XPath;
-using IXVEZO;
 using InDesignServer;
 
 namespace XmlImport4Indd 

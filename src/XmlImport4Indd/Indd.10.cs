@@ -1,5 +1,4 @@
 using System;
-using IXVEZO_Library;
 using System.Xml;
 using NLog;
 using NLog.Targets;
@@ -165,7 +164,7 @@ namespace XmlImport4Indd
                         format.Subscript = FormatStyle.Status.unactivated;
                         break;
                     case "char":
-                        string unicode = IXVEZO_Library.XML.GetAttribute("unicode", node);
+                        string unicode = XML.GetAttribute("unicode", node);
                         if (!string.IsNullOrEmpty(unicode))
                         {
                             InDesignServer.InsertionPoint insertionPoint = ((dynamic)containerText).InsertionPoints.LastItem();

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 
-using IXVEZO_Library;
 using NLog;
 using InDesignServer;
 

@@ -1,5 +1,4 @@
 using System;
-using IXVEZO_Library;
 using Microsoft.Win32;
 using System.Xml;
 using System.Xml.XPath;

@@ -1,4 +1,3 @@
-using DAJ;
 using InDesignServer;
 using NLog;
 using System;

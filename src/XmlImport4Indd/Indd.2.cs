@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using InDesignServer;
-using XmlImport4Indd.Words;
 
 using System.Drawing.Drawing2D;
 

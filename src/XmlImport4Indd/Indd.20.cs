@@ -9,8 +9,6 @@ namespace XmlImport4Indd
 {
     public partial class Indd : IDisposable
     {
-        public Logger Log { get; set; }
-
         /// <summary>
         /// Returns the swatch with the given name
         /// </summary>

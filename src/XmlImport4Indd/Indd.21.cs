@@ -9,7 +9,7 @@ namespace XmlImport4Indd
             {
                 try
                 {
-                    string sTextWrapOptions = IXVEZO_Library.XML.GetAttribute("textwrappreferences", node);
+                    string sTextWrapOptions = XML.GetAttribute("textwrappreferences", node);
                     // no wrap, return
                     if (string.IsNullOrEmpty(sTextWrapOptions))
                     {

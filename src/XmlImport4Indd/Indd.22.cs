@@ -10,7 +10,7 @@ namespace XmlImport4Indd
         {
             try
             {
-                var s = IXVEZO_Library.XML.GetAttribute("anchoredsettings", node);
+                var s = XML.GetAttribute("anchoredsettings", node);
 
                 if (string.IsNullOrEmpty(s))
                     return;

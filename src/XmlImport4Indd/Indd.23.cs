@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Xml;
 using System.Xml.Serialization;
 

@@ -15,13 +15,13 @@ namespace XmlImport4Indd
             try
             {
                 dynamic color = null;
-                var c = DAJ_Library.XML.GetAttribute("backcolor", node);
+                var c = XML.GetAttribute("backcolor", node);
                 if (!String.IsNullOrEmpty(c))
                 {
                     color = GetSwatch(c);
                 }
 
-                var tint = DAJ_Library.XML.GetAttributeToDoubleNullable("backcolortint", node);
+                var tint = XML.GetAttributeToDoubleNullable("backcolortint", node);
 
                 if (container is Table)
                 {

@@ -1,14 +1,10 @@
 using System;
-using System.Text.RegularExpressions;
 using System.Drawing.Imaging;
 
 using System.Xml;
 using System.Xml.XPath;
 
-using AdobeStyle;
 using DAJ_Library;
-using DAJ_Library.Threads;
-using DAJ_Library.File;
 
 using InDesignServer;
 

@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using InDesignServer;
-using IXVEZO_Library;
 using System.Xml;
 using NLog;
-using InDesignCOMTools;
 using Microsoft.Win32;
 
 namespace XmlImport4Indd

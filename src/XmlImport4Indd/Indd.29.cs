@@ -17,7 +17,7 @@ namespace XmlImport4Indd
                 if (top != null)
                 {
                     double max = 0;
-                    foreach (var t in magnet.ContainingItem)
+                    foreach (dynamic t in magnet.ContainingItem)
                     {
                         var geo = t.GeometricBounds;
                         double val = top - geo[0];
@@ -27,14 +27,14 @@ namespace XmlImport4Indd
                         }
                     }
 
-                    foreach (var bi in magnet.ContainingItem)
+                    foreach (dynamic bi in magnet.ContainingItem)
                     {
                         bi.Move(By: new double[] { 0, max });
                     }
                 }
                 else
                 {
-                    foreach (var bi in magnet.ContainingItem)
+                    foreach (dynamic bi in magnet.ContainingItem)
                     {
                         bi.Move(By: new double[] { 0, resized });
                     }

@@ -5,8 +5,6 @@ using System.Text;
 using System.Xml;
 using InDesignServer;
 
-using IXVEZO_Library;   // Diverse Hilfsfunktionen 
-using Helpers;  // Conversion 
 using NLog;
 
 namespace XmlImport4Indd

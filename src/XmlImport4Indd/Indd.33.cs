@@ -7,11 +7,7 @@ namespace XmlImport4Indd
 {
     public partial class Indd : IDisposable
     {
-        public string PdfPresetName { get; set; }
-        public NLog.Logger Log { get; set; }
-        private InDesignServer.Application Application { get; set; }
-
-        public void ExportTable(string fileName, Table table, Character character, idExport export = idExport.Pdf | idExport.Png, string preset = null)
+        public void ExportTable(string fileName, Table table, Character character, idExport export = idExport.idPDF | idExport.idJPEG, string preset = null)
         {
             if (string.IsNullOrEmpty(preset))
             {
@@ -92,11 +88,11 @@ namespace XmlImport4Indd
 
             var texts = textFrame.Texts;
             character.Duplicate(idLocationOptions.idAtBeginning, texts[1]);
-            if ((idExport.Pdf & export) == idExport.Pdf)
+            if ((idExport.idPDF & export) == idExport.idPDF)
             {
                 ExportItemToPdf(document, fileName, preset, null);
             }
-            if ((idExport.Png & export) == idExport.Png)
+            if ((idExport.idJPEG & export) == idExport.idJPEG)
             {
                 ExportItemToJpg(textFrame, fileName, null);
             }

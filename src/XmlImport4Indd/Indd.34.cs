@@ -5,8 +5,6 @@ using InDesign = InDesignServer;
 using System.Xml.XPath;
 using NLog;
 
-using DAJ;
-using DAJ.Ldap;
 
 using XmlImport4Indd;
 

@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using NLog;
-using Converter;
 using InDesignServer;
 using XmlImport4Indd;
-using SharedProjectsAssemblyInfo;
 
 namespace XmlImport4Indd
 {

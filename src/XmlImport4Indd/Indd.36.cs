@@ -5,11 +5,7 @@ using System.Collections.Concurrent;
 
 using NLog;
 
-using XmlDatabaseImport;
-using XmlDatabaseExport;
 
-using DAJ_Library.Utils;
-using DAJ_Library.Serializer;
 
 using InDesignServer;
 

@@ -1,16 +1,12 @@
-using IXVEZO_Library;
 using InDesignServer;
 using System;
 using System.Xml;
-using InDesignServer.ClassExtentions;
 using NLog;
 
 namespace XmlImport4Indd
 {
     public partial class Indd : IDisposable
     {
-        public Logger Log { set; get; }
-
         public int GetPageNumber(dynamic item)
         {
             dynamic firstElement = null;

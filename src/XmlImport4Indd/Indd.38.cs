@@ -1,7 +1,6 @@
 using System;
 using InDesignServer;
 using NLog;
-using DAJ_Library.Extensions;
 using System.IO;
 
 namespace XmlImport4Indd

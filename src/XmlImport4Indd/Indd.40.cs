@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using InDesignServer;
-using IDApp = InDesignServer.InDesignApplication;
 
 namespace XmlImport4Indd {
   public partial class Indd : IDisposable {

@@ -90,22 +90,6 @@ namespace XmlImport4Indd
         }
 
         /// <summary>
-        /// Gets or sets the plug in object
-        /// </summary>
-        /// <value>
-        /// The plug in of the program
-        /// </value>
-        private IPlugIn PlugIn { get; set; }
-
-        /// <summary>
-        /// Gets or sets the log from Nlog
-        /// </summary>
-        /// <value>
-        /// The logger for this class
-        /// </value>
-        public Logger Log { get; set; }
-
-        /// <summary>
         /// Import external items from another file to insert in the current one.
         /// If a plugin exists, it will call the method Before_ImportExternalIndd in the Plugin.
         /// If the plugin returns false, the items are not duplicated.

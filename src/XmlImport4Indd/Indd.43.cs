@@ -5,10 +5,12 @@ namespace XmlImport4Indd
     public partial class Indd : IDisposable
     {
         #region Enumeration
+        [Flags]
         public enum idExport
         {
             idPDF = 1,
-            idJPG = 2
+            idJPEG = 2,
+            idBoth = idPDF | idJPEG
         }
 
         public enum idFitSpecial

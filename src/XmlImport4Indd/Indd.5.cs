@@ -1,19 +1,10 @@
-using IXVEZO_Library;
 using InDesignServer;
 using NLog;
-using AdobeServer;
 using System;
 using System.IO;
 using System.Linq;
 using System.Xml;
-using XmlImport4Indd.Adobe.Xml;
-using XmlImport4Indd.Extensions;
-using XmlImport4Indd.Managers;
-using XmlImport.XML;
-using InDesignExtensions;
 using System.Xml.Xsl;
-using XmlImport4Indd.Exceptions;
-using AdobeServer.Common.Exceptions;
 
 namespace XmlImport4Indd
 {
@@ -68,11 +59,11 @@ namespace XmlImport4Indd
                 XmlNodeList XmlItems = page.SelectNodes("Item");
                 foreach (XmlNode item in XmlItems)
                 {
-                    double top = IXVEZO_Library.XML.GetAttributeToDouble("Top", item);
-                    double left = IXVEZO_Library.XML.GetAttributeToDouble("Left", item);
-                    double bottom = IXVEZO_Library.XML.GetAttributeToDouble("Bottom", item);
-                    double right = IXVEZO_Library.XML.GetAttributeToDouble("Right", item);
-                    string id = IXVEZO_Library.XML.GetAttribute("Id", item);
+                    double top = XML.GetAttributeToDouble("Top", item);
+                    double left = XML.GetAttributeToDouble("Left", item);
+                    double bottom = XML.GetAttributeToDouble("Bottom", item);
+                    double right = XML.GetAttributeToDouble("Right", item);
+                    string id = XML.GetAttribute("Id", item);
 
 
                     //extra screen space to find items on the fringe
@@ -97,7 +88,7 @@ namespace XmlImport4Indd
                         type.Value = "Containing";
                         XmlNode container = page.SelectSingleNode(string.Format("Item[@Top<='{0}' and @Left<='{1}'  and @Bottom>='{2}' and @Right>='{3}' and @Id!='{4}']", topPlusDelta, leftPlusDelta, bottomMinusDelta, rightMinusDelta, id));
                         XmlAttribute containerRef = doc.CreateAttribute("Container");
-                        containerRef.Value = IXVEZO_Library.XML.GetAttribute("Id", container);
+                        containerRef.Value = XML.GetAttribute("Id", container);
                         item.Attributes.Append(containerRef);
                     }
                     else
@@ -131,13 +122,13 @@ namespace XmlImport4Indd
                 XmlNodeList XmlItems = page.SelectNodes("Item[@Kind='Text' and @Type='Simple']");
                 foreach (XmlNode xmlItem in XmlItems)
                 {
-                    int ItemID = IXVEZO_Library.XML.GetAttributeToInt("Id", xmlItem);
+                    int ItemID = XML.GetAttributeToInt("Id", xmlItem);
                     TextFrame innTextFrame = ItemFromId(Document, ItemID);
                     dynamic originalBounds = innTextFrame.GeometricBounds;
                     FitTextFrame(innTextFrame, idFitSpecial.idVerticalFit);
                     dynamic fittedBounds = innTextFrame.GeometricBounds;
                     double deltaBottom = fittedBounds[2] - originalBounds[2];
-                    double originalBottom = IXVEZO_Library.XML.GetAttributeToDouble("Bottom", xmlItem);
+                    double originalBottom = XML.GetAttributeToDouble("Bottom", xmlItem);
                     xmlItem.Attributes["Top"].Value = fittedBounds[0].ToString();
                     xmlItem.Attributes["Bottom"].Value = fittedBounds[2].ToString();
                     
@@ -145,7 +136,7 @@ namespace XmlImport4Indd
                     XmlNodeList XmlItemsToMove = page.SelectNodes(string.Format("Item[@Top>={0}]", originalBottom));
                     foreach (XmlNode xmlItemToMove in XmlItemsToMove)
                     {
-                        int ItemToMoveID = IXVEZO_Library.XML.GetAttributeToInt("Id", xmlItemToMove);
+                        int ItemToMoveID = XML.GetAttributeToInt("Id", xmlItemToMove);
                         dynamic itemToMove = ItemFromId(Document, ItemToMoveID);
                         itemToMove.Move(By: new double[] { 0, deltaBottom });
                         var bounds = itemToMove.GeometricBounds;
@@ -170,7 +161,7 @@ namespace XmlImport4Indd
             XmlNodeList contentItems = xmlNode.SelectNodes("Item[@Kind='Text' and @Type='Container']");
             foreach (XmlNode containerItem in contentItems)
             {
-                int ItemID = IXVEZO_Library.XML.GetAttributeToInt("Id", containerItem);
+                int ItemID = XML.GetAttributeToInt("Id", containerItem);
             }
         }
     }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Xml;
 /*** INDESIGN SERVER LIB ***/
 using InDesignServer;
-using IXVEZO_Library;
 using NLog;
 
 namespace XmlImport4Indd

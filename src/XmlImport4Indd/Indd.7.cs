@@ -3,13 +3,9 @@ using System.Drawing;
 using System.IO;
 using System.Xml;
 using DAJ_Library;
-using DAJ_Library.InDesignServerPlugIn;
 using NLog;
 using InDesignServer;
-using DAJ_Library.Helpers;
 using X = InDesignServer;
-using Object = InDesignServer.Object;
-using XmlImport4Indd.Server.Properties;
 
 namespace XmlImport4Indd
 {
@@ -24,7 +20,7 @@ namespace XmlImport4Indd
             if (Convert.ToBoolean(Win32.PathIsURL(filePath)))
             {
                 string temporaryFileName = Path.GetTempFileName() + ".jpg";
-                Image image = this.DownloadImage(filePath);
+                System.Drawing.Image image = this.DownloadImage(filePath);
                 image.Save(temporaryFileName);
                 image.Dispose();
                 filePath = temporaryFileName;
@@ -65,7 +61,7 @@ namespace XmlImport4Indd
 
                     foreach (XmlNode captionNode in captionNodeList)
                     {
-                        Story captionStory = this.StoryFromId(this.Document, XML.GetAttributeToInt("id", captionNode));
+                        Story captionStory = StoryFromId(this.Document, XML.GetAttributeToInt("id", captionNode));
                         if (captionStory != null)
                         {
                             frames[i] = captionStory.TextContainers[1];

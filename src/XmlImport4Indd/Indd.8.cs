@@ -7,7 +7,7 @@ namespace XmlImport4Indd
 {
     public partial class Indd : IDisposable
     {
-        private void ImportTextDatas(InDesignServer.Story storyText, XmlNode textNode, InDesignServer.XMLElement currentTag)
+        private void ImportTextDatas(InDesignServer.Story storyText, XmlNode textNode, InDesignServer.XMLElement currentTag = null)
         {
             bool ok = true;
             if (this.PlugIn != null)
@@ -30,7 +30,7 @@ namespace XmlImport4Indd
 
             if (ok)
             {
-                string[] optionAttribute = DAJ_Library.XML.GetAttributes("options", textNode, ';');
+                string[] optionAttribute = XML.GetAttributes("options", textNode, ';');
                 foreach (string option in optionAttribute)
                 {
                     switch (option)
@@ -47,7 +47,7 @@ namespace XmlImport4Indd
                     {
                         case "p":
                             this.AddParagraph(storyText, textNodeChild);
-                            if (DAJ_Library.XML.HasSiblingNode(textNodeChild, "p"))
+                            if (XML.HasSiblingNode(textNodeChild, "p"))
                             {
                                 InDesignServer.InsertionPoint lastInsertionPoint = (InDesignServer.InsertionPoint)storyText.InsertionPoints.LastItem();
                                 lastInsertionPoint.Contents = "\r";
@@ -87,7 +87,7 @@ namespace XmlImport4Indd
                 int attachToImage = 0;
                 XmlNode attachToImageNode = textNode.SelectSingleNode("*[@attachToImage!='False']");
                 if (attachToImageNode != null)
-                    int.TryParse(DAJ_Library.XML.GetAttribute("attachToImage", attachToImageNode), out attachToImage);
+                    int.TryParse(XML.GetAttribute("attachToImage", attachToImageNode), out attachToImage);
                 string attachToImageValue = string.Empty;
                 if (!attachToImage.Equals(0))
                     attachToImageValue = attachToImage.ToString();

@@ -42,7 +42,7 @@ namespace XmlImport4Indd
                         string picLoc = XML.GetAttribute("source", cNode);
                         if (!string.IsNullOrEmpty(picLoc))
                         {
-                            if (Convert.ToBoolean(DAJ_Library.Win32.PathIsURL(picLoc)))
+                            if (Convert.ToBoolean(Win32.PathIsURL(picLoc)))
                             {
                                 string tempFileName = System.IO.Path.GetTempFileName() + ".jpg";
                                 Image activeImage = DownloadImage(picLoc);
@@ -53,7 +53,7 @@ namespace XmlImport4Indd
                                 // Assign the downloaded image to the picLoc variable so it can be passed to the event handlers as a possibly modifyable variable.
                                 picLoc = tempFileName;
                             }
-                            else if (Convert.ToBoolean(DAJ_Library.Win32.PathIsRelative(picLoc)))
+                            else if (Convert.ToBoolean(Win32.PathIsRelative(picLoc)))
                             {
                                 picLoc = Path.Combine(RelativePath, picLoc);
                             }

@@ -181,7 +181,7 @@ namespace XmlImport4Indd
         {
             try
             {
-                Application = (InDesignServer.Application)(Marshal.BindToMoniker(_inddConfiguration));
+                Application = (InDesignServer.Application)(COMInterface.BindToMoniker(_inddConfiguration));
             }
             catch (COMException ce)
             {
@@ -471,7 +471,7 @@ namespace XmlImport4Indd
                         string pathImgXml = node.InnerText;
 
                         // Check if fileName path is relative.
-                        if (Convert.ToBoolean(DAJ_Library.Win32.PathIsRelative(pathImgXml)))
+                        if (Convert.ToBoolean(Win32.PathIsRelative(pathImgXml)))
                         {
                             // if it is, the value specified in option ( in Catalaunch.exe ) take the priority
                             return Path.Combine(fileName, pathImgXml);
@@ -484,7 +484,7 @@ namespace XmlImport4Indd
                 else if (!string.IsNullOrEmpty(di.Extension))
                 {
                     // Check that the path is absolute
-                    if (!Convert.ToBoolean(DAJ_Library.Win32.PathIsRelative(fileName)))
+                    if (!Convert.ToBoolean(Win32.PathIsRelative(fileName)))
                     {
                         //Absolute path, so it's a valid filename                        
                         return fileName;

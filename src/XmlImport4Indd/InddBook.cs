@@ -161,7 +161,7 @@ namespace XmlImport4Indd
 			{
 				// If binding fails, the field is reset to null before rethrowing, so the next read
 				// of Application tries to bind again.
-				Application = (Application)Marshal.BindToMoniker(_inddConfiguration);
+				Application = (Application)COMInterface.BindToMoniker(_inddConfiguration);
 			}
 			catch (COMException ex)
 			{
@@ -342,7 +342,7 @@ namespace XmlImport4Indd
 					Log.Error("The book node does not exist");
 					return;
 				}
-				string bookAttribute = DAJ_Library.XML.GetAttribute("filename", xmlBook);
+				string bookAttribute = XML.GetAttribute("filename", xmlBook);
 				string bookFilename = CombineWithinBase(BookPath, bookAttribute);
 				// CombineWithinBase returns null both for an escaping path and for some empty
 				// values. The non-empty check tells the two cases apart, so each gets its own
@@ -381,7 +381,7 @@ namespace XmlImport4Indd
 			var tocDocuments = new Hashtable();
 			foreach (XmlNode xmlDocument in xmlDocuments)
 			{
-				var docAttribute = DAJ_Library.XML.GetAttribute("filename", xmlDocument);
+				var docAttribute = XML.GetAttribute("filename", xmlDocument);
 				var docFileName = CombineWithinBase(DocumentPath, docAttribute);
 				if (docFileName == null)
 				{
@@ -393,7 +393,7 @@ namespace XmlImport4Indd
 					Log.Error(string.Format("The document {0} does not exist", docFileName));
 					continue;
 				}
-				string tocStyle = DAJ_Library.XML.GetAttribute("toc", xmlDocument);
+				string tocStyle = XML.GetAttribute("toc", xmlDocument);
 				bool continueProcess = true;
 				if (PlugIn != null)
 				{

@@ -145,7 +145,7 @@ namespace XmlImport4Indd
       try
       {
         // So we connect to it with a moniker.
-        Application = (Application)Marshal.BindToMoniker(_inddConfiguration);
+        Application = (Application)COMInterface.BindToMoniker(_inddConfiguration);
       }
       catch (COMException comException)
       {
@@ -1225,7 +1225,7 @@ namespace XmlImport4Indd
 
             if (!groupElement)
             {
-              if (copiedItem is Group)
+              if (copiedItem is InDesignServer.Group)
                 copiedItem.Ungroup();
             }
           }

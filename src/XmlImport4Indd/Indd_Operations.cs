@@ -6,7 +6,7 @@ using System.Xml;
 using NLog;
 
 using InDesignServer;
-using IXVEZO_Library;
+using DAJ_Library;
 
 namespace XmlImport4Indd
 {
@@ -49,7 +49,7 @@ namespace XmlImport4Indd
             {
                 string tempPath = System.IO.Path.GetTempFileName() + ".jpg";
 
-                Image image = DownloadImage(source);
+                System.Drawing.Image image = DownloadImage(source);
                 image.Save(tempPath);
                 image.Dispose();
 

@@ -54,25 +54,25 @@ namespace XmlImport4Indd
                     {
                         left = "0";
                     }
-                    double dLeft = InddAll.ConvertUnit(left, 0, 0, 0, 96);
+                    double dLeft = ConvertUnit(left, 0, 0, 0, 96);
                     string top = XML.GetAttribute("top", xmlNode);
                     if (String.IsNullOrEmpty(top))
                     {
                         top = "0";
                     }
-                    double dTop = InddAll.ConvertUnit(top, 0, 0, 0, 96);
+                    double dTop = ConvertUnit(top, 0, 0, 0, 96);
                     string width = XML.GetAttribute("width", xmlNode);
                     if (String.IsNullOrEmpty(width))
                     {
                         width = "0";
                     }
-                    double dWidth = InddAll.ConvertUnit(width, 0, 0, 0, 96);
+                    double dWidth = ConvertUnit(width, 0, 0, 0, 96);
                     string height = XML.GetAttribute("height", xmlNode);
                     if (String.IsNullOrEmpty(height))
                     {
                         height = "0";
                     }
-                    double dHeight = InddAll.ConvertUnit(height, 0, 0, 0, 96);
+                    double dHeight = ConvertUnit(height, 0, 0, 0, 96);
 
                     DAJ_Library.EmbededInformation embededInfo = new DAJ_Library.EmbededInformation()
                     {

@@ -38,7 +38,7 @@ namespace XmlImport4Indd
         /// </summary>
         public void LoadPlugIns()
         {
-            string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+            string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             Uri uri = new Uri(path);
             string[] plugInNames = Directory.GetFiles(uri.LocalPath, "XI4I*.dll");
             

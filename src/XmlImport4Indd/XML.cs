@@ -26,6 +26,14 @@ namespace XmlImport4Indd
             }
         }
 
+        public static string[] GetAttributes(string attributeName, XmlNode node, char separator)
+        {
+            XmlAttribute attribute = (XmlAttribute)node.Attributes[attributeName];
+            if (attribute == null)
+                return new string[0];
+            return attribute.Value.Split(separator);
+        }
+
         public static int GetAttributeToInt(string attributeName, XmlNode node)
         {
             XmlAttribute attribute = (XmlAttribute)node.Attributes[attributeName];

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Xml;
-using IXVEZO_Library;
 using InDesignServer;
 
 namespace XmlImport4Indd
@@ -121,11 +120,12 @@ namespace XmlImport4Indd
                 //Pdf
                 if (!string.IsNullOrEmpty(PdfFileName)) export = export | idExport.idPDF;
 
-                if (!string.IsNullOrEmpty(JpgFileName)) export = export | idExport.idJPG;
+                if (!string.IsNullOrEmpty(JpgFileName)) export = export | idExport.idJPEG;
 
                 if (export != 0)
                 {
-                    ExportItem(Document, PdfFileName, export, null);
+                    ExportItem(Document, PdfFileName, export & idExport.idPDF, null);
+                    ExportItem(Document, JpgFileName, export & idExport.idJPEG, null);
                 }
             }
 

@@ -1,5 +1,4 @@
 using System;
-using IXVEZO_Library;
 using InDesignServer;
 using Microsoft.Win32;
 using NLog;

@@ -1,0 +1,10 @@
+namespace InDesignServer
+{
+    using System.Runtime.InteropServices;
+
+    // Type-library ids not available: no ComImport, Guid or DispId (see README).
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface Application : _Application
+    {
+    }
+}

@@ -1,0 +1,15 @@
+namespace InDesignServer
+{
+    using System.Runtime.InteropServices;
+
+    // Type-library ids not available: no ComImport, Guid or DispId (see README).
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface Asset
+    {
+        string Name { get; set; }
+
+        string Label { get; set; }
+
+        void Delete();
+    }
+}

@@ -1,0 +1,11 @@
+namespace InDesignServer
+{
+    using System.Runtime.InteropServices;
+
+    // Type-library ids not available: no ComImport, Guid or DispId (see README).
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface BookContent
+    {
+        string FullName { get; }
+    }
+}
