@@ -125,7 +125,7 @@ namespace XmlImport4Indd
             int count = sources.Count;
             for (int i = 1; i <= count; i++)
             {
-                if (sources[i].name.Equals(name))
+                if (sources[i].Name.Equals(name))
                 {
                     textSource = sources[i];
                     break;

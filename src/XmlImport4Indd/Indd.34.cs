@@ -16,7 +16,7 @@ namespace XmlImport4Indd {
             InDesign.HyperlinkTextDestination anchor = null;
 
             for (int i = 1, count = anchors.Count; i <= count; i++) {
-                if (anchors[i].name.Equals(name)) {
+                if (anchors[i].Name.Equals(name)) {
                     anchor = anchors[i];
                     break;
                 }

@@ -1215,11 +1215,11 @@ namespace XmlImport4Indd
               var gb = copiedItem.GeometricBounds;
               if (left.HasValue)
               {
-                copiedItem.Move(new[] { Convert.ToDouble(left), (double)gb[1] });
+                copiedItem.Move(new[] { Convert.ToDouble(left), (double)gb[0] });
               }
               else
               {
-                copiedItem.Move(new[] { (double)gb[0], Convert.ToDouble(top) });
+                copiedItem.Move(new[] { (double)gb[1], Convert.ToDouble(top) });
               }
             }
 

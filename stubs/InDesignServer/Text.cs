@@ -1,0 +1,554 @@
+/*
+ * STAND-IN for InDesign Server (see Server.cs): stories, text frames, insertion points,
+ * paragraphs, styles and swatches. Text is laid out by a fixed plain metric: a character is half
+ * the point size wide, a line 1.2 times the point size high.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ID = InDesignServer;
+
+namespace InDesignServerStandIn
+{
+    /// <summary>Character and paragraph attributes of a run of text.</summary>
+    internal class Format
+    {
+        public string ParagraphStyle = "[Basic Paragraph]";
+        public string CharacterStyle = "[None]";
+        public string FontStyle = "Regular";
+        public bool Underline;
+        public ID.idPosition Position = ID.idPosition.idNormal;
+        public double Skew;
+        public double StrokeWeight;
+        public bool OverprintStroke;
+
+        public Format Clone() => (Format)MemberwiseClone();
+    }
+
+    internal class Run
+    {
+        public string Text;
+        public Format Format;
+    }
+
+    public class Story : ID.Story, INamed
+    {
+        internal readonly List<Run> Runs = new List<Run>();
+        internal readonly List<TextFrame> Frames = new List<TextFrame>();
+        internal List<PageItem> Anchored = new List<PageItem>();
+        internal Format Current = new Format();
+        internal Document Document;
+
+        public Story(Document document)
+        {
+            Document = document;
+            Id = document.NextId();
+            document.StoryList.Add(this);
+        }
+
+        public int Id { get; internal set; }
+        public string Name => "Story " + Id;
+        public string Label { get; set; } = "";
+        public ID.idStoryTypes StoryType { get; internal set; } = ID.idStoryTypes.idRegularStory;
+        public dynamic Parent => Document;
+
+        public dynamic Contents
+        {
+            get => string.Concat(Runs.Select(r => r.Text));
+            set
+            {
+                Runs.Clear();
+                Append(Convert.ToString(value));
+            }
+        }
+
+        public dynamic TextContainers => new Objects(Frames);
+        public ID.InsertionPoints InsertionPoints => new InsertionPoints(this);
+        public Collection<Paragraph> Paragraphs => new Collection<Paragraph>(() => ParagraphList());
+        public ID.Texts Texts => new Texts(this);
+
+        /// <summary>Appends text with the current attributes; a paragraph return ends a run.</summary>
+        internal void Append(string text)
+        {
+            foreach (var part in System.Text.RegularExpressions.Regex.Split(text, "(?<=\r)"))
+                if (part.Length > 0)
+                    Runs.Add(new Run { Text = part, Format = Current.Clone() });
+        }
+
+        /// <summary>Replaces the text between two offsets, in the format of the text it starts in.</summary>
+        internal void Replace(int start, int end, string text)
+        {
+            var before = new List<Run>();
+            var after = new List<Run>();
+            Format format = null;
+            int position = 0;
+            foreach (var run in Runs)
+            {
+                int runEnd = position + run.Text.Length;
+                if (position < start)
+                    before.Add(new Run { Text = run.Text.Substring(0, Math.Min(run.Text.Length, start - position)), Format = run.Format });
+                if (runEnd > end)
+                    after.Add(new Run { Text = run.Text.Substring(Math.Max(0, end - position)), Format = run.Format });
+                if (format == null && runEnd > start)
+                    format = run.Format;
+                position = runEnd;
+            }
+            var current = Current;
+            Current = format ?? Runs.LastOrDefault()?.Format ?? Current;
+            Runs.Clear();
+            Runs.AddRange(before);
+            Append(text);
+            Current = current;
+            Runs.AddRange(after);
+        }
+
+        internal List<Paragraph> ParagraphList()
+        {
+            var paragraphs = new List<Paragraph>();
+            Paragraph paragraph = null;
+            int start = 0;
+            foreach (var run in Runs)
+            {
+                paragraph ??= new Paragraph(this, paragraphs.Count, run.Format.ParagraphStyle) { Start = start };
+                start += run.Text.Length;
+                paragraph.Text += run.Text;
+                if (run.Text.EndsWith("\r"))
+                {
+                    paragraphs.Add(paragraph);
+                    paragraph = null;
+                }
+            }
+            if (paragraph != null || paragraphs.Count == 0)
+                paragraphs.Add(paragraph ?? new Paragraph(this, paragraphs.Count, Current.ParagraphStyle) { Start = start });
+            return paragraphs;
+        }
+
+        /// <summary>The last paragraph's runs take the style.</summary>
+        internal void StyleLastParagraph(string style)
+        {
+            Current.ParagraphStyle = style;
+            for (int i = Runs.Count - 1; i >= 0 && !Runs[i].Text.EndsWith("\r"); i--)
+                Runs[i].Format.ParagraphStyle = style;
+        }
+
+        internal double PointSize(string paragraphStyle)
+        {
+            return Document.ParagraphStyleList.FirstOrDefault(s => s.Name == paragraphStyle)?.PointSize ?? 12;
+        }
+
+        /// <summary>Lays the paragraphs out in the frames: the frame of each, or null when overset.</summary>
+        internal List<TextFrame> Layout()
+        {
+            var placed = new List<TextFrame>();
+            int frame = 0;
+            double used = 0;
+            foreach (var paragraph in ParagraphList())
+            {
+                double size = PointSize(paragraph.Style);
+                while (frame < Frames.Count)
+                {
+                    double height = Frames[frame].TextHeight(paragraph.Text, size);
+                    if (used + height <= Frames[frame].InnerHeight + 0.001 || (used == 0 && paragraph.Text.Length == 0))
+                    {
+                        used += height;
+                        break;
+                    }
+                    frame++;
+                    used = 0;
+                }
+                placed.Add(frame < Frames.Count ? Frames[frame] : null);
+            }
+            return placed;
+        }
+
+        internal bool Overset => Contents.Length > 0 && Layout().Contains(null);
+
+        /// <summary>The height that the story's text needs in one frame.</summary>
+        internal double NeededHeight(TextFrame frame)
+        {
+            return ParagraphList().Sum(p => frame.TextHeight(p.Text, PointSize(p.Style)));
+        }
+    }
+
+    public class Stories : Collection<Story>, ID.Stories
+    {
+        public Stories(List<Story> stories) : base(stories)
+        {
+        }
+    }
+
+    public class Paragraph : ID.Paragraph
+    {
+        private readonly Story _story;
+        private readonly int _index;
+        internal string Text = "";
+        internal string Style;
+        internal int Start;
+
+        internal Paragraph(Story story, int index, string style)
+        {
+            _story = story;
+            _index = index;
+            Style = style;
+        }
+
+        public string Contents => Text.TrimEnd('\r');
+        public Style AppliedParagraphStyle => _story.Document.ParagraphStyleList.FirstOrDefault(s => s.Name == Style);
+        public dynamic Parent => _story;
+
+        public dynamic ParentTextFrames
+        {
+            get
+            {
+                var frame = _story.Layout()[_index];
+                return new Objects(frame == null ? new object[0] : new object[] { frame });
+            }
+        }
+    }
+
+    /// <summary>The insertion point at the end of a story: what is written there is appended.</summary>
+    public class InsertionPoint : ID.InsertionPoint, ID.Text
+    {
+        internal readonly Story Story;
+        private readonly int _offset;
+
+        /// <summary>The insertion point at an offset of the story, or at its end (-1).</summary>
+        public InsertionPoint(Story story, int offset = -1)
+        {
+            Story = story;
+            _offset = offset;
+        }
+
+        internal int Offset => _offset < 0 ? Story.Contents.Length : _offset;
+        public dynamic Paragraphs => new Collection<Paragraph>(() => Story.ParagraphList().Where(p => p.Start <= Offset).TakeLast(1).ToList());
+        ID.Tables ID.InsertionPoint.Tables => throw new NotImplementedException("Tables are not in the stand-in yet");
+
+        internal Document Document => Story.Document;
+        public ID.Story ParentStory => Story;
+        public dynamic Parent => Story;
+        public dynamic ParentTextFrames => new Objects(Story.Frames.Take(1));
+        public string FontStyle { get => Story.Current.FontStyle; set => Story.Current.FontStyle = value; }
+        public ID.idPosition Position { get => Story.Current.Position; set => Story.Current.Position = value; }
+        public bool Underline { get => Story.Current.Underline; set => Story.Current.Underline = value; }
+        public double Skew { get => Story.Current.Skew; set => Story.Current.Skew = value; }
+        public dynamic StrokeWeight { get => Story.Current.StrokeWeight; set => Story.Current.StrokeWeight = Convert.ToDouble(value); }
+        public bool OverprintStroke { get => Story.Current.OverprintStroke; set => Story.Current.OverprintStroke = value; }
+        public dynamic Baseline => Story.Frames.Count == 0 ? 0d : Story.Frames[0].Bounds[0] + Story.NeededHeight(Story.Frames[0]);
+        public dynamic HorizontalOffset => Story.Frames.Count == 0 ? 0d : Story.Frames[0].Bounds[1];
+
+        /// <summary>Appends text, or a special character given by its enumeration.</summary>
+        public dynamic Contents
+        {
+            get => "";
+            set
+            {
+                string text = value is ID.idSpecialCharacters special ? SpecialCharacter(special) : Convert.ToString(value);
+                if (_offset < 0)
+                    Story.Append(text);
+                else
+                    Story.Replace(_offset, _offset, text);
+            }
+        }
+
+        private static string SpecialCharacter(ID.idSpecialCharacters character)
+        {
+            switch (character)
+            {
+                case ID.idSpecialCharacters.idEmDash: return "\u2014";
+                case ID.idSpecialCharacters.idEnDash: return "\u2013";
+                case ID.idSpecialCharacters.idEnSpace: return "\u2002";
+                case ID.idSpecialCharacters.idEmSpace: return "\u2003";
+                case ID.idSpecialCharacters.idNonbreakingSpace: return "\u00A0";
+                case ID.idSpecialCharacters.idForcedLineBreak: return "\u2028";
+                case ID.idSpecialCharacters.idBulletCharacter: return "\u2022";
+                case ID.idSpecialCharacters.idCopyrightSymbol: return "\u00A9";
+                case ID.idSpecialCharacters.idRegisteredTrademark: return "\u00AE";
+                case ID.idSpecialCharacters.idTrademarkSymbol: return "\u2122";
+                case ID.idSpecialCharacters.idEllipsisCharacter: return "\u2026";
+                case ID.idSpecialCharacters.idDegreeSymbol: return "\u00B0";
+                case ID.idSpecialCharacters.idThinSpace: return "\u2009";
+                case ID.idSpecialCharacters.idHairSpace: return "\u200A";
+                case ID.idSpecialCharacters.idDoubleLeftQuote: return "\u201C";
+                case ID.idSpecialCharacters.idDoubleRightQuote: return "\u201D";
+                case ID.idSpecialCharacters.idSingleLeftQuote: return "\u2018";
+                case ID.idSpecialCharacters.idSingleRightQuote: return "\u2019";
+                case ID.idSpecialCharacters.idSectionSymbol: return "\u00A7";
+                case ID.idSpecialCharacters.idParagraphSymbol: return "\u00B6";
+                default: return "\uFFFC";
+            }
+        }
+
+        public ID.TextColumns TextColumns => new TextColumns(Story.Frames.FirstOrDefault());
+        public ID.Rectangles Rectangles => new Rectangles(this);
+        public ID.TextFrames TextFrames => new TextFrames(this);
+
+        public void ClearOverrides(ID.idOverrideType OverridesToClear = ID.idOverrideType.idAll)
+        {
+            Story.Current = new Format { ParagraphStyle = Story.Current.ParagraphStyle, CharacterStyle = Story.Current.CharacterStyle };
+        }
+
+        public void ApplyParagraphStyle(ID.ParagraphStyle Using, bool ClearingOverrides = true)
+        {
+            Story.StyleLastParagraph(Using.Name);
+        }
+
+        public void ApplyCharacterStyle(ID.CharacterStyle Using)
+        {
+            Story.Current.CharacterStyle = Using.Name;
+        }
+    }
+
+    /// <summary>The insertion points of a story: one before each character, and one at the end.</summary>
+    public class InsertionPoints : Collection<InsertionPoint>, ID.InsertionPoints
+    {
+        public InsertionPoints(Story story) : base(() => Enumerable.Range(0, ((string)story.Contents).Length)
+            .Select(i => new InsertionPoint(story, i)).Append(new InsertionPoint(story)).ToList())
+        {
+        }
+    }
+
+    /// <summary>A range of a story's text, or the whole of it.</summary>
+    public class Text : ID.Text
+    {
+        internal readonly Story Story;
+        private int _start, _end;
+
+        public Text(Story story, int start = 0, int end = -1)
+        {
+            Story = story;
+            _start = start;
+            _end = end;
+        }
+
+        private int End => _end < 0 ? Story.Contents.Length : _end;
+        internal int Start => _start;
+        internal int EndOffset => End;
+
+        public dynamic Contents
+        {
+            get => ((string)Story.Contents).Substring(_start, End - _start);
+            set
+            {
+                string text = Convert.ToString(value);
+                Story.Replace(_start, End, text);
+                if (_end >= 0)
+                    _end = _start + text.Length;
+            }
+        }
+        public dynamic Paragraphs => Story.Paragraphs;
+        public dynamic ParentTextFrames => new Objects(Story.Frames.Take(1));
+        public ID.InsertionPoints InsertionPoints => Story.InsertionPoints;
+    }
+
+    public class Texts : Collection<Text>, ID.Texts
+    {
+        private readonly Story _story;
+
+        public Texts(Story story) : base(new List<Text> { new Text(story) })
+        {
+            _story = story;
+        }
+
+        /// <summary>The text between two insertion points.</summary>
+        public Text ItemByRange(object From, object To)
+        {
+            return new Text(_story, ((InsertionPoint)From).Offset, ((InsertionPoint)To).Offset);
+        }
+    }
+
+    public class TextFrame : PageItem, ID.TextFrame
+    {
+        internal Story Story;
+
+        public TextFrame(Document document, object parent) : base(document, parent)
+        {
+            Story = new Story(document);
+            Story.Frames.Add(this);
+        }
+
+        public override ID.idContentType ContentType => ID.idContentType.idTextType;
+        ID.Page ID.TextFrame.ParentPage => ParentPage;
+        public TextFramePreference TextFramePreferences { get; private set; } = new TextFramePreference();
+        ID.TextFramePreference ID.TextFrame.TextFramePreferences => TextFramePreferences;
+        public ID.Story ParentStory => Story;
+        public dynamic Contents { get => Story.Contents; set => Story.Contents = value; }
+        public ID.InsertionPoints InsertionPoints => Story.InsertionPoints;
+        public dynamic Paragraphs => Story.Paragraphs;
+        public ID.Texts Texts => new Texts(Story);
+        public ID.TextColumns TextColumns => new TextColumns(this);
+        public ID.Objects AllGraphics => new Objects(Story.Anchored.SelectMany(i => i.SelfAndDescendants()).OfType<Image>());
+
+        /// <summary>The frame overflows when it is the story's last frame and text is left over.</summary>
+        public bool Overflows => Story.Frames.LastOrDefault() == this && Story.Overset;
+
+        public dynamic PreviousTextFrame
+        {
+            get { int i = Story.Frames.IndexOf(this); return i > 0 ? Story.Frames[i - 1] : null; }
+            set { ((TextFrame)value).NextTextFrame = this; }
+        }
+
+        /// <summary>Threads a frame after this one: its story's text is appended to this story.</summary>
+        public dynamic NextTextFrame
+        {
+            get { int i = Story.Frames.IndexOf(this); return i < Story.Frames.Count - 1 ? Story.Frames[i + 1] : null; }
+            set
+            {
+                var next = (TextFrame)value;
+                if (next == null || next.Story == Story)
+                    return;
+                var old = next.Story;
+                Story.Runs.AddRange(old.Runs);
+                Story.Frames.Insert(Story.Frames.IndexOf(this) + 1, next);
+                old.Frames.Remove(next);
+                if (old.Frames.Count == 0)
+                    Document.StoryList.Remove(old);
+                next.Story = Story;
+            }
+        }
+
+        internal double Inset(int side)
+        {
+            var inset = TextFramePreferences.InsetSpacing;
+            return inset is System.Collections.IEnumerable values && !(inset is string) ? Geometry.ToDoubles(values)[side] : Convert.ToDouble(inset);
+        }
+
+        internal double InnerHeight => Bounds[2] - Bounds[0] - Inset(0) - Inset(2);
+
+        internal double ColumnWidth
+        {
+            get
+            {
+                int columns = Math.Max(1, TextFramePreferences.TextColumnCount);
+                double gutter = Convert.ToDouble(TextFramePreferences.TextColumnGutter);
+                return (Bounds[3] - Bounds[1] - Inset(1) - Inset(3) - gutter * (columns - 1)) / columns;
+            }
+        }
+
+        /// <summary>The height of a paragraph in this frame, by the plain metric, columns side by side.</summary>
+        internal double TextHeight(string text, double pointSize)
+        {
+            int perLine = Math.Max(1, (int)Math.Floor(ColumnWidth / (pointSize / 2)));
+            int lines = text.TrimEnd('\r').Split('\u2028', '\n').Sum(l => Math.Max(1, (int)Math.Ceiling(l.Length / (double)perLine)));
+            return lines * pointSize * 1.2 / Math.Max(1, TextFramePreferences.TextColumnCount);
+        }
+
+        /// <summary>Fits the frame to its text (height), or does nothing for other options.</summary>
+        public void Fit(ID.idFitOptions Given)
+        {
+            if (Given == ID.idFitOptions.idFrameToContent && Story.Frames.Count == 1)
+                Bounds = new[] { Bounds[0], Bounds[1], Bounds[0] + Story.NeededHeight(this) + Inset(0) + Inset(2), Bounds[3] };
+        }
+
+        public override void Delete()
+        {
+            base.Delete();
+            Story.Frames.Remove(this);
+            if (Story.Frames.Count == 0)
+                Document.StoryList.Remove(Story);
+        }
+
+        internal override IEnumerable<PageItem> Children => Story.Frames.FirstOrDefault() == this ? Story.Anchored : Enumerable.Empty<PageItem>();
+
+        internal override PageItem Clone(Document document, object parent)
+        {
+            var copy = (TextFrame)base.Clone(document, parent);
+            copy.TextFramePreferences = TextFramePreferences.Clone();
+            copy.Story = new Story(document) { Label = Story.Label, StoryType = Story.StoryType };
+            copy.Story.Frames.Add(copy);
+            copy.Story.Runs.AddRange(Story.Runs.Select(r => new Run { Text = r.Text, Format = r.Format.Clone() }));
+            copy.Story.Anchored = Story.Anchored.Select(i => i.Clone(document, copy.Story)).ToList();
+            return copy;
+        }
+    }
+
+    public class TextFramePreference : ID.TextFramePreference
+    {
+        public int TextColumnCount { get; set; } = 1;
+        public dynamic TextColumnFixedWidth { get; set; } = 0d;
+        public dynamic TextColumnGutter { get; set; } = 12d;
+        public dynamic InsetSpacing { get; set; } = new object[] { 0d, 0d, 0d, 0d };
+
+        internal TextFramePreference Clone() => (TextFramePreference)MemberwiseClone();
+    }
+
+    public class TextFrames : Collection<PageItem>, ID.TextFrames
+    {
+        private readonly object _owner;
+
+        /// <summary>The text frames of a page, or those anchored in a story at an insertion point.</summary>
+        public TextFrames(object owner) : base(() => Rectangles.Owned(owner).OfType<TextFrame>().Cast<PageItem>().ToList())
+        {
+            _owner = owner;
+        }
+
+        public ID.TextFrame Add(object Layer = null, ID.idLocationOptions At = ID.idLocationOptions.idUnknown, object Reference = null)
+        {
+            var frame = _owner is Page page ? new TextFrame(page.Document, page) : new TextFrame(((InsertionPoint)_owner).Document, ((InsertionPoint)_owner).Story);
+            Rectangles.Owned(_owner).Add(frame);
+            return frame;
+        }
+    }
+
+    /// <summary>The columns of a text frame: their left edge.</summary>
+    public class TextColumn : ID.TextColumn
+    {
+        public dynamic HorizontalOffset { get; internal set; }
+    }
+
+    public class TextColumns : Collection<TextColumn>, ID.TextColumns
+    {
+        public TextColumns(TextFrame frame) : base(() => frame == null ? new List<TextColumn>() : Enumerable.Range(0, Math.Max(1, frame.TextFramePreferences.TextColumnCount))
+            .Select(i => new TextColumn { HorizontalOffset = frame.Bounds[1] + frame.Inset(1) + i * (frame.ColumnWidth + Convert.ToDouble(frame.TextFramePreferences.TextColumnGutter)) }).ToList())
+        {
+        }
+    }
+
+    /// <summary>A named style, swatch or stroke style; paragraph styles have a point size.</summary>
+    public class Style : ID.ParagraphStyle, ID.CharacterStyle, ID.StrokeStyle, INamed
+    {
+        public Style(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; set; }
+        public double PointSize { get; set; } = 12;
+
+        internal static void Merge(List<Style> target, List<Style> source, bool overwrite)
+        {
+            foreach (var style in source)
+            {
+                int index = target.FindIndex(s => s.Name == style.Name);
+                if (index < 0)
+                    target.Add(new Style(style.Name) { PointSize = style.PointSize });
+                else if (overwrite)
+                    target[index].PointSize = style.PointSize;
+            }
+        }
+    }
+
+    /// <summary>A group of paragraph or character styles, which may hold groups.</summary>
+    public class StyleGroup : ID.ParagraphStyleGroup, ID.CharacterStyleGroup, INamed
+    {
+        internal readonly List<Style> StyleList = new List<Style>();
+        internal readonly List<StyleGroup> GroupList = new List<StyleGroup>();
+
+        public StyleGroup(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; set; }
+        public Styles ParagraphStyles => new Styles(StyleList);
+        public Styles CharacterStyles => new Styles(StyleList);
+        public Collection<StyleGroup> ParagraphStyleGroups => new Collection<StyleGroup>(GroupList);
+        public Collection<StyleGroup> CharacterStyleGroups => new Collection<StyleGroup>(GroupList);
+    }
+
+    public class Styles : Collection<Style>, ID.ParagraphStyles, ID.CharacterStyles, ID.StrokeStyles, ID.Swatches
+    {
+        public Styles(List<Style> styles) : base(styles)
+        {
+        }
+    }
+}
