@@ -12,6 +12,6 @@ namespace InDesignServer
   {
     [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668441452)]
     [return: MarshalAs(UnmanagedType.Interface)]
-    Group Add([MarshalAs(UnmanagedType.Interface), In] Objects GroupItems, [In, MarshalAs(UnmanagedType.Struct), Optional] object Layer, [In, DefaultParameterValue(idLocationOptions.idUnknown), Optional] idLocationOptions At, [MarshalAs(UnmanagedType.Struct), Optional, In] object Reference);
+    Group Add([MarshalAs(UnmanagedType.Struct), In] object GroupItems, [In, MarshalAs(UnmanagedType.Struct), Optional] object Layer, [In, DefaultParameterValue(idLocationOptions.idUnknown), Optional] idLocationOptions At, [MarshalAs(UnmanagedType.Struct), Optional, In] object Reference);
   }
 }

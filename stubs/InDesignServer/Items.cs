@@ -397,8 +397,6 @@ namespace InDesignServerStandIn
             return group;
         }
 
-        ID.Group ID.Groups.Add(ID.Objects GroupItems, object Layer, ID.idLocationOptions At, object Reference) => Add((object)GroupItems, Layer, At, Reference);
-
         public IEnumerator GetEnumerator() => _document.AllPageItems.Cast<object>().OfType<Group>().GetEnumerator();
     }
 
