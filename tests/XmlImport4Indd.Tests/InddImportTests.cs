@@ -110,6 +110,103 @@ namespace XmlImport4Indd.Tests
             Assert.Equal(4, page.DocumentPreferences.StartPageNumber);
         }
 
+        /// <summary>Places the article snippet on a template's page and returns its bounds.</summary>
+        private double[] PlaceArticle(string page, string content, InddImport.idMagnet magnet = InddImport.idMagnet.idAutoMagnet, bool useMargin = false)
+        {
+            _workspace.Write("template.indt", "<document width='600' height='800'><spread>" + page + "</spread></document>");
+            string xml = _workspace.Write("place.xml", $"<pages gabarit='template.indt' output='placed.indd'><page><content filePath='article.idms' {content}/></page></pages>");
+            _import.ImportSnippetsFromFile(xml, magnet, useMargin);
+            return Bounds((PageItem)((Page)_workspace.Open("placed.indd").Pages[1]).PageItems[1]);
+        }
+
+        [Theory]
+        [InlineData(InddImport.idMagnet.idAutoMagnet, 1, 190)]
+        [InlineData(InddImport.idMagnet.idForceMagnet, 1, 40)]
+        [InlineData(InddImport.idMagnet.idAutoMagnet, 3, 220)]
+        [InlineData(InddImport.idMagnet.idNoMagnet, 3, 190)]
+        public void ContentsSnapToTheNearestColumnByTheMagnetRule(InddImport.idMagnet magnet, int columns, double left)
+        {
+            // columns 160 wide with a gutter of 20 start at 40, 220 and 400
+            var bounds = PlaceArticle($"<page><margins top='50' left='40' bottom='50' right='40' columns='{columns}' gutter='20'/></page>", "left='150pt' top='0'", magnet);
+            Assert.Equal(left, bounds[1], 3);
+        }
+
+        [Theory]
+        [InlineData("20mm", 50 + 20 * 2.83464566929)]
+        [InlineData("1in", 122)]
+        [InlineData("30pt", 80)]
+        [InlineData("30px", 80)]
+        [InlineData("10%", 120)]
+        public void PositionsAreConvertedFromTheirUnitUnderTheMargin(string top, double expected)
+        {
+            var bounds = PlaceArticle("<page><margins top='50' left='40' bottom='50' right='40'/></page>", $"left='0' top='{top}'");
+            Assert.Equal(expected, bounds[0], 3);
+        }
+
+        [Fact]
+        public void GuidesNearestTheEdgesGiveTheMarginsOverTheMarginPreferences()
+        {
+            var bounds = PlaceArticle("<page><margins top='50' left='40' bottom='50' right='40'/>"
+                + "<guide orientation='horizontal' location='90'/><guide orientation='horizontal' location='70'/><guide orientation='vertical' location='30'/></page>",
+                "left='0' top='0'");
+            Assert.Equal(new double[] { 70, 30 }, bounds.Take(2));
+            // positions relative to the page when the margins are not used
+            bounds = PlaceArticle("<page><margins top='50' left='40' bottom='50' right='40'/></page>", "left='0' top='10%'", InddImport.idMagnet.idNoMagnet, true);
+            Assert.Equal(new double[] { 80, 0 }, bounds.Take(2));
+        }
+
+        [Fact]
+        public void AMissingContentFileStopsTheComposition()
+        {
+            string xml = _workspace.Write("pages.xml", "<pages gabarit='gabarit.indt' output='out.indd'><page><content filePath='none.idms'/></page></pages>");
+            var error = Assert.Throws<Exception>(() => _import.ImportSnippetsFromFile(xml));
+            Assert.Equal($"The file {_workspace.Path("none.idms")} does not exist", error.Message);
+            Assert.False(File.Exists(_workspace.Path("out.indd")));
+        }
+
+        [Fact]
+        public void AReferentGivesTheTemplateAndItsStyles()
+        {
+            _workspace.Write("referent.indd", "<document width='300' height='400'><paragraphStyle name='Lead' pointSize='14'/><swatch name='Red'/></document>");
+            string xml = _workspace.Write("pages.xml", "<pages referent='referent.indd' gabarit='gabarit.indt' output='out.indd'><page/></pages>");
+
+            _import.ImportSnippetsFromFile(xml);
+
+            var document = _workspace.Open("out.indd");
+            Assert.Equal(300d, document.DocumentPreferences.PageWidth);
+            Assert.Equal("Lead", ((Style)document.ParagraphStyles["Lead"]).Name);
+            Assert.Equal("Red", ((Style)document.Swatches["Red"]).Name);
+        }
+
+        [Fact]
+        public void ApplyingMastersTakesTheTargetsMasterOfTheSameName()
+        {
+            _workspace.Write("p1.indd", "<document><master prefix='A' baseName='Page'><page/></master><spread><page appliedMaster='A-Page'><rectangle bounds='1 2 3 4'/></page></spread></document>");
+            string xml = _workspace.Write("edition.xml", "<pages referent='gabarit.indt' output='edition.indd'><page pageNumber='1' filePath='p1.indd'/></pages>");
+            _workspace.Write("gabarit.indt", "<document><master prefix='A' baseName='Page'><page/></master><master prefix='B' baseName='Other'><page/></master>"
+                + "<spread><page appliedMaster='B-Other'/></spread></document>");
+
+            _import.ImportInddFromFile(xml, InddImport.idMaster.idApplyMaster);
+
+            var edition = _workspace.Open("edition.indd");
+            Assert.Equal("A-Page", ((MasterSpread)((Page)edition.Pages[1]).AppliedMaster).Name);
+            Assert.Equal(2, edition.MasterSpreads.Count);
+        }
+
+        [Fact]
+        public void ImportingAnExternalDocumentAtALeftKeepsItsTop()
+        {
+            _workspace.Write("p1.indd", "<document><spread><page><rectangle bounds='100 50 200 250'/></page></spread></document>");
+            var target = _import.LoadDocument(_workspace.Path("gabarit.indt"));
+
+            _import.ImportExternalIndd(target, _workspace.Path("p1.indd"), left: 10);
+            _import.ImportExternalIndd(target, _workspace.Path("p1.indd"), top: 20);
+
+            var items = ((Page)target.Pages[1]).PageItems.Cast<PageItem>().ToList();
+            Assert.Equal(new double[] { 100, 10, 200, 210 }, Bounds(items[0]));
+            Assert.Equal(new double[] { 20, 50, 120, 250 }, Bounds(items[1]));
+        }
+
         private class Tolerance : System.Collections.Generic.IEqualityComparer<double>
         {
             public bool Equals(double x, double y) => Math.Abs(x - y) < 0.001;
