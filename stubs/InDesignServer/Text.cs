@@ -193,7 +193,7 @@ namespace InDesignServerStandIn
         }
 
         public string Contents => Text.TrimEnd('\r');
-        public Style AppliedParagraphStyle => _story.Document.ParagraphStyleList.FirstOrDefault(s => s.Name == Style);
+        public string AppliedParagraphStyle => Style;
         public dynamic Parent => _story;
 
         public dynamic ParentTextFrames

@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Linq;
+using InDesignServerStandIn;
+using Xunit;
+
+namespace XmlImport4Indd.Tests
+{
+    public class ImportXmlTests : IDisposable
+    {
+        private readonly Workspace _workspace = new Workspace();
+
+        public ImportXmlTests()
+        {
+            // A template with a tagged title story, a bloc story and a tagged picture frame
+            _workspace.Write("template.indt", "<document width='600' height='800'>"
+                + "<paragraphStyle name='Title' pointSize='20'/><paragraphStyleGroup name='Group'><paragraphStyle name='Body'/></paragraphStyleGroup>"
+                + "<characterStyle name='Strong'/><story id='10'/><story id='20'/>"
+                + "<spread><page><textframe id='11' bounds='50 40 150 560' story='10'/><textframe id='21' bounds='200 40 400 560' story='20'/>"
+                + "<rectangle id='30' bounds='450 40 650 300'/></page></spread>"
+                + "<xml><element tag='Title' story='10'/><element tag='Photo' item='30'/></xml></document>");
+            _workspace.Picture("photo.png", 260, 200);
+        }
+
+        public void Dispose() => _workspace.Dispose();
+
+        private Indd Import(string definition, string header = "")
+        {
+            string xml = _workspace.Write("article.xml", "<document><header><template>template.indt</template><export>out/article.indd</export>"
+                + header + "</header><definition>" + definition + "</definition></document>");
+            var indd = new Indd(xml, _workspace.Configuration) { TemplateFileName = _workspace.Folder, ExportFileName = _workspace.Folder, ReservePath = _workspace.Folder };
+            indd.ImportXml();
+            return indd;
+        }
+
+        private static string Text(Document document, int story) => (string)((Story)document.Stories.Cast<Story>().First(s => s.Id == story)).Contents;
+
+        [Fact]
+        public void ImportXmlFillsTheTemplateAndSavesItToTheExportFile()
+        {
+            var indd = Import("<Title><p style='Title'><chars>Big news</chars></p></Title>"
+                + "<bloc id='20'><p style='Body'><chars style='Strong'>Hello <b>bold</b></chars></p><p><chars>Second</chars></p></bloc>"
+                + "<Photo source='photo.png'/>"
+                + "<textframe top='700' left='40'><p><chars>Caption</chars></p></textframe>", "<articleid>42</articleid>");
+            Assert.Equal(520, indd.ArticleWidth, 3);
+            indd.CloseTemplate(true);
+
+            var document = _workspace.Open("out/article.indd");
+            Assert.Equal("Big news", Text(document, 10));
+            Assert.Equal("Hello bold\rSecond", Text(document, 20));
+            var paragraphs = ((Story)document.Stories.Cast<Story>().First(s => s.Id == 20)).Paragraphs.Cast<Paragraph>();
+            Assert.Equal(new[] { "Body", "[Basic Paragraph]" }, paragraphs.Select(p => p.AppliedParagraphStyle));
+            var photo = (Rectangle)document.AllPageItems.Cast<PageItem>().First(i => i.Id == 30);
+            Assert.EndsWith("photo.png", (string)((Image)photo.AllGraphics[1]).ItemLink.FilePath);
+            Assert.Equal("mld#{\"ArticleType\":\"art\",\"ArticleId\":\"42\",\"Source\":null,\"PageId\":null,\"PageName\":null,\"BlocType\":\"image\",\"AttachToImage\":null}", photo.Label);
+            var caption = document.AllPageItems.Cast<PageItem>().OfType<TextFrame>().Single(f => (string)f.Contents == "Caption");
+            Assert.Equal(new object[] { 700d, 40d }, ((object[])caption.GeometricBounds).Take(2));
+        }
+
+        [Fact]
+        public void LoadingAMissingTemplateThrowsTheLibrarysError()
+        {
+            var indd = new Indd(_workspace.Path("article.xml"), _workspace.Configuration);
+            var error = Assert.Throws<Exception>(() => indd.LoadTemplate(_workspace.Path("none.indt")));
+            Assert.Equal($"The template File {_workspace.Path("none.indt")} does not exist", error.Message);
+        }
+    }
+}
