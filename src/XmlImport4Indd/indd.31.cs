@@ -127,7 +127,7 @@ namespace XmlImport4Indd
         public void ImportXmlToLibrary(string libraryFileName = null, string assetLabel = null, string assetName = null)
         {
             ImportXml(XmlFileName);
-            StoreFirstSpreadToLibrary(libraryFileName, assetLabel, assetName);
+            StoreFirstSpreadToLibrary(libraryFileName, assetName, assetLabel);
         }
 
         /// <summary>

@@ -146,6 +146,8 @@ namespace InDesignServerStandIn
                 group.Items.Remove(this);
             else if (Parent is Story story)
                 story.Anchored.Remove(this);
+            else if (Parent is GraphicFrame frame && frame.Graphic == this)
+                frame.Graphic = null;
         }
 
         public virtual void Delete()

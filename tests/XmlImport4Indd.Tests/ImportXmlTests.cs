@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using InDesignServerStandIn;
 using Xunit;
 
@@ -26,10 +27,17 @@ namespace XmlImport4Indd.Tests
 
         private Indd Import(string definition, string header = "")
         {
+            var indd = Article(definition, header);
+            indd.ImportXml();
+            return indd;
+        }
+
+        private Indd Article(string definition, string header)
+        {
             string xml = _workspace.Write("article.xml", "<document><header><template>template.indt</template><export>out/article.indd</export>"
                 + header + "</header><definition>" + definition + "</definition></document>");
-            var indd = new Indd(xml, _workspace.Configuration) { TemplateFileName = _workspace.Folder, ExportFileName = _workspace.Folder, ReservePath = _workspace.Folder };
-            indd.ImportXml();
+            var indd = new Indd(xml, _workspace.Configuration) { TemplateFileName = _workspace.Folder, ExportFileName = _workspace.Folder, ReservePath = _workspace.Folder,
+                LibraryFileName = _workspace.Folder, SnippetFileName = _workspace.Folder };
             return indd;
         }
 
@@ -55,6 +63,38 @@ namespace XmlImport4Indd.Tests
             Assert.Equal("mld#{\"ArticleType\":\"art\",\"ArticleId\":\"42\",\"Source\":null,\"PageId\":null,\"PageName\":null,\"BlocType\":\"image\",\"AttachToImage\":null}", photo.Label);
             var caption = document.AllPageItems.Cast<PageItem>().OfType<TextFrame>().Single(f => (string)f.Contents == "Caption");
             Assert.Equal(new object[] { 700d, 40d }, ((object[])caption.GeometricBounds).Take(2));
+        }
+
+        private const string Story = "<Title><p style='Title'><chars>Big news</chars></p></Title><Photo source='photo.png'/>";
+
+        [Fact]
+        public void ImportXmlToLibraryStoresTheFirstSpreadAsANamedAsset()
+        {
+            Article("", "<library>articles.indl</library>").ImportXmlToLibrary(assetName: "Article", assetLabel: "first");
+            Article(Story, "<library>articles.indl</library>").ImportXmlToLibrary(assetName: "Article", assetLabel: "second");
+
+            var asset = XElement.Load(_workspace.Path("articles.indl")).Elements("asset").Single();
+            Assert.Equal(("Article", "second"), ((string)asset.Attribute("name"), (string)asset.Attribute("label")));
+            Assert.Equal(3, asset.Descendants("spread").Elements("page").Elements().Count(e => e.Name != "margins"));
+        }
+
+        [Fact]
+        public void ImportXmlToSnippetExportsTheFirstSpreadThatPagesCanPlaceAgain()
+        {
+            Article(Story, "<snippet>out/article.idms</snippet>").ImportXmlToSnippet();
+
+            // the picture is relinked beside the snippet
+            Assert.True(File.Exists(_workspace.Path("out/photo.png")));
+            string xml = _workspace.Write("pages.xml", "<pages gabarit='template.indt' output='page.indd'><page><content filePath='out/article.idms' left='0' top='0'/></page></pages>");
+            new InddImport(_workspace.Configuration) { GabaritsPath = _workspace.Folder, ArticlesPath = _workspace.Folder, PagesWorkingPath = _workspace.Folder }
+                .ImportSnippetsFromFile(xml, InddImport.idMagnet.idNoMagnet);
+
+            var page = (Page)_workspace.Open("page.indd").Pages[1];
+            var group = (Group)page.PageItems.Cast<PageItem>().Last();
+            Assert.Equal("article", group.Name);
+            var items = group.PageItems.Cast<PageItem>().ToList();
+            Assert.Equal("Big news", ((TextFrame)items[0]).Contents);
+            Assert.Equal(_workspace.Path("out/photo.png"), ((Image)((Rectangle)items[2]).AllGraphics[1]).ItemLink.FilePath);
         }
 
         [Fact]
