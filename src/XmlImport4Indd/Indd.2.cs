@@ -70,7 +70,7 @@ namespace XmlImport4Indd
 
             double pageInnerWidth = Document.DocumentPreferences.PageWidth - m[3] - m[1];
             var colWidth = pageInnerWidth / pageColumnCount;
-            ArticleColumn = Convert.ToInt32(ArticleWidth / colWidth);
+            ArticleColumn = Convert.ToInt32(_articleWidth / colWidth);
         }
     }
 }

@@ -76,7 +76,7 @@ namespace InDesignServerStandIn
             root.Add(document.SourceList.Select(s => new XElement("hyperlinkSource", new XAttribute("name", s.Name), new XAttribute("label", s.Label),
                 new XAttribute("story", s.SourceText.Story.Id), new XAttribute("start", s.SourceText.Start), new XAttribute("end", s.SourceText.EndOffset))));
             root.Add(document.DestinationList.Select(d => new XElement("hyperlinkDestination", new XAttribute("name", d.Name), new XAttribute("label", d.Label),
-                new XAttribute("story", d.DestinationText.Story.Id), new XAttribute("offset", d.DestinationText.Offset))));
+                new XAttribute("story", d.DestinationText.Story.Id), new XAttribute("offset", d.DestinationText.Index))));
             return root;
         }
 

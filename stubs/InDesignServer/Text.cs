@@ -219,8 +219,8 @@ namespace InDesignServerStandIn
             _offset = offset;
         }
 
-        internal int Offset => _offset < 0 ? Story.Contents.Length : _offset;
-        public dynamic Paragraphs => new Collection<Paragraph>(() => Story.ParagraphList().Where(p => p.Start <= Offset).TakeLast(1).ToList());
+        public int Index => _offset < 0 ? Story.Contents.Length : _offset;
+        public dynamic Paragraphs => new Collection<Paragraph>(() => Story.ParagraphList().Where(p => p.Start <= Index).TakeLast(1).ToList());
         ID.Tables ID.InsertionPoint.Tables => throw new NotImplementedException("Tables are not in the stand-in yet");
 
         internal Document Document => Story.Document;
@@ -352,7 +352,7 @@ namespace InDesignServerStandIn
         /// <summary>The text between two insertion points.</summary>
         public Text ItemByRange(object From, object To)
         {
-            return new Text(_story, ((InsertionPoint)From).Offset, ((InsertionPoint)To).Offset);
+            return new Text(_story, ((InsertionPoint)From).Index, ((InsertionPoint)To).Index);
         }
     }
 

@@ -97,6 +97,70 @@ namespace XmlImport4Indd.Tests
             Assert.Equal(_workspace.Path("out/photo.png"), ((Image)((Rectangle)items[2]).AllGraphics[1]).ItemLink.FilePath);
         }
 
+        private Document Saved(Indd indd)
+        {
+            indd.CloseTemplate(true);
+            return _workspace.Open("out/article.indd");
+        }
+
+        [Fact]
+        public void FileNamesOfTheHeaderAreUnderTheGivenFolderUnlessAbsolute()
+        {
+            _workspace.Write("elsewhere/template.indt", "<document width='300' height='300'/>");
+            string xml = _workspace.Write("article.xml", $"<document><header><template>{_workspace.Path("elsewhere/template.indt")}</template><export>out/article.indd</export></header><definition/></document>");
+            var indd = new Indd(xml, _workspace.Configuration) { TemplateFileName = _workspace.Folder, ExportFileName = _workspace.Folder };
+            indd.ImportXml();
+            Assert.Equal(_workspace.Path("elsewhere/template.indt"), indd.TemplateFileName);
+            Assert.Equal(_workspace.Path("out/article.indd"), indd.ExportFileName);
+            Assert.Equal(300d, Saved(indd).DocumentPreferences.PageWidth);
+        }
+
+        [Fact]
+        public void TaggedElementsAreFilledOnceAndMissingBlocsAreSkipped()
+        {
+            var document = Saved(Import("<Title><p><chars>One</chars></p></Title><Title><p><chars>Two</chars></p></Title>"
+                + "<bloc id='99'><p><chars>Lost</chars></p></bloc><bloc id='20' options='clearContent'><p><chars>Kept</chars></p></bloc>"));
+            Assert.Equal("One", Text(document, 10));
+            Assert.Equal("Kept", Text(document, 20));
+            Assert.DoesNotContain(document.Stories.Cast<Story>(), s => ((string)s.Contents).Contains("Lost") || ((string)s.Contents).Contains("Two"));
+        }
+
+        [Fact]
+        public void UnknownStylesFallBackToTheFirstStyle()
+        {
+            var document = Saved(Import("<bloc id='20'><p style='Nowhere'><chars style='Nothing'>Text</chars></p><p style='Title'><chars>Title</chars></p></bloc>"));
+            var story = document.Stories.Cast<Story>().First(s => s.Id == 20);
+            Assert.Equal(new[] { "[Basic Paragraph]", "Title" }, story.Paragraphs.Cast<Paragraph>().Select(p => p.AppliedParagraphStyle));
+        }
+
+        [Fact]
+        public void SpecialCharactersAreInsertedByNameOrCode()
+        {
+            var document = Saved(Import("<bloc id='20'><p><chars>A<EmDash/>B<char unicode='00A9'/><Unknown/>C</chars></p></bloc>"));
+            Assert.Equal("A—B<00A9>C", Text(document, 20));
+        }
+
+        [Fact]
+        public void AnAnchorWithTextIsASourceAndAnEmptyOneADestination()
+        {
+            var indd = Import("<bloc id='20'><p><chars>See <anchor name='link' label='l'>page two</anchor> here<anchor name='target'/></chars></p></bloc>");
+            var source = (HyperlinkTextSource)indd.GetAnchorText(indd.Document, "link");
+            Assert.Equal(("page two", "l"), ((string)source.SourceText.Contents, source.Label));
+            var destination = (HyperlinkTextDestination)indd.GetAnchorText(indd.Document, "target");
+            Assert.Equal(17, destination.DestinationText.Index);
+            Assert.Null(indd.GetAnchorText(indd.Document, "none"));
+        }
+
+        [Fact]
+        public void AReserveWithoutItsFileIsDrawnThereAndPlaced()
+        {
+            var document = Saved(Import("<reserve id='5' reference='ad.jpg' name='Ad' left='10' top='20' width='100' height='50'/>"));
+            Assert.True(File.Exists(_workspace.Path("ad.jpg")));
+            var reserve = document.AllPageItems.Cast<PageItem>().OfType<Rectangle>().Single(r => r.Label.Contains("\"res\""));
+            Assert.Equal(new object[] { 20d, 10d, 70d, 110d }, (object[])reserve.GeometricBounds);
+            Assert.Equal(_workspace.Path("ad.jpg"), ((Image)reserve.AllGraphics[1]).ItemLink.FilePath);
+        }
+
         [Fact]
         public void LoadingAMissingTemplateThrowsTheLibrarysError()
         {
