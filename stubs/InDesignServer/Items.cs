@@ -272,6 +272,9 @@ namespace InDesignServerStandIn
         public override ID.idContentType ContentType => ID.idContentType.idGraphicType;
         public Link ItemLink => new Link(this);
 
+        /// <summary>Fits the picture and its frame to each other.</summary>
+        public void Fit(ID.idFitOptions Given) => ((GraphicFrame)Parent).Fit(Given);
+
         /// <summary>The resolution of the picture at its current scale.</summary>
         public dynamic ActualPpi => new object[] { Resolution, Resolution };
 
