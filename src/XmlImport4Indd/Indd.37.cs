@@ -32,7 +32,7 @@ namespace XmlImport4Indd
             }
 
             firstPage = firstElement.ParentPage.Parent;
-            pageOffset = firstPage.Pages.FirstItem().DocumentOffset;
+            pageOffset = firstPage.Pages.FirstItem().DocumentOffset + 1;
             pagePosition = firstElement.GeometricBounds[1];
             pageNumber = pageOffset + Convert.ToInt32(Math.Truncate(pagePosition / PageWidth));
             return pageNumber;

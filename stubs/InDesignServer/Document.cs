@@ -303,10 +303,24 @@ namespace InDesignServerStandIn
 
         internal Document Document => _parent.Parent;
         public dynamic Parent => _parent;
+        public string IDMLComponentName => "Page";
         public MarginPreference MarginPreferences { get; } = new MarginPreference();
         ID.MarginPreference ID.Page.MarginPreferences => MarginPreferences;
         public string Label { get; set; } = "";
-        public dynamic AppliedMaster { get; set; }
+        private object _appliedMaster;
+
+        /// <summary>The master of the page; a master page's is its master spread's.</summary>
+        public dynamic AppliedMaster
+        {
+            get => _parent is MasterSpread master ? master.AppliedMaster : _appliedMaster;
+            set
+            {
+                if (_parent is MasterSpread master)
+                    master.AppliedMaster = value;
+                else
+                    _appliedMaster = value;
+            }
+        }
 
         /// <summary>The index of the page in its spread (0-based).</summary>
         public int Index => _parent.PageList.IndexOf(this);
@@ -322,15 +336,15 @@ namespace InDesignServerStandIn
         public ID.TextFrames TextFrames => new TextFrames(this);
         public ID.Rectangles Rectangles => new Rectangles(this);
 
-        /// <summary>The items of the applied master's page that stands for this page.</summary>
-        public dynamic MasterPageItems
+        /// <summary>The items of the applied master's page that stands for this page, and of its masters.</summary>
+        public dynamic MasterPageItems => new Objects(MasterItems());
+
+        private IEnumerable<PageItem> MasterItems()
         {
-            get
-            {
-                var master = AppliedMaster as MasterSpread ?? throw Server.NotFound("master");
-                var masterPage = master.PageList[Math.Min(Index, master.PageList.Count - 1)];
-                return new Objects(masterPage.Items);
-            }
+            if (!(AppliedMaster is MasterSpread master) || master.PageList.Count == 0)
+                return Enumerable.Empty<PageItem>();
+            var masterPage = master.PageList[Math.Min(Index, master.PageList.Count - 1)];
+            return masterPage.Items.Concat(masterPage.MasterItems());
         }
 
         internal IEnumerable<PageItem> AllItems()

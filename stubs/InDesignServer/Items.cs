@@ -61,6 +61,10 @@ namespace InDesignServerStandIn
         }
 
         public virtual ID.idContentType ContentType => ID.idContentType.idUnassigned;
+        public string IDMLComponentName => GetType().Name;
+
+        /// <summary>The tagged element whose content is the item (or a text frame's story).</summary>
+        public XMLElement AssociatedXMLElement => Document.XMLRoot.Find(this is TextFrame frame ? frame.Story : this);
 
         internal virtual IEnumerable<PageItem> Children => Enumerable.Empty<PageItem>();
 

@@ -34,6 +34,9 @@ namespace InDesignServerStandIn
         public dynamic XMLContent => Content is GraphicFrame frame && frame.Graphic != null ? frame.Graphic : Content;
 
         public ID.Story ParentStory => Content as Story;
+
+        internal XMLElement Find(object content) =>
+            Content == content ? this : Children.Select(c => c.Find(content)).FirstOrDefault(e => e != null);
         public ID.XMLElements XMLElements => new XMLElements(Children);
         public ID.PageItems PageItems => new PageItems(Content is PageItem item ? new List<PageItem> { item } : new List<PageItem>());
     }
