@@ -45,6 +45,7 @@ namespace InDesignServerStandIn
                     Files.WriteDocument(holder).Save(fileName);
                     break;
                 case ID.idExportFormat.idJPG:
+                    // an item's bounds, or a page (all pages are of the document's size)
                     var jpeg = document.Application.JPEGExportPreferences;
                     double[] area = item is PageItem pageItem ? pageItem.Bounds
                         : new double[] { 0, 0, Convert.ToDouble(document.DocumentPreferences.PageHeight), Convert.ToDouble(document.DocumentPreferences.PageWidth) };
@@ -62,7 +63,7 @@ namespace InDesignServerStandIn
                     string range = Convert.ToString(document.Application.PDFExportPreferences.PageRange);
                     if (item is Document && range.Length > 0 && range != "All Pages")
                         pages = pages.Where(p => range.Split(',').Contains(p.Name)).ToList();
-                    WritePdf(document, pages, fileName);
+                    WritePdf(document, pages, fileName, ((PDFExportPreset)preset)?.Name);
                     break;
                 default:
                     throw new NotSupportedException("The stand-in does not export " + format);
@@ -72,10 +73,12 @@ namespace InDesignServerStandIn
         private static string Escape(string text) =>
             new string(text.Select(c => c < 32 || c > 126 ? ' ' : c).ToArray()).Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)");
 
-        private static void WritePdf(Document document, List<Page> pages, string fileName)
+        /// <summary>A minimal PDF of the pages' text; its creator is the preset used.</summary>
+        private static void WritePdf(Document document, List<Page> pages, string fileName, string preset)
         {
             double width = Convert.ToDouble(document.DocumentPreferences.PageWidth), height = Convert.ToDouble(document.DocumentPreferences.PageHeight);
-            var objects = new List<string> { "<< /Type /Catalog /Pages 2 0 R >>", null, "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>" };
+            var objects = new List<string> { "<< /Type /Catalog /Pages 2 0 R >>", null, "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>",
+                $"<< /Creator ({Escape(preset ?? "")}) >>" };
             var kids = new List<string>();
             foreach (var page in pages)
             {
@@ -109,7 +112,7 @@ namespace InDesignServerStandIn
             pdf.Append($"xref\n0 {objects.Count + 1}\n0000000000 65535 f \n");
             foreach (var offset in offsets)
                 pdf.Append($"{offset:D10} 00000 n \n");
-            pdf.Append($"trailer\n<< /Size {objects.Count + 1} /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n");
+            pdf.Append($"trailer\n<< /Size {objects.Count + 1} /Root 1 0 R /Info 4 0 R >>\nstartxref\n{xref}\n%%EOF\n");
             File.WriteAllText(fileName, pdf.ToString(), Encoding.Latin1);
         }
     }
