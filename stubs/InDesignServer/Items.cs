@@ -435,10 +435,18 @@ namespace InDesignServerStandIn
             return owner is Page page ? page.Items : ((InsertionPoint)owner).Story.Anchored;
         }
 
+        /// <summary>Adds an item to a page, or anchors it in the text, where it stands as a character.</summary>
+        internal static void Add(object owner, PageItem item)
+        {
+            Owned(owner).Add(item);
+            if (owner is InsertionPoint point)
+                point.Contents = "\uFFFC";
+        }
+
         public ID.Rectangle Add(object Layer = null, ID.idLocationOptions At = ID.idLocationOptions.idUnknown, object Reference = null)
         {
             var rectangle = _owner is Page page ? new Rectangle(page.Document, page) : new Rectangle(((InsertionPoint)_owner).Story.Document, ((InsertionPoint)_owner).Story);
-            Owned(_owner).Add(rectangle);
+            Add(_owner, rectangle);
             return rectangle;
         }
     }

@@ -484,7 +484,7 @@ namespace InDesignServerStandIn
         public ID.TextFrame Add(object Layer = null, ID.idLocationOptions At = ID.idLocationOptions.idUnknown, object Reference = null)
         {
             var frame = _owner is Page page ? new TextFrame(page.Document, page) : new TextFrame(((InsertionPoint)_owner).Document, ((InsertionPoint)_owner).Story);
-            Rectangles.Owned(_owner).Add(frame);
+            Rectangles.Add(_owner, frame);
             return frame;
         }
     }
