@@ -12,12 +12,14 @@
  *     <run paragraphStyle="Body" characterStyle="[None]" fontStyle="Regular" underline="false"
  *          position="idNormal" end="true">text</run>             end: the run ends its paragraph
  *     <anchored> items anchored in the text </anchored>
+ *     <table widths="72 72" heights="20 auto" minimums="0 0" justifications="idTopAlign idTopAlign" property.Name="value">
+ *       <cell column="1" row="1" columns="1" rows="1" property.Name="value">text</cell> </table>   (tables in order)
  *   </story>
  *   <master prefix="A" baseName="Master" appliedMaster=""> pages </master>
  *   <spread> <page label="" appliedMaster="A-Master"> margins, guides, items </page> </spread>
  *   <guide orientation="horizontal|vertical" location="100"/>
  *   items: <textframe id="" bounds="top left bottom right" story="10" label="" name="" locked=""
- *            columns="1" inset="0 0 0 0" fill="" stroke="" strokeWeight=""/>
+ *            columns="1" inset="0 0 0 0" fill="" stroke="" strokeWeight="" corner="idNone" shape="" wrap="idNone"/>
  *          <rectangle|oval|polygon ...><image file="" bounds="" ppi="72"/></rectangle>
  *          <group id="" ...> items </group>
  *   <xml tag="Root"> <element tag="Title" story="10" item="11"> elements </element> </xml>
@@ -101,7 +103,18 @@ namespace InDesignServerStandIn
                     new XAttribute("fontStyle", r.Format.FontStyle), new XAttribute("underline", r.Format.Underline),
                     new XAttribute("position", r.Format.Position), new XAttribute("end", r.Text.EndsWith("\r")),
                     r.Text.TrimEnd('\r'))),
-                new XElement("anchored", story.Anchored.Select(WriteItem)));
+                new XElement("anchored", story.Anchored.Select(WriteItem)),
+                story.TableList.Select(t => new XElement("table",
+                    new XAttribute("widths", string.Join(" ", t.Widths.Select(Number))),
+                    new XAttribute("heights", string.Join(" ", t.Heights.Select(h => h.HasValue ? Number(h.Value) : "auto"))),
+                    new XAttribute("minimums", string.Join(" ", t.MinimumHeights.Select(Number))),
+                    new XAttribute("justifications", string.Join(" ", t.Justifications)),
+                    WriteProperties(t),
+                    t.CellList.Select(c => new XElement("cell", new XAttribute("column", c.Column), new XAttribute("row", c.Row),
+                        new XAttribute("columns", c.ColumnSpan), new XAttribute("rows", c.RowSpan), WriteProperties(c), (string)c.Text.Contents)))));
+
+        private static IEnumerable<XAttribute> WriteProperties(Formatted formatted) =>
+            formatted.Properties.Select(p => new XAttribute("property." + p.Key, Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
 
         private static XElement WritePage(Page page) =>
             new XElement("page", new XAttribute("label", page.Label),
@@ -119,7 +132,9 @@ namespace InDesignServerStandIn
                 new XAttribute("label", item.Label), new XAttribute("name", item.Name), new XAttribute("locked", item.Locked),
                 new XAttribute("fill", Name(item.FillColor)), new XAttribute("fillTint", Number(item.FillTint)),
                 new XAttribute("stroke", Name(item.StrokeColor)), new XAttribute("strokeType", Name(item.StrokeType)),
-                new XAttribute("strokeWeight", Number(Convert.ToDouble(item.StrokeWeight))));
+                new XAttribute("strokeWeight", Number(Convert.ToDouble(item.StrokeWeight))),
+                new XAttribute("corner", item.TopLeftCornerOption), new XAttribute("shape", item.Shape?.ToString() ?? ""),
+                new XAttribute("wrap", item.TextWrapPreferences.TextWrapMode));
             switch (item)
             {
                 case TextFrame frame:
@@ -193,6 +208,7 @@ namespace InDesignServerStandIn
             {
                 var story = stories[Text(element, "id")];
                 story.Anchored.AddRange(element.Elements("anchored").Elements().Select(i => ReadItem(document, i, story, stories)));
+                story.TableList.AddRange(element.Elements("table").Select(t => ReadTable(story, t)));
             }
             foreach (var element in root.Elements("master"))
             {
@@ -221,6 +237,32 @@ namespace InDesignServerStandIn
                 document.DestinationList.Add(new HyperlinkTextDestination(new InsertionPoint(stories[Text(element, "story")], (int)Number(element, "offset", 0)))
                     { Name = Text(element, "name"), Label = Text(element, "label") });
             return document;
+        }
+
+        private static Table ReadTable(Story story, XElement element)
+        {
+            var table = new Table(story)
+            {
+                Widths = Text(element, "widths").Split(' ').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToList(),
+                Heights = Text(element, "heights").Split(' ').Select(v => v == "auto" ? (double?)null : double.Parse(v, CultureInfo.InvariantCulture)).ToList(),
+                MinimumHeights = Text(element, "minimums").Split(' ').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToList(),
+                Justifications = Text(element, "justifications").Split(' ').Select(Enum.Parse<ID.idVerticalJustification>).ToList()
+            };
+            ReadProperties(table, element);
+            table.CellList = element.Elements("cell").Select(c =>
+            {
+                var cell = new Cell(table, (int)Number(c, "column", 1), (int)Number(c, "row", 1)) { ColumnSpan = (int)Number(c, "columns", 1), RowSpan = (int)Number(c, "rows", 1) };
+                cell.Text.Contents = c.Value;
+                ReadProperties(cell, c);
+                return cell;
+            }).ToList();
+            return table;
+        }
+
+        private static void ReadProperties(Formatted formatted, XElement element)
+        {
+            foreach (var attribute in element.Attributes().Where(a => a.Name.LocalName.StartsWith("property.")))
+                formatted.Properties[attribute.Name.LocalName.Substring(9)] = double.TryParse(attribute.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out double number) ? number : attribute.Value;
         }
 
         private static Style ReadStyle(XElement element) => new Style(Text(element, "name")) { PointSize = Number(element, "pointSize", 12) };
@@ -303,6 +345,10 @@ namespace InDesignServerStandIn
             item.StrokeColor = Text(element, "stroke", "None");
             item.StrokeType = Text(element, "strokeType", "Solid");
             item.StrokeWeight = Number(element, "strokeWeight", 0);
+            item.TopLeftCornerOption = item.TopRightCornerOption = item.BottomLeftCornerOption = item.BottomRightCornerOption =
+                Enum.TryParse(Text(element, "corner"), out ID.idCornerOptions corner) ? corner : ID.idCornerOptions.idNone;
+            item.Shape = Enum.TryParse(Text(element, "shape"), out ID.idConvertShapeOptions shape) ? shape : null;
+            item.TextWrapPreferences.TextWrapMode = Enum.TryParse(Text(element, "wrap"), out ID.idTextWrapModes wrap) ? wrap : ID.idTextWrapModes.idNone;
             if (item is Group read)
                 read.UpdateBounds();
             return item;

@@ -41,6 +41,20 @@ namespace InDesignServerStandIn
         public double StrokeTint { get; set; } = -1;
         public dynamic StrokeWeight { get; set; } = 0d;
         public dynamic StrokeType { get; set; } = "Solid";
+        public ID.idCornerOptions TopLeftCornerOption { get; set; } = ID.idCornerOptions.idNone;
+        public ID.idCornerOptions TopRightCornerOption { get; set; } = ID.idCornerOptions.idNone;
+        public ID.idCornerOptions BottomLeftCornerOption { get; set; } = ID.idCornerOptions.idNone;
+        public ID.idCornerOptions BottomRightCornerOption { get; set; } = ID.idCornerOptions.idNone;
+        public TextWrapPreference TextWrapPreferences { get; private set; } = new TextWrapPreference();
+        public AnchoredObjectSetting AnchoredObjectSettings { get; private set; } = new AnchoredObjectSetting();
+
+        /// <summary>The shape the item's path was converted to (none: its own).</summary>
+        internal ID.idConvertShapeOptions? Shape;
+
+        public void ConvertShape(ID.idConvertShapeOptions Given)
+        {
+            Shape = Given;
+        }
 
         public dynamic GeometricBounds
         {
@@ -139,6 +153,8 @@ namespace InDesignServerStandIn
             copy.Parent = parent;
             copy.Id = document.NextId();
             copy.Bounds = (double[])Bounds.Clone();
+            copy.TextWrapPreferences = (TextWrapPreference)TextWrapPreferences.Clone();
+            copy.AnchoredObjectSettings = (AnchoredObjectSetting)AnchoredObjectSettings.Clone();
             return copy;
         }
 
@@ -170,6 +186,28 @@ namespace InDesignServerStandIn
             Render.Export(this, Format, (string)To, Using);
             return null;
         }
+    }
+
+    public class TextWrapPreference : ICloneable
+    {
+        public bool Inverse { get; set; }
+        public ID.idTextWrapModes TextWrapMode { get; set; } = ID.idTextWrapModes.idNone;
+        public dynamic TextWrapOffset { get; set; } = new object[] { 0d, 0d, 0d, 0d };
+        public ID.idTextWrapSideOptions TextWrapSide { get; set; } = ID.idTextWrapSideOptions.idBothSides;
+
+        public object Clone() => MemberwiseClone();
+    }
+
+    public class AnchoredObjectSetting : ICloneable
+    {
+        public ID.idAnchorPosition AnchoredPosition { get; set; } = ID.idAnchorPosition.idInlinePosition;
+        public ID.idAnchorPoint AnchorPoint { get; set; } = ID.idAnchorPoint.idTopLeftAnchor;
+        public ID.idAnchoredRelativeTo HorizontalReferencePoint { get; set; } = ID.idAnchoredRelativeTo.idTextFrame;
+        public ID.idVerticallyRelativeTo VerticalReferencePoint { get; set; } = ID.idVerticallyRelativeTo.idLineBaseline;
+        public double AnchorXoffset { get; set; }
+        public double AnchorYoffset { get; set; }
+
+        public object Clone() => MemberwiseClone();
     }
 
     /// <summary>A frame that may hold a picture (rectangle, oval, polygon).</summary>

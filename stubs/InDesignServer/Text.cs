@@ -39,12 +39,17 @@ namespace InDesignServerStandIn
         internal Format Current = new Format();
         internal Document Document;
 
-        public Story(Document document)
+        /// <summary>A story of the document, or the text of a table cell (not registered).</summary>
+        public Story(Document document, bool register = true)
         {
             Document = document;
             Id = document.NextId();
-            document.StoryList.Add(this);
+            if (register)
+                document.StoryList.Add(this);
         }
+
+        internal List<Table> TableList = new List<Table>();
+        public Collection<Character> Characters => new Collection<Character>(() => Enumerable.Range(0, ((string)Contents).Length).Select(i => new Character(this, i)).ToList());
 
         public int Id { get; internal set; }
         public string Name => "Story " + Id;
@@ -168,6 +173,20 @@ namespace InDesignServerStandIn
         {
             return ParagraphList().Sum(p => frame.TextHeight(p.Text, PointSize(p.Style)));
         }
+
+        /// <summary>The height that the story's text needs in columns of a width.</summary>
+        internal double NeededHeight(double columnWidth, int columns)
+        {
+            return ParagraphList().Sum(p => TextHeight(p.Text, PointSize(p.Style), columnWidth, columns));
+        }
+
+        /// <summary>The plain metric: characters half the point size wide, lines 1.2 times as high, columns side by side.</summary>
+        internal static double TextHeight(string text, double pointSize, double columnWidth, int columns)
+        {
+            int perLine = Math.Max(1, (int)Math.Floor(columnWidth / (pointSize / 2)));
+            int lines = text.TrimEnd('\r').Split('\u2028', '\n').Sum(l => Math.Max(1, (int)Math.Ceiling(l.Length / (double)perLine)));
+            return lines * pointSize * 1.2 / Math.Max(1, columns);
+        }
     }
 
     public class Stories : Collection<Story>, ID.Stories
@@ -221,7 +240,7 @@ namespace InDesignServerStandIn
 
         public int Index => _offset < 0 ? Story.Contents.Length : _offset;
         public dynamic Paragraphs => new Collection<Paragraph>(() => Story.ParagraphList().Where(p => p.Start <= Index).TakeLast(1).ToList());
-        ID.Tables ID.InsertionPoint.Tables => throw new NotImplementedException("Tables are not in the stand-in yet");
+        public ID.Tables Tables => new Tables(this);
 
         internal Document Document => Story.Document;
         public ID.Story ParentStory => Story;
@@ -427,9 +446,7 @@ namespace InDesignServerStandIn
         /// <summary>The height of a paragraph in this frame, by the plain metric, columns side by side.</summary>
         internal double TextHeight(string text, double pointSize)
         {
-            int perLine = Math.Max(1, (int)Math.Floor(ColumnWidth / (pointSize / 2)));
-            int lines = text.TrimEnd('\r').Split('\u2028', '\n').Sum(l => Math.Max(1, (int)Math.Ceiling(l.Length / (double)perLine)));
-            return lines * pointSize * 1.2 / Math.Max(1, TextFramePreferences.TextColumnCount);
+            return Story.TextHeight(text, pointSize, ColumnWidth, TextFramePreferences.TextColumnCount);
         }
 
         /// <summary>Fits the frame to its text (height), or does nothing for other options.</summary>
@@ -493,12 +510,13 @@ namespace InDesignServerStandIn
     public class TextColumn : ID.TextColumn
     {
         public dynamic HorizontalOffset { get; internal set; }
+        public int Index { get; internal set; }
     }
 
     public class TextColumns : Collection<TextColumn>, ID.TextColumns
     {
         public TextColumns(TextFrame frame) : base(() => frame == null ? new List<TextColumn>() : Enumerable.Range(0, Math.Max(1, frame.TextFramePreferences.TextColumnCount))
-            .Select(i => new TextColumn { HorizontalOffset = frame.Bounds[1] + frame.Inset(1) + i * (frame.ColumnWidth + Convert.ToDouble(frame.TextFramePreferences.TextColumnGutter)) }).ToList())
+            .Select(i => new TextColumn { Index = i, HorizontalOffset = frame.Bounds[1] + frame.Inset(1) + i * (frame.ColumnWidth + Convert.ToDouble(frame.TextFramePreferences.TextColumnGutter)) }).ToList())
         {
         }
     }
