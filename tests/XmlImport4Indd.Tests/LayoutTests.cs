@@ -112,5 +112,67 @@ namespace XmlImport4Indd.Tests
             Assert.InRange(bottom, 50 + 201.6, 50 + 202.6);
             Assert.Equal(150 + bottom - 100, items[12].Item3, 6);
         }
+    
+        [Theory]
+        [InlineData("proportionally", new double[] { 450, 40, 500, 300 })]
+        [InlineData("contentToFrame", new double[] { 450, 40, 650, 300 })]
+        [InlineData("proportionallyHeight", new double[] { 450, 40, 650, 1080 })]
+        [InlineData("proportionallyWidth", new double[] { 450, 40, 500, 300 })]
+        public void PicturesFitByTheServersOptionsOrTheLibrarysOwn(string option, double[] expected)
+        {
+            _workspace.Picture("wide.png", 520, 100);
+            var indd = Import($"<image id='30' source='wide.png' fitoptions='{option}'/>");
+            Assert.Equal(expected, Bounds(((Rectangle)Item(indd, 30)).AllGraphics[1]));
+        }
+
+        [Theory]
+        [InlineData("verticalstretch", 10, 100)]
+        [InlineData("verticalstretch", 600, 252.6)]
+        [InlineData("verticalshrink", 10, 65.4)]
+        [InlineData("verticalshrink", 600, 100)]
+        public void StretchingGrowsOnlyOverflowingFramesAndShrinkingOnlyTheOthers(string option, int length, double bottom)
+        {
+            var indd = Import($"<bloc id='10' fitoptions='{option}'><p><chars>{LongText.Substring(0, length)}</chars></p></bloc>");
+            Assert.InRange(Bounds(Item(indd, 10 + 1))[2], bottom - 1.01, bottom);
+        }
+
+        [Fact]
+        public void AHorizontalFitNarrowsTheFrameToItsText()
+        {
+            // ten characters of 6 points in three lines of 14.4 points at most: four characters a line
+            var indd = Import("<bloc id='10' fitoptions='horizontalfit'><p><chars>0123456789</chars></p></bloc>");
+            Assert.InRange(Bounds(Item(indd, 11))[3], 40 + 24, 40 + 25);
+        }
+
+        [Fact]
+        public void AMagnetSnapsToTheFrameOverlappingThePictureMost()
+        {
+            _workspace.Write("template.indt", "<document width='600' height='800'><spread><page><rectangle id='30' bounds='450 40 650 300'/>"
+                + "<textframe id='40' bounds='0 0 40 40'/><textframe id='41' bounds='440 30 470 200'/><textframe id='42' bounds='400 20 700 320'/></page></spread></document>");
+            var indd = Import("<image id='30' source='photo.png' magnet='container'/>");
+            Assert.Equal(new double[] { 400, 20, 600, 280 }, Bounds(Item(indd, 30)));
+
+            // frames apart from the picture do not hold it
+            _workspace.Write("template.indt", "<document width='600' height='800'><spread><page><rectangle id='30' bounds='450 40 650 300'/>"
+                + "<textframe id='40' bounds='0 0 40 40'/></page></spread></document>");
+            indd = Import("<image id='30' source='photo.png' magnet='container'/>");
+            Assert.Equal(new double[] { 450, 40, 650, 300 }, Bounds(Item(indd, 30)));
+        }
+
+        [Fact]
+        public void ATableIsExportedOnAPageOfItsSize()
+        {
+            _workspace.Application.PdfPresets.Add(new PDFExportPreset { Name = "Press" });
+            var indd = Import("<bloc id='20'><table width='300' strokeweight='2'><tr height='40'><td><p><chars>Cell</chars></p></td></tr><tr height='60'><td/></tr></table></bloc>");
+            var story = (Story)indd.Document.Stories.Cast<Story>().First(s => s.Id == 20);
+
+            indd.ExportTable(_workspace.Path("table"), story.TableList[0], story.Characters[1], Indd.idExport.idBoth, "Press");
+
+            Assert.Matches(@"/MediaBox \[0 0 302 102\]", System.IO.File.ReadAllText(_workspace.Path("table.pdf")));
+            using (var jpeg = System.Drawing.Image.FromFile(_workspace.Path("table.jpg")))
+                Assert.Equal((403, 136), (jpeg.Width, jpeg.Height));
+            Assert.Single(_workspace.Application.OpenDocuments);
+            Assert.Empty(_workspace.Application.Presets);
+        }
     }
 }

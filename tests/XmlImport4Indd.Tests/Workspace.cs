@@ -7,14 +7,6 @@ namespace XmlImport4Indd.Tests
     /// <summary>A temporary folder and a stand-in server registered under a configuration of its own.</summary>
     public sealed class Workspace : IDisposable
     {
-        static Workspace()
-        {
-            var config = new NLog.Config.LoggingConfiguration();
-            var target = new NLog.Targets.FileTarget("f") { FileName = "/tmp/xi4i-log.txt", Layout = "${level} ${message} ${exception:format=tostring}" };
-            config.AddRule(NLog.LogLevel.Info, NLog.LogLevel.Fatal, target);
-            NLog.LogManager.Configuration = config;
-        }
-
         public Workspace()
         {
             Folder = Directory.CreateTempSubdirectory("xi4i-").FullName;
