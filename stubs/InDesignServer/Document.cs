@@ -254,7 +254,7 @@ namespace InDesignServerStandIn
         }
 
         public override string IDMLComponentName => "MasterSpread";
-        public string NamePrefix { get; set; }
+        internal string NamePrefix;
         public string BaseName { get; set; }
         public string Name => NamePrefix + "-" + BaseName;
         public dynamic AppliedMaster { get; set; }
@@ -334,7 +334,6 @@ namespace InDesignServerStandIn
         public ID.Objects AllPageItems => new Objects(AllItems());
         public ID.Guides Guides => new Guides(GuideList);
         public ID.TextFrames TextFrames => new TextFrames(this);
-        public ID.Rectangles Rectangles => new Rectangles(this);
 
         /// <summary>The items of the applied master's page that stands for this page, and of its masters.</summary>
         public dynamic MasterPageItems => new Objects(MasterItems());

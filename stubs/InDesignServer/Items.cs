@@ -351,12 +351,6 @@ namespace InDesignServerStandIn
 
         public string Name => System.IO.Path.GetFileName(_image.FilePath);
         public dynamic FilePath => _image.FilePath;
-
-        /// <summary>Points the picture at another file.</summary>
-        public void Relink(object To)
-        {
-            _image.FilePath = System.IO.Path.GetFullPath((string)To);
-        }
     }
 
     public class Graphics : Collection<Image>, ID.Graphics

@@ -91,8 +91,8 @@ namespace InDesignServerStandIn
     public class Application : ID.Application
     {
         public List<Document> OpenDocuments { get; } = new List<Document>();
-        public List<Book> OpenBooks { get; } = new List<Book>();
-        public List<Library> OpenLibraries { get; } = new List<Library>();
+        internal List<Book> OpenBooks { get; } = new List<Book>();
+        internal List<Library> OpenLibraries { get; } = new List<Library>();
         public List<DocumentPreset> Presets { get; } = new List<DocumentPreset>();
         public List<PDFExportPreset> PdfPresets { get; } = new List<PDFExportPreset> { new PDFExportPreset { Name = "[High Quality Print]" } };
 

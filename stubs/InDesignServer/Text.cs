@@ -31,7 +31,7 @@ namespace InDesignServerStandIn
         public Format Format;
     }
 
-    public class Story : ID.Story, INamed
+    public class Story : ID.Story
     {
         internal readonly List<Run> Runs = new List<Run>();
         internal readonly List<TextFrame> Frames = new List<TextFrame>();
@@ -52,7 +52,6 @@ namespace InDesignServerStandIn
         public Collection<Character> Characters => new Collection<Character>(() => Enumerable.Range(0, ((string)Contents).Length).Select(i => new Character(this, i)).ToList());
 
         public int Id { get; internal set; }
-        public string Name => "Story " + Id;
         public string Label { get; set; } = "";
         public ID.idStoryTypes StoryType { get; internal set; } = ID.idStoryTypes.idRegularStory;
         public dynamic Parent => Document;
@@ -213,7 +212,6 @@ namespace InDesignServerStandIn
 
         public string Contents => Text.TrimEnd('\r');
         public string AppliedParagraphStyle => Style;
-        public dynamic Parent => _story;
 
         public dynamic ParentTextFrames
         {
@@ -244,7 +242,6 @@ namespace InDesignServerStandIn
 
         internal Document Document => Story.Document;
         public ID.Story ParentStory => Story;
-        public dynamic Parent => Story;
         public dynamic ParentTextFrames => new Objects(Story.Frames.Take(1));
         public string FontStyle { get => Story.Current.FontStyle; set => Story.Current.FontStyle = value; }
         public ID.idPosition Position { get => Story.Current.Position; set => Story.Current.Position = value; }
@@ -354,9 +351,6 @@ namespace InDesignServerStandIn
                     _end = _start + text.Length;
             }
         }
-        public dynamic Paragraphs => Story.Paragraphs;
-        public dynamic ParentTextFrames => new Objects(Story.Frames.Take(1));
-        public ID.InsertionPoints InsertionPoints => Story.InsertionPoints;
     }
 
     public class Texts : Collection<Text>, ID.Texts
@@ -530,7 +524,7 @@ namespace InDesignServerStandIn
         }
 
         public string Name { get; set; }
-        public double PointSize { get; set; } = 12;
+        internal double PointSize = 12;
 
         internal static void Merge(List<Style> target, List<Style> source, bool overwrite)
         {
