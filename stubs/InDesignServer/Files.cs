@@ -130,7 +130,7 @@ namespace InDesignServerStandIn
             var element = new XElement(item.GetType().Name.ToLowerInvariant(),
                 new XAttribute("id", item.Id), new XAttribute("bounds", string.Join(" ", item.Bounds.Select(Number))),
                 new XAttribute("label", item.Label), new XAttribute("name", item.Name), new XAttribute("locked", item.Locked),
-                new XAttribute("fill", Name(item.FillColor)), new XAttribute("fillTint", Number(item.FillTint)),
+                new XAttribute("fill", Name(item.FillColor)), new XAttribute("fillTint", Number(Convert.ToDouble(item.FillTint))),
                 new XAttribute("stroke", Name(item.StrokeColor)), new XAttribute("strokeType", Name(item.StrokeType)),
                 new XAttribute("strokeWeight", Number(Convert.ToDouble(item.StrokeWeight))),
                 new XAttribute("corner", item.TopLeftCornerOption), new XAttribute("shape", item.Shape?.ToString() ?? ""),

@@ -36,9 +36,9 @@ namespace InDesignServerStandIn
         public bool Locked { get; set; }
         public dynamic Parent { get; internal set; }
         public dynamic FillColor { get; set; } = "None";
-        public double FillTint { get; set; } = -1;
+        public dynamic FillTint { get; set; } = -1d;
         public dynamic StrokeColor { get; set; } = "None";
-        public double StrokeTint { get; set; } = -1;
+        public dynamic StrokeTint { get; set; } = -1d;
         public dynamic StrokeWeight { get; set; } = 0d;
         public dynamic StrokeType { get; set; } = "Solid";
         public ID.idCornerOptions TopLeftCornerOption { get; set; } = ID.idCornerOptions.idNone;

@@ -381,6 +381,7 @@ namespace InDesignServerStandIn
 
         public override ID.idContentType ContentType => ID.idContentType.idTextType;
         ID.Page ID.TextFrame.ParentPage => ParentPage;
+        double ID.TextFrame.FillTint { get => Convert.ToDouble(FillTint); set => FillTint = value; }
         public TextFramePreference TextFramePreferences { get; private set; } = new TextFramePreference();
         ID.TextFramePreference ID.TextFrame.TextFramePreferences => TextFramePreferences;
         public ID.Story ParentStory => Story;

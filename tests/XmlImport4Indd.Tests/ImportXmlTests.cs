@@ -162,6 +162,59 @@ namespace XmlImport4Indd.Tests
         }
 
         [Fact]
+        public void TheHeadersReferentGivesStylesAndItsMasterIsApplied()
+        {
+            _workspace.Write("referent.indd", "<document><paragraphStyle name='Lead' pointSize='9'/><swatch name='Blue'/></document>");
+            _workspace.Write("template.indt", "<document><master prefix='A' baseName='Page'><page/></master><story id='20'/><spread><page><textframe id='21' bounds='0 0 100 100' story='20'/></page></spread></document>");
+            var indd = Article("<bloc id='20'><p style='Lead'><chars>Lead</chars></p></bloc>", "<masterName>A-Page</masterName>");
+            indd.ReferentFileName = _workspace.Path("referent.indd");
+            indd.ImportXml();
+
+            var document = Saved(indd);
+            Assert.Equal("A-Page", ((MasterSpread)((Page)document.Pages[1]).AppliedMaster).Name);
+            Assert.Equal("Lead", ((Story)document.Stories[1]).Paragraphs.Cast<Paragraph>().Single().AppliedParagraphStyle);
+            Assert.Equal("Blue", ((Style)document.Swatches["Blue"]).Name);
+        }
+
+        [Fact]
+        public void NewContainersTakeTheirShapeBordersColourWrapAndInsets()
+        {
+            var document = Saved(Import("<textframe top='600' left='40' width='200' height='100' shape='oval' corneroption='roundedcorner' strokeweight='2' strokecolor='Black'"
+                + " stroketint='50' stroketype='Dashed' backcolor='Black' backcolortint='20' textwrappreferences='textwrapmode:boundingboxtextwrap;textwrapoffset:1-2-3-4'"
+                + " anchoredsettings='anchoredposition:anchored;anchorxoffset:5'><p><chars>Box</chars></p></textframe>"));
+
+            var frame = document.AllPageItems.Cast<PageItem>().OfType<TextFrame>().Single(f => (string)f.Contents == "Box");
+            Assert.Equal(new object[] { 600d, 40d, 700d, 240d }, (object[])frame.GeometricBounds);
+            Assert.Equal((InDesignServer.idConvertShapeOptions?)InDesignServer.idConvertShapeOptions.idConvertToOval, frame.Shape);
+            Assert.Equal(InDesignServer.idCornerOptions.idRoundedCorner, frame.TopLeftCornerOption);
+            Assert.Equal(("Black", "Dashed", 2d, "Black", 20d), ((string)frame.StrokeColor, (string)frame.StrokeType, (double)frame.StrokeWeight, (string)frame.FillColor, (double)frame.FillTint));
+            Assert.Equal(InDesignServer.idTextWrapModes.idBoundingBoxTextWrap, frame.TextWrapPreferences.TextWrapMode);
+        }
+
+        [Fact]
+        public void APictureGivenByAUrlIsDownloadedAndPlaced()
+        {
+            using var listener = new System.Net.HttpListener();
+            int port = 20000 + Environment.ProcessId % 20000;
+            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            listener.Start();
+            byte[] picture = File.ReadAllBytes(_workspace.Path("photo.png"));
+            var serving = System.Threading.Tasks.Task.Run(() =>
+            {
+                var context = listener.GetContext();
+                context.Response.OutputStream.Write(picture);
+                context.Response.Close();
+            });
+
+            var document = Saved(Import($"<Photo source='http://127.0.0.1:{port}/photo.png'/>"));
+
+            Assert.True(serving.Wait(5000));
+            var image = (Image)((Rectangle)document.AllPageItems.Cast<PageItem>().First(i => i.Id == 30)).AllGraphics[1];
+            using var downloaded = System.Drawing.Image.FromFile((string)image.ItemLink.FilePath);
+            Assert.Equal((260, 200), (downloaded.Width, downloaded.Height));
+        }
+
+        [Fact]
         public void LoadingAMissingTemplateThrowsTheLibrarysError()
         {
             var indd = new Indd(_workspace.Path("article.xml"), _workspace.Configuration);
