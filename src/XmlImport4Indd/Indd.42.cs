@@ -157,11 +157,11 @@ namespace XmlImport4Indd
 
                     if (left != null)
                     {
-                        myObject.Move(new double[2] { Convert.ToDouble(left), undestroyedGB[1] });
+                        myObject.Move(new double[2] { Convert.ToDouble(left), undestroyedGB[0] });
                     }
                     else
                     {
-                        myObject.Move(new double[2] { undestroyedGB[0], Convert.ToDouble(top) });
+                        myObject.Move(new double[2] { undestroyedGB[1], Convert.ToDouble(top) });
                     }
                 }
             }

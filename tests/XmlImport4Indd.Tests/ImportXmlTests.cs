@@ -215,6 +215,18 @@ namespace XmlImport4Indd.Tests
         }
 
         [Fact]
+        public void AResourcesFirstPageItemsArePlacedWhereItSays()
+        {
+            _workspace.Write("resource.indd", "<document><spread><page><rectangle bounds='100 50 120 70'/><oval bounds='130 60 150 90'/></page></spread></document>");
+            var document = Saved(Import("<resource source='resource.indd' left='10' top='20'/><resource source='resource.indd' left='300'/>"));
+
+            var groups = ((Page)document.Pages[1]).PageItems.Cast<PageItem>().OfType<Group>().ToList();
+            Assert.Equal(new object[] { 20d, 10d, 70d, 50d }, (object[])groups[0].GeometricBounds);
+            // with a left alone, the top stays
+            Assert.Equal(new object[] { 100d, 300d, 150d, 340d }, (object[])groups[1].GeometricBounds);
+        }
+
+        [Fact]
         public void LoadingAMissingTemplateThrowsTheLibrarysError()
         {
             var indd = new Indd(_workspace.Path("article.xml"), _workspace.Configuration);

@@ -194,6 +194,20 @@ namespace XmlImport4Indd.Tests
         }
 
         [Fact]
+        public void APdfReserveIsPlacedAndFittedToItsSize()
+        {
+            _workspace.Write("ad.pdf", "%PDF-1.4\n1 0 obj << /Type /Page /MediaBox [0 0 200 100] >> endobj\n%%EOF\n");
+            string xml = _workspace.Write("pages.xml", "<pages gabarit='gabarit.indt' output='out.indd'><page>"
+                + "<reserve id='3' reference='ad.pdf' left='0' top='0' width='100' height='100'/></page></pages>");
+
+            _import.ImportSnippetsFromFile(xml, InddImport.idMagnet.idNoMagnet);
+
+            var frame = (Rectangle)((Page)_workspace.Open("out.indd").Pages[1]).PageItems[1];
+            Assert.Equal(new double[] { 50, 40, 150, 140 }, Bounds(frame));
+            Assert.Equal(new double[] { 50, 40, 100, 140 }, Geometry(frame.AllGraphics[1].GeometricBounds));
+        }
+
+        [Fact]
         public void ImportingAnExternalDocumentAtALeftKeepsItsTop()
         {
             _workspace.Write("p1.indd", "<document><spread><page><rectangle bounds='100 50 200 250'/></page></spread></document>");
