@@ -230,6 +230,7 @@ namespace InDesignServerStandIn
             return new Objects(new[] { Graphic });
         }
 
+        /// <summary>The stand-in keeps no frame fitting options: there are none to clear.</summary>
         public void ClearFrameFittingOptions()
         {
         }
