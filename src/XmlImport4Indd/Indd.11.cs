@@ -180,7 +180,7 @@ namespace XmlImport4Indd
                                             oMC = oMC.Merge((InDesignServer.Cell)oCol.Cells[iRw + iRowSpan - 1]);
                                         }
 
-                                        strVAlign = XML.GetAttribute("verticaljustificaction", nTD);
+                                        strVAlign = XML.GetAttribute("verticaljustification", nTD);
                                         if (!string.IsNullOrEmpty(strVAlign))
                                         {
                                             oMC.VerticalJustification = this.GetVerticalJustification(strVAlign);

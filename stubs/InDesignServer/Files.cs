@@ -10,10 +10,11 @@
  *   <swatch name="Red"/>  <strokeStyle name="Dotted"/>  <tocStyle name="TOC" styles="Title;Subtitle"/>
  *   <story id="10" type="regular|toc" label="">
  *     <run paragraphStyle="Body" characterStyle="[None]" fontStyle="Regular" underline="false"
- *          position="idNormal" end="true">text</run>             end: the run ends its paragraph
+ *          position="idNormal" end="true">text<tableCharacter/>text</run>   end: the run ends its paragraph;
+ *                                              tableCharacter: the place of a table (U+0016, which XML can't hold)
  *     <anchored> items anchored in the text </anchored>
  *     <table widths="72 72" heights="20 auto" minimums="0 0" justifications="idTopAlign idTopAlign" property.Name="value">
- *       <cell column="1" row="1" columns="1" rows="1" property.Name="value">text</cell> </table>   (tables in order)
+ *       <cell column="1" row="1" columns="1" rows="1" justification="idTopAlign" property.Name="value">text</cell> </table>   (tables in order)
  *   </story>
  *   <master prefix="A" baseName="Master" appliedMaster=""> pages </master>
  *   <spread> <page label="" appliedMaster="A-Master"> margins, guides, items </page> </spread>
@@ -102,7 +103,7 @@ namespace InDesignServerStandIn
                     new XAttribute("paragraphStyle", r.Format.ParagraphStyle), new XAttribute("characterStyle", r.Format.CharacterStyle),
                     new XAttribute("fontStyle", r.Format.FontStyle), new XAttribute("underline", r.Format.Underline),
                     new XAttribute("position", r.Format.Position), new XAttribute("end", r.Text.EndsWith("\r")),
-                    r.Text.TrimEnd('\r'))),
+                    r.Text.TrimEnd('\r').Split('\u0016').SelectMany((part, i) => i == 0 ? new object[] { part } : new object[] { new XElement("tableCharacter"), part }))),
                 new XElement("anchored", story.Anchored.Select(WriteItem)),
                 story.TableList.Select(t => new XElement("table",
                     new XAttribute("widths", string.Join(" ", t.Widths.Select(Number))),
@@ -111,7 +112,7 @@ namespace InDesignServerStandIn
                     new XAttribute("justifications", string.Join(" ", t.Justifications)),
                     WriteProperties(t),
                     t.CellList.Select(c => new XElement("cell", new XAttribute("column", c.Column), new XAttribute("row", c.Row),
-                        new XAttribute("columns", c.ColumnSpan), new XAttribute("rows", c.RowSpan), WriteProperties(c), (string)c.Text.Contents)))));
+                        new XAttribute("columns", c.ColumnSpan), new XAttribute("rows", c.RowSpan), new XAttribute("justification", c.VerticalJustification), WriteProperties(c), (string)c.Text.Contents)))));
 
         private static IEnumerable<XAttribute> WriteProperties(Formatted formatted) =>
             formatted.Properties.Select(p => new XAttribute("property." + p.Key, Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
@@ -190,7 +191,7 @@ namespace InDesignServerStandIn
                 {
                     story.Runs.Add(new Run
                     {
-                        Text = run.Value + (Text(run, "end") == "true" ? "\r" : ""),
+                        Text = string.Concat(run.Nodes().Select(n => n is XText text ? text.Value : "\u0016")) + (Text(run, "end") == "true" ? "\r" : ""),
                         Format = new Format
                         {
                             ParagraphStyle = Text(run, "paragraphStyle", "[Basic Paragraph]"), CharacterStyle = Text(run, "characterStyle", "[None]"),
@@ -251,7 +252,8 @@ namespace InDesignServerStandIn
             ReadProperties(table, element);
             table.CellList = element.Elements("cell").Select(c =>
             {
-                var cell = new Cell(table, (int)Number(c, "column", 1), (int)Number(c, "row", 1)) { ColumnSpan = (int)Number(c, "columns", 1), RowSpan = (int)Number(c, "rows", 1) };
+                var cell = new Cell(table, (int)Number(c, "column", 1), (int)Number(c, "row", 1)) { ColumnSpan = (int)Number(c, "columns", 1), RowSpan = (int)Number(c, "rows", 1),
+                    VerticalJustification = Enum.TryParse(Text(c, "justification"), out ID.idVerticalJustification justification) ? justification : ID.idVerticalJustification.idTopAlign };
                 cell.Text.Contents = c.Value;
                 ReadProperties(cell, c);
                 return cell;

@@ -148,10 +148,9 @@ namespace InDesignServerStandIn
             double used = 0;
             foreach (var paragraph in ParagraphList())
             {
-                double size = PointSize(paragraph.Style);
                 while (frame < Frames.Count)
                 {
-                    double height = Frames[frame].TextHeight(paragraph.Text, size);
+                    double height = Frames[frame].TextHeight(paragraph);
                     if (used + height <= Frames[frame].InnerHeight + 0.001 || (used == 0 && paragraph.Text.Length == 0))
                     {
                         used += height;
@@ -170,13 +169,23 @@ namespace InDesignServerStandIn
         /// <summary>The height that the story's text needs in one frame.</summary>
         internal double NeededHeight(TextFrame frame)
         {
-            return ParagraphList().Sum(p => frame.TextHeight(p.Text, PointSize(p.Style)));
+            return ParagraphList().Sum(frame.TextHeight);
         }
 
         /// <summary>The height that the story's text needs in columns of a width.</summary>
         internal double NeededHeight(double columnWidth, int columns)
         {
-            return ParagraphList().Sum(p => TextHeight(p.Text, PointSize(p.Style), columnWidth, columns));
+            return ParagraphList().Sum(p => ParagraphHeight(p, columnWidth, columns));
+        }
+
+        /// <summary>The height of a paragraph: its text by the plain metric, and the rows of the tables that stand in it.</summary>
+        internal double ParagraphHeight(Paragraph paragraph, double columnWidth, int columns)
+        {
+            int first = ((string)Contents).Substring(0, paragraph.Start).Count(c => c == '\u0016');
+            int count = paragraph.Text.Count(c => c == '\u0016');
+            string text = paragraph.Text.Replace("\u0016", "");
+            double tables = TableList.Skip(first).Take(count).Sum(t => (double)t.Height);
+            return (count > 0 && text.TrimEnd('\r').Length == 0 ? 0 : TextHeight(text, PointSize(paragraph.Style), columnWidth, columns)) + tables;
         }
 
         /// <summary>The plain metric: characters half the point size wide, lines 1.2 times as high, columns side by side.</summary>
@@ -438,10 +447,10 @@ namespace InDesignServerStandIn
             }
         }
 
-        /// <summary>The height of a paragraph in this frame, by the plain metric, columns side by side.</summary>
-        internal double TextHeight(string text, double pointSize)
+        /// <summary>The height of a paragraph in this frame, columns side by side.</summary>
+        internal double TextHeight(Paragraph paragraph)
         {
-            return Story.TextHeight(text, pointSize, ColumnWidth, TextFramePreferences.TextColumnCount);
+            return Story.ParagraphHeight(paragraph, ColumnWidth, TextFramePreferences.TextColumnCount);
         }
 
         /// <summary>Fits the frame to its text (height), or does nothing for other options.</summary>

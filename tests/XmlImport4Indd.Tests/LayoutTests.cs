@@ -42,10 +42,16 @@ namespace XmlImport4Indd.Tests
         {
             var indd = Import("<bloc id='20'><table width='50%' strokeweight='1' backcolor='Red'>"
                 + "<tr height='20' verticaljustification='centeralign'><td colspan='2' width='100'><p><chars>Head</chars></p></td><td><p><chars>X</chars></p></td></tr>"
-                + "<tr><td rowspan='2'><p><chars>A</chars></p></td><td><p><chars>B</chars></p></td><td width='50' backcolor='Red'><p><chars>W</chars></p></td></tr>"
-                + "<tr><td><p><chars>C</chars></p></td><td><p><chars>D</chars></p></td></tr></table></bloc>");
+                + "<tr><td rowspan='2'><p><chars>A</chars></p></td><td><p><chars>B</chars></p></td><td width='50' backcolor='Red' verticaljustification='bottomalign'><p><chars>W</chars></p></td></tr>"
+                + "<tr><td><p><chars>C</chars></p></td><td><p><chars>D</chars></p></td></tr></table><p><chars>After</chars></p></bloc>");
+            indd.ExportFileName = _workspace.Path("out.indd");
+            indd.CloseTemplate(true);
 
-            var table = Table(indd);
+            // the saved document holds the story and its table as imported
+            var story = _workspace.Open("out.indd").Stories.Cast<Story>().First(s => s.Id == 20);
+            Assert.Equal("\u0016After", story.Contents);
+            var table = story.TableList.Single();
+            Assert.Equal(InDesignServer.idVerticalJustification.idBottomAlign, table.CellList[4].VerticalJustification);
             Assert.Equal(new[] { 105d, 105d, 50d }, table.Widths);
             Assert.Equal(new[] { "1:1 2x1 Head", "3:1 1x1 X", "1:2 1x2 A", "2:2 1x1 B", "3:2 1x1 W", "2:3 1x1 C", "3:3 1x1 D" },
                 table.CellList.Select(c => $"{c.Name} {c.ColumnSpan}x{c.RowSpan} {c.Contents}"));
@@ -53,6 +59,13 @@ namespace XmlImport4Indd.Tests
             Assert.Equal(1, table.TopBorderStrokeWeight);
             Assert.Equal("Red", table.Properties["StartRowFillColor"]);
             Assert.Equal("Red", table.CellList[4].Properties["FillColor"]);
+        }
+
+        [Fact]
+        public void AFrameFittedToATableIsAsHighAsTheTable()
+        {
+            var indd = Import("<bloc id='20' fitoptions='verticalfit'><table><tr height='20'><td/></tr><tr height='26.8'><td/></tr></table></bloc>");
+            Assert.InRange(Bounds(Item(indd, 21))[2], 200 + 46.8, 200 + 47.8);
         }
 
         [Fact]
