@@ -100,7 +100,8 @@ namespace InDesignServerStandIn
 
         public ID.HyperlinkTextDestination Add(ID.Text Destination)
         {
-            var destination = new HyperlinkTextDestination((InsertionPoint)Destination) { Name = "Anchor " + (_destinations.Count + 1) };
+            var point = (InsertionPoint)Destination;
+            var destination = new HyperlinkTextDestination(new InsertionPoint(point.Story, point.Index)) { Name = "Anchor " + (_destinations.Count + 1) };
             _destinations.Add(destination);
             return destination;
         }

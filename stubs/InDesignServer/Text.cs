@@ -36,6 +36,7 @@ namespace InDesignServerStandIn
         internal readonly List<Run> Runs = new List<Run>();
         internal readonly List<TextFrame> Frames = new List<TextFrame>();
         internal List<PageItem> Anchored = new List<PageItem>();
+        internal readonly List<InsertionPoint> Points = new List<InsertionPoint>();
         internal Format Current = new Format();
         internal Document Document;
 
@@ -61,8 +62,10 @@ namespace InDesignServerStandIn
             get => string.Concat(Runs.Select(r => r.Text));
             set
             {
+                string text = Convert.ToString(value);
+                Shift(0, ((string)Contents).Length, text.Length);
                 Runs.Clear();
-                Append(Convert.ToString(value));
+                Append(text);
             }
         }
 
@@ -79,9 +82,25 @@ namespace InDesignServerStandIn
                     Runs.Add(new Run { Text = part, Format = Current.Clone() });
         }
 
+        /// <summary>Moves the insertion points handed out, hyperlink sources and destinations of the story that lie
+        /// after an edit of the text between two offsets into text of a length. Text inserted at an insertion point
+        /// or at a source's start stands before it; text inserted at a destination or a source's end, after it.</summary>
+        internal void Shift(int start, int end, int length)
+        {
+            int Move(int offset, bool before) => offset < start || offset == start && !(before && start == end) ? offset
+                : offset >= end ? offset + length - (end - start) : Math.Min(offset, start + length);
+            foreach (var point in Points)
+                point.Shift(o => Move(o, true));
+            foreach (var source in Document.SourceList.Where(s => s.SourceText.Story == this))
+                source.SourceText.Shift(Move);
+            foreach (var destination in Document.DestinationList.Where(d => d.DestinationText.Story == this))
+                destination.DestinationText.Shift(o => Move(o, false));
+        }
+
         /// <summary>Replaces the text between two offsets, in the format of the text it starts in.</summary>
         internal void Replace(int start, int end, string text)
         {
+            Shift(start, end, text.Length);
             var before = new List<Run>();
             var after = new List<Run>();
             Format format = null;
@@ -232,11 +251,11 @@ namespace InDesignServerStandIn
         }
     }
 
-    /// <summary>The insertion point at the end of a story: what is written there is appended.</summary>
+    /// <summary>An insertion point at a fixed offset, or following the story's end: what is written at the end is appended.</summary>
     public class InsertionPoint : ID.InsertionPoint, ID.Text
     {
         internal readonly Story Story;
-        private readonly int _offset;
+        private int _offset;
 
         /// <summary>The insertion point at an offset of the story, or at its end (-1).</summary>
         public InsertionPoint(Story story, int offset = -1)
@@ -246,6 +265,12 @@ namespace InDesignServerStandIn
         }
 
         public int Index => _offset < 0 ? Story.Contents.Length : _offset;
+
+        internal void Shift(Func<int, int> move)
+        {
+            if (_offset >= 0)
+                _offset = move(_offset);
+        }
         public dynamic Paragraphs => new Collection<Paragraph>(() => Story.ParagraphList().Where(p => p.Start <= Index).TakeLast(1).ToList());
         public ID.Tables Tables => new Tables(this);
 
@@ -268,8 +293,12 @@ namespace InDesignServerStandIn
             set
             {
                 string text = value is ID.idSpecialCharacters special ? SpecialCharacter(special) : Convert.ToString(value);
-                if (_offset < 0)
+                int length = Story.Contents.Length;
+                if (_offset < 0 || _offset >= length)
+                {
+                    Story.Shift(length, length, text.Length);
                     Story.Append(text);
+                }
                 else
                     Story.Replace(_offset, _offset, text);
             }
@@ -323,13 +352,35 @@ namespace InDesignServerStandIn
         }
     }
 
-    /// <summary>The insertion points of a story: one before each character, and one at the end.</summary>
-    public class InsertionPoints : Collection<InsertionPoint>, ID.InsertionPoints
+    /// <summary>The insertion points of a story: one before each character, and one at the end. The story
+    /// keeps each one handed out, which moves with the edits before it.</summary>
+    public class InsertionPoints : ID.InsertionPoints
     {
-        public InsertionPoints(Story story) : base(() => Enumerable.Range(0, ((string)story.Contents).Length)
-            .Select(i => new InsertionPoint(story, i)).Append(new InsertionPoint(story)).ToList())
+        private readonly Story _story;
+
+        public InsertionPoints(Story story)
         {
+            _story = story;
         }
+
+        public int Count => ((string)_story.Contents).Length + 1;
+
+        public dynamic this[object index]
+        {
+            get
+            {
+                int number = Convert.ToInt32(index);
+                if (number < 1 || number > Count)
+                    throw Server.NotFound("InsertionPoint " + number);
+                var point = new InsertionPoint(_story, number - 1);
+                _story.Points.Add(point);
+                return point;
+            }
+        }
+
+        public dynamic LastItem() => this[Count];
+
+        public System.Collections.IEnumerator GetEnumerator() => Enumerable.Range(1, Count).Select(i => this[i]).GetEnumerator();
     }
 
     /// <summary>A range of a story's text, or the whole of it.</summary>
@@ -349,15 +400,23 @@ namespace InDesignServerStandIn
         internal int Start => _start;
         internal int EndOffset => End;
 
+        internal void Shift(Func<int, bool, int> move)
+        {
+            _start = move(_start, true);
+            if (_end >= 0)
+                _end = move(_end, false);
+        }
+
         public dynamic Contents
         {
             get => ((string)Story.Contents).Substring(_start, End - _start);
             set
             {
                 string text = Convert.ToString(value);
-                Story.Replace(_start, End, text);
+                int start = _start;
+                Story.Replace(start, End, text);
                 if (_end >= 0)
-                    _end = _start + text.Length;
+                    (_start, _end) = (start, start + text.Length);
             }
         }
     }

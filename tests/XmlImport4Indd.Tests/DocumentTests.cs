@@ -17,12 +17,12 @@ namespace XmlImport4Indd.Tests
             _workspace.Write("template.indt", "<document width='600' height='800' startPage='5'><swatch name='Red'/>"
                 + "<master prefix='A' baseName='Parent'><page><rectangle id='1' bounds='0 0 20 600'/></page></master>"
                 + "<master prefix='B' baseName='Child' appliedMaster='A-Parent'><page><textframe id='2' bounds='760 0 800 600' story='3'/></page></master>"
-                + "<story id='3'><run>Folio</run></story><story id='10'><run end='true'>Intro</run><run>See chapter</run></story><story id='20'><run>Next</run></story>"
+                + "<story id='3'><run>Folio</run></story><story id='10'><run end='true'>Intro</run><run>See chapter or index</run></story><story id='20'><run>Next</run></story>"
                 + "<spread><page appliedMaster='B-Child'><textframe id='11' bounds='50 40 300 560' story='10'/><textframe id='12' bounds='400 40 450 560'/>"
                 + "<textframe id='13' bounds='500 40 550 560' locked='true'/><rectangle id='14' bounds='600 40 700 300'/><oval id='15' bounds='600 300 700 500'/></page></spread>"
                 + "<spread><page/></spread><spread><page><textframe id='21' bounds='50 40 100 560' story='20'/></page></spread>"
                 + "<xml><element tag='Body' story='10'/></xml>"
-                + "<hyperlinkSource name='link' story='10' start='10' end='17'/><hyperlinkDestination name='target' story='20' offset='2'/></document>");
+                + "<hyperlinkSource name='link' story='10' start='10' end='17'/><hyperlinkSource name='index' story='10' start='21' end='26'/><hyperlinkDestination name='target' story='20' offset='2'/></document>");
             _indd = new Indd(_workspace.Path("article.xml"), _workspace.Configuration);
             _indd.LoadTemplate(_workspace.Path("template.indt"));
             _document = (Document)_indd.Document;
@@ -41,13 +41,17 @@ namespace XmlImport4Indd.Tests
         [Fact]
         public void AnchorsAreFoundByNameAndTheirSourceTextChanged()
         {
-            _indd.ChangeAnchoredText(_document, "link", "the end");
+            _indd.ChangeAnchoredText(_document, "link", "the last part");
 
-            Assert.Equal("Intro\rSee the end", Story(10).Contents);
-            Assert.Equal("the end", ((HyperlinkTextSource)_indd.GetAnchorTextSource(_document, "link")).SourceText.Contents);
+            Assert.Equal("Intro\rSee the last part or index", Story(10).Contents);
+            Assert.Equal("the last part", ((HyperlinkTextSource)_indd.GetAnchorTextSource(_document, "link")).SourceText.Contents);
             Assert.Same(_document.HyperlinkTextDestinations[1], _indd.GetAnchorTextDestination(_document, "target"));
             Assert.Null(_indd.GetAnchorTextSource(_document, "target"));
             Assert.Null(_indd.GetAnchorTextDestination(_document, "link"));
+            // the source after the changed one moves with its text, in the saved document too
+            _indd.ExportFileName = _workspace.Path("out.indd");
+            _indd.CloseTemplate(true);
+            Assert.Equal("index", ((HyperlinkTextSource)_workspace.Open("out.indd").HyperlinkTextSources["index"]).SourceText.Contents);
         }
 
         [Fact]

@@ -143,10 +143,11 @@ namespace XmlImport4Indd.Tests
         [Fact]
         public void AnAnchorWithTextIsASourceAndAnEmptyOneADestination()
         {
-            var indd = Import("<bloc id='20'><p><chars>See <anchor name='link' label='l'>page two</anchor> here<anchor name='target'/></chars></p></bloc>");
+            var indd = Import("<bloc id='20'><p><chars>See <anchor name='link' label='l'>page two</anchor> here<anchor name='target'/> now.</chars></p></bloc>");
             var source = (HyperlinkTextSource)indd.GetAnchorText(indd.Document, "link");
             Assert.Equal(("page two", "l"), ((string)source.SourceText.Contents, source.Label));
-            var destination = (HyperlinkTextDestination)indd.GetAnchorText(indd.Document, "target");
+            // the destination stays where the empty anchor stands, before the text that follows it
+            var destination = (HyperlinkTextDestination)indd.GetAnchorTextDestination(indd.Document, "target");
             Assert.Equal(17, destination.DestinationText.Index);
             Assert.Null(indd.GetAnchorText(indd.Document, "none"));
         }
