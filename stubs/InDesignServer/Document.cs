@@ -90,7 +90,7 @@ namespace InDesignServerStandIn
             return Toc.Create(this, (TOCStyle)Using, Replacing, FromBook as Book, PlacePoint);
         }
 
-        /// <summary>Copies the styles of the kind from another document; existing ones are kept or replaced.</summary>
+        /// <summary>Copies the styles of the kind, with their groups, from another document; existing ones are kept or replaced.</summary>
         public void ImportStyles(ID.idImportFormat Format, string From, ID.idGlobalClashResolutionStrategy GlobalStrategy = ID.idGlobalClashResolutionStrategy.idLoadAllWithOverwrite)
         {
             var source = Files.ReadDocument(Application, System.Xml.Linq.XElement.Load(From));
@@ -99,13 +99,17 @@ namespace InDesignServerStandIn
             {
                 case ID.idImportFormat.idParagraphStylesFormat:
                     Style.Merge(ParagraphStyleList, source.ParagraphStyleList, overwrite);
+                    StyleGroup.Merge(ParagraphGroupList, source.ParagraphGroupList, overwrite);
                     break;
                 case ID.idImportFormat.idCharacterStylesFormat:
                     Style.Merge(CharacterStyleList, source.CharacterStyleList, overwrite);
+                    StyleGroup.Merge(CharacterGroupList, source.CharacterGroupList, overwrite);
                     break;
                 case ID.idImportFormat.idTextStylesFormat:
                     Style.Merge(ParagraphStyleList, source.ParagraphStyleList, overwrite);
+                    StyleGroup.Merge(ParagraphGroupList, source.ParagraphGroupList, overwrite);
                     Style.Merge(CharacterStyleList, source.CharacterStyleList, overwrite);
+                    StyleGroup.Merge(CharacterGroupList, source.CharacterGroupList, overwrite);
                     break;
                 case ID.idImportFormat.idStrokeStylesFormat:
                     Style.Merge(StrokeStyleList, source.StrokeStyleList, overwrite);
@@ -121,6 +125,18 @@ namespace InDesignServerStandIn
                     }
                     break;
             }
+        }
+
+        /// <summary>Brings the paragraph and character styles that an item's text uses from its document, where this one lacks them.</summary>
+        internal void BringStyles(PageItem item)
+        {
+            var source = item.Document;
+            foreach (var story in item.SelfAndDescendants().OfType<TextFrame>().Select(f => f.Story).Distinct().ToList())
+                foreach (var run in story.Runs.Concat(story.TableList.SelectMany(t => t.CellList).SelectMany(c => c.Text.Runs)))
+                {
+                    Style.Bring(run.Format.ParagraphStyle, source.ParagraphStyleList, source.ParagraphGroupList, ParagraphStyleList, ParagraphGroupList);
+                    Style.Bring(run.Format.CharacterStyle, source.CharacterStyleList, source.CharacterGroupList, CharacterStyleList, CharacterGroupList);
+                }
         }
 
         public dynamic Export(ID.idExportFormat Format, object To, bool ShowingOptions = false, object Using = null, string VersionComments = "", bool ForceSave = false)

@@ -138,8 +138,11 @@ namespace InDesignServerStandIn
             return copy;
         }
 
+        /// <summary>Copies the item onto a page; from another document, the styles its text uses come along.</summary>
         internal PageItem CopyTo(Page page)
         {
+            if (page.Document != Document)
+                page.Document.BringStyles(this);
             var copy = Clone(page.Document, page);
             page.Items.Add(copy);
             return copy;

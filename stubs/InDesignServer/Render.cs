@@ -2,7 +2,8 @@
  * STAND-IN for InDesign Server (see Server.cs): its renderer, which is not rebuilt. A JPEG export
  * is a blank picture of the exported area at the export resolution; a PDF export is a minimal PDF,
  * one page per exported page at its size, holding the pages' text (and the watermark's text when
- * it is visible) as plain text; a snippet export is a document (Files.cs) holding the item.
+ * it is visible) as plain text; a snippet export is a document (Files.cs) holding the item and the
+ * styles its text uses.
  */
 using System;
 using System.Collections.Generic;
@@ -40,7 +41,6 @@ namespace InDesignServerStandIn
             {
                 case ID.idExportFormat.idInDesignSnippet:
                     var holder = new Document(document.Application);
-                    holder.ParagraphStyleList.AddRange(document.ParagraphStyleList.Skip(1));
                     ((PageItem)item).CopyTo(holder.AddPage());
                     Files.WriteDocument(holder).Save(fileName);
                     break;

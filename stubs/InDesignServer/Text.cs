@@ -156,7 +156,7 @@ namespace InDesignServerStandIn
 
         internal double PointSize(string paragraphStyle)
         {
-            return Document.ParagraphStyleList.FirstOrDefault(s => s.Name == paragraphStyle)?.PointSize ?? 12;
+            return Style.Find(Document.ParagraphStyleList, Document.ParagraphGroupList, paragraphStyle, new List<string>())?.PointSize ?? 12;
         }
 
         /// <summary>Lays the paragraphs out in the frames: the frame of each, or null when overset.</summary>
@@ -606,6 +606,39 @@ namespace InDesignServerStandIn
                     target[index].PointSize = style.PointSize;
             }
         }
+
+        /// <summary>The style of a name in a list or in its groups; the path gets the names of the groups that hold it.</summary>
+        internal static Style Find(List<Style> styles, List<StyleGroup> groups, string name, List<string> path)
+        {
+            var style = styles.FirstOrDefault(s => s.Name == name);
+            foreach (var group in groups)
+            {
+                if (style != null)
+                    break;
+                path.Add(group.Name);
+                style = Find(group.StyleList, group.GroupList, name, path);
+                if (style == null)
+                    path.RemoveAt(path.Count - 1);
+            }
+            return style;
+        }
+
+        /// <summary>Copies a style that the target lacks from the source, into the groups of the same names.</summary>
+        internal static void Bring(string name, List<Style> sourceStyles, List<StyleGroup> sourceGroups, List<Style> styles, List<StyleGroup> groups)
+        {
+            var path = new List<string>();
+            var style = Find(sourceStyles, sourceGroups, name, path);
+            if (style == null || Find(styles, groups, name, new List<string>()) != null)
+                return;
+            foreach (string groupName in path)
+            {
+                var group = groups.FirstOrDefault(g => g.Name == groupName);
+                if (group == null)
+                    groups.Add(group = new StyleGroup(groupName));
+                (styles, groups) = (group.StyleList, group.GroupList);
+            }
+            styles.Add(new Style(name) { PointSize = style.PointSize });
+        }
     }
 
     /// <summary>A group of paragraph or character styles, which may hold groups.</summary>
@@ -624,6 +657,19 @@ namespace InDesignServerStandIn
         public Styles CharacterStyles => new Styles(StyleList);
         public Collection<StyleGroup> ParagraphStyleGroups => new Collection<StyleGroup>(GroupList);
         public Collection<StyleGroup> CharacterStyleGroups => new Collection<StyleGroup>(GroupList);
+
+        /// <summary>Adds the source's groups, their styles and groups to the target's groups of the same names.</summary>
+        internal static void Merge(List<StyleGroup> target, List<StyleGroup> source, bool overwrite)
+        {
+            foreach (var group in source)
+            {
+                var existing = target.FirstOrDefault(g => g.Name == group.Name);
+                if (existing == null)
+                    target.Add(existing = new StyleGroup(group.Name));
+                Style.Merge(existing.StyleList, group.StyleList, overwrite);
+                Merge(existing.GroupList, group.GroupList, overwrite);
+            }
+        }
     }
 
     public class Styles : Collection<Style>, ID.ParagraphStyles, ID.CharacterStyles, ID.StrokeStyles, ID.Swatches

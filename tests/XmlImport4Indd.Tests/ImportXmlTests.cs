@@ -81,20 +81,27 @@ namespace XmlImport4Indd.Tests
         [Fact]
         public void ImportXmlToSnippetExportsTheFirstSpreadThatPagesCanPlaceAgain()
         {
-            Article(Story, "<snippet>out/article.idms</snippet>").ImportXmlToSnippet();
+            Article("<Title><p style='Title'><chars style='Strong'>Big news</chars></p></Title><bloc id='20'><p style='Body'><chars>Text</chars></p></bloc>"
+                + "<Photo source='photo.png'/>", "<snippet>out/article.idms</snippet>").ImportXmlToSnippet();
 
             // the picture is relinked beside the snippet
             Assert.True(File.Exists(_workspace.Path("out/photo.png")));
-            string xml = _workspace.Write("pages.xml", "<pages gabarit='template.indt' output='page.indd'><page><content filePath='out/article.idms' left='0' top='0'/></page></pages>");
+            _workspace.Write("page.indt", "<document width='600' height='800'/>");
+            string xml = _workspace.Write("pages.xml", "<pages gabarit='page.indt' output='page.indd'><page><content filePath='out/article.idms' left='0' top='0'/></page></pages>");
             new InddImport(_workspace.Configuration) { GabaritsPath = _workspace.Folder, ArticlesPath = _workspace.Folder, PagesWorkingPath = _workspace.Folder }
                 .ImportSnippetsFromFile(xml, InddImport.idMagnet.idNoMagnet);
 
-            var page = (Page)_workspace.Open("page.indd").Pages[1];
+            var document = _workspace.Open("page.indd");
+            var page = (Page)document.Pages[1];
             var group = (Group)page.PageItems.Cast<PageItem>().Last();
             Assert.Equal("article", group.Name);
             var items = group.PageItems.Cast<PageItem>().ToList();
             Assert.Equal("Big news", ((TextFrame)items[0]).Contents);
             Assert.Equal(_workspace.Path("out/photo.png"), ((Image)((Rectangle)items[2]).AllGraphics[1]).ItemLink.FilePath);
+            // the styles of the text come with the snippet into the page, in their groups
+            Assert.Equal(20d, ((Style)document.ParagraphStyles["Title"]).PointSize);
+            Assert.Equal("Body", ((Style)document.ParagraphStyleGroups["Group"].ParagraphStyles["Body"]).Name);
+            Assert.Equal("Strong", ((Style)document.CharacterStyles["Strong"]).Name);
         }
 
         private Document Saved(Indd indd)
@@ -165,7 +172,7 @@ namespace XmlImport4Indd.Tests
         [Fact]
         public void TheHeadersReferentGivesStylesAndItsMasterIsApplied()
         {
-            _workspace.Write("referent.indd", "<document><paragraphStyle name='Lead' pointSize='9'/><swatch name='Blue'/></document>");
+            _workspace.Write("referent.indd", "<document><paragraphStyleGroup name='Heads'><paragraphStyle name='Lead' pointSize='9'/></paragraphStyleGroup><swatch name='Blue'/></document>");
             _workspace.Write("template.indt", "<document><master prefix='A' baseName='Page'><page/></master><story id='20'/><spread><page><textframe id='21' bounds='0 0 100 100' story='20'/></page></spread></document>");
             var indd = Article("<bloc id='20'><p style='Lead'><chars>Lead</chars></p></bloc>", "<masterName>A-Page</masterName>");
             indd.ReferentFileName = _workspace.Path("referent.indd");
