@@ -351,8 +351,6 @@ namespace InDesignServerStandIn
                 Enum.TryParse(Text(element, "corner"), out ID.idCornerOptions corner) ? corner : ID.idCornerOptions.idNone;
             item.Shape = Enum.TryParse(Text(element, "shape"), out ID.idConvertShapeOptions shape) ? shape : null;
             item.TextWrapPreferences.TextWrapMode = Enum.TryParse(Text(element, "wrap"), out ID.idTextWrapModes wrap) ? wrap : ID.idTextWrapModes.idNone;
-            if (item is Group read)
-                read.UpdateBounds();
             return item;
         }
 

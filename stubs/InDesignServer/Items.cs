@@ -20,7 +20,9 @@ namespace InDesignServerStandIn
 
     public abstract class PageItem : INamed
     {
-        internal double[] Bounds = { 0, 0, 0, 0 };
+        internal virtual double[] Bounds { get; set; } = { 0, 0, 0, 0 };
+        /// <summary>The master item that this item overrides on its page.</summary>
+        internal PageItem Master;
         internal Document Document;
 
         protected PageItem(Document document, object parent)
@@ -178,10 +180,16 @@ namespace InDesignServerStandIn
             Detach();
         }
 
-        /// <summary>Overrides a master item onto a page: a copy of it stands on the page.</summary>
+        /// <summary>Overrides a master item onto a page: a copy of it stands on the page. An item
+        /// already overridden there is refused.</summary>
         public dynamic Override(object DestinationPage)
         {
-            return CopyTo((Page)DestinationPage);
+            var page = (Page)DestinationPage;
+            if (page.Items.Any(i => i.Master == this))
+                throw new System.Runtime.InteropServices.COMException("The master item is already overridden on the page", unchecked((int)0x80004005));
+            var copy = CopyTo(page);
+            copy.Master = this;
+            return copy;
         }
 
         public dynamic Export(ID.idExportFormat Format, object To, bool ShowingOptions = false, object Using = null, string VersionComments = "", bool ForceSave = false)
@@ -380,19 +388,20 @@ namespace InDesignServerStandIn
             Translate(bounds[1] - Bounds[1], bounds[0] - Bounds[0]);
         }
 
-        internal void UpdateBounds()
+        /// <summary>The bounds of the group's items, whenever they move or change.</summary>
+        internal override double[] Bounds
         {
-            Bounds = Items.Count == 0 ? new double[4] : new[]
+            get => Items.Count == 0 ? base.Bounds : new[]
             {
                 Items.Min(i => i.Bounds[0]), Items.Min(i => i.Bounds[1]), Items.Max(i => i.Bounds[2]), Items.Max(i => i.Bounds[3])
             };
+            set => base.Bounds = value;
         }
 
         internal override void Translate(double dx, double dy)
         {
             foreach (var item in Items)
                 item.Translate(dx, dy);
-            UpdateBounds();
         }
 
         internal override PageItem Clone(Document document, object parent)
@@ -438,7 +447,6 @@ namespace InDesignServerStandIn
                 item.Parent = group;
                 group.Items.Add(item);
             }
-            group.UpdateBounds();
             return group;
         }
 

@@ -59,10 +59,12 @@ namespace InDesignServerStandIn
                     }
                     break;
                 case ID.idExportFormat.idPDFType:
+                    // the page range names pages of the exported document; one that names none of them (left
+                    // from a page export of another document, before a page item is exported alone) applies not
                     var pages = document.PageList.ToList();
-                    string range = Convert.ToString(document.Application.PDFExportPreferences.PageRange);
-                    if (item is Document && range.Length > 0 && range != "All Pages")
-                        pages = pages.Where(p => range.Split(',').Contains(p.Name)).ToList();
+                    string[] range = Convert.ToString(document.Application.PDFExportPreferences.PageRange).Split(',');
+                    if (item is Document && pages.Any(p => range.Contains(p.Name)))
+                        pages = pages.Where(p => range.Contains(p.Name)).ToList();
                     WritePdf(document, pages, fileName, ((PDFExportPreset)preset)?.Name);
                     break;
                 default:

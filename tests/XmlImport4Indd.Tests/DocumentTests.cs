@@ -15,7 +15,7 @@ namespace XmlImport4Indd.Tests
         public DocumentTests()
         {
             _workspace.Write("template.indt", "<document width='600' height='800' startPage='5'><swatch name='Red'/>"
-                + "<master prefix='A' baseName='Parent'><page><rectangle id='1' bounds='0 0 20 600'/></page></master>"
+                + "<master prefix='A' baseName='Parent'><page><rectangle id='1' bounds='0 0 20 600'/><oval id='4' bounds='20 0 40 40'/></page></master>"
                 + "<master prefix='B' baseName='Child' appliedMaster='A-Parent'><page><textframe id='2' bounds='760 0 800 600' story='3'/></page></master>"
                 + "<story id='3'><run>Folio</run></story><story id='10'><run end='true'>Intro</run><run>See chapter or index</run></story><story id='20'><run>Next</run></story>"
                 + "<spread><page appliedMaster='B-Child'><textframe id='11' bounds='50 40 300 560' story='10'/><textframe id='12' bounds='400 40 450 560'/>"
@@ -76,11 +76,13 @@ namespace XmlImport4Indd.Tests
         [Fact]
         public void OverridingAPageCopiesTheItemsOfItsMastersOntoIt()
         {
-            var page = (Page)_document.Pages[1];
-            Assert.True(_indd.OverridePage(page));
+            // the parent master's items are overridden once, though the library asks once for each of them
+            _indd.OverridePage((Page)_document.Pages[1]);
+            _indd.ExportFileName = _workspace.Path("out.indd");
+            _indd.CloseTemplate(true);
 
-            var overridden = page.PageItems.Cast<PageItem>().Skip(5).ToList();
-            Assert.Equal(new[] { typeof(TextFrame), typeof(Rectangle) }, overridden.Select(i => i.GetType()));
+            var overridden = ((Page)_workspace.Open("out.indd").Pages[1]).PageItems.Cast<PageItem>().Skip(5).ToList();
+            Assert.Equal(new[] { typeof(TextFrame), typeof(Rectangle), typeof(Oval) }, overridden.Select(i => i.GetType()));
             Assert.Equal("Folio", ((TextFrame)overridden[0]).Contents);
             Assert.Equal(new object[] { 0d, 0d, 20d, 600d }, (object[])overridden[1].GeometricBounds);
         }

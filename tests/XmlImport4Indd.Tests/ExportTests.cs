@@ -66,6 +66,8 @@ namespace XmlImport4Indd.Tests
         public void AnItemIsExportedOnAPageOfItsSizeWithItsBleed()
         {
             var indd = Import("");
+            // a page export before it leaves its page range set
+            indd.ExportItem(indd.Document.Pages[2], _workspace.Path("page.pdf"), Indd.idExport.idPDF, "Press");
             var frame = indd.Document.Pages[1].PageItems[1];
             indd.ExportItem(frame, _workspace.Path("item"), Indd.idExport.idBoth, "Press");
 

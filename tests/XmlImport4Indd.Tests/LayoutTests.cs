@@ -108,6 +108,8 @@ namespace XmlImport4Indd.Tests
         {
             _workspace.Write("template.indt", "<document width='600' height='800'><story id='10'/><story id='20'/><spread><page>"
                 + "<textframe id='11' bounds='50 40 100 300' story='10'/><rectangle id='12' bounds='150 40 250 300'/>"
+                + "<group id='40'><rectangle id='41' bounds='260 40 290 100'><image file='photo.png' bounds='260 40 290 100'/></rectangle>"
+                + "<rectangle id='42' bounds='260 120 280 200'><image file='photo.png' bounds='260 120 280 200'/></rectangle></group>"
                 + "<textframe id='21' bounds='400 40 600 560' story='20'/><rectangle id='31' bounds='450 100 500 200'/></page></spread></document>");
             var indd = Import($"<bloc id='10'><p><chars>{LongText.Substring(0, 600)}</chars></p></bloc>"
                 + "<image id='12' source='photo.png'/><image id='31' source='photo.png'/><bloc id='20'><p><chars>Box</chars></p></bloc>");
@@ -116,7 +118,7 @@ namespace XmlImport4Indd.Tests
 
             var items = XElement.Load(_workspace.Path("overview.xml")).Element("Page").Elements("Item")
                 .ToDictionary(i => (int)i.Attribute("Id"), i => ((string)i.Attribute("Kind"), (string)i.Attribute("Type"), (double)i.Attribute("Top")));
-            Assert.Equal(new[] { 11, 12, 21, 31 }, items.Keys);
+            Assert.Equal(new[] { 11, 12, 41, 42, 21, 31 }, items.Keys);
             Assert.Equal(("Text", "Container"), (items[21].Item1, items[21].Item2));
             Assert.Equal(("Image", "Containing"), (items[31].Item1, items[31].Item2));
             Assert.Equal(("Image", "Simple"), (items[12].Item1, items[12].Item2));
@@ -124,6 +126,8 @@ namespace XmlImport4Indd.Tests
             double bottom = Bounds(Item(indd, 11))[2];
             Assert.InRange(bottom, 50 + 201.6, 50 + 202.6);
             Assert.Equal(150 + bottom - 100, items[12].Item3, 6);
+            // a group's bounds follow its moved items
+            Assert.Equal(new[] { 260 + bottom - 100, 40, 290 + bottom - 100, 200 }, Bounds(Item(indd, 40)));
         }
     
         [Theory]
