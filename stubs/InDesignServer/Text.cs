@@ -271,6 +271,7 @@ namespace InDesignServerStandIn
             if (_offset >= 0)
                 _offset = move(_offset);
         }
+
         public dynamic Paragraphs => new Collection<Paragraph>(() => Story.ParagraphList().Where(p => p.Start <= Index).TakeLast(1).ToList());
         public ID.Tables Tables => new Tables(this);
 
