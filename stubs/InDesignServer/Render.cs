@@ -63,8 +63,9 @@ namespace InDesignServerStandIn
                     // from a page export of another document, before a page item is exported alone) applies not
                     var pages = document.PageList.ToList();
                     string[] range = Convert.ToString(document.Application.PDFExportPreferences.PageRange).Split(',');
-                    if (item is Document && pages.Any(p => range.Contains(p.Name)))
-                        pages = pages.Where(p => range.Contains(p.Name)).ToList();
+                    var named = pages.Where(p => range.Contains(p.Name)).ToList();
+                    if (item is Document && named.Count > 0)
+                        pages = named;
                     WritePdf(document, pages, fileName, ((PDFExportPreset)preset)?.Name);
                     break;
                 default:

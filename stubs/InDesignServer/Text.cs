@@ -200,11 +200,13 @@ namespace InDesignServerStandIn
         /// <summary>The height of a paragraph: its text by the plain metric, and the rows of the tables that stand in it.</summary>
         internal double ParagraphHeight(Paragraph paragraph, double columnWidth, int columns)
         {
-            int first = ((string)Contents).Substring(0, paragraph.Start).Count(c => c == '\u0016');
             int count = paragraph.Text.Count(c => c == '\u0016');
+            if (count == 0)
+                return TextHeight(paragraph.Text, PointSize(paragraph.Style), columnWidth, columns);
+            int first = ((string)Contents).Substring(0, paragraph.Start).Count(c => c == '\u0016');
             string text = paragraph.Text.Replace("\u0016", "");
             double tables = TableList.Skip(first).Take(count).Sum(t => (double)t.Height);
-            return (count > 0 && text.TrimEnd('\r').Length == 0 ? 0 : TextHeight(text, PointSize(paragraph.Style), columnWidth, columns)) + tables;
+            return (text.TrimEnd('\r').Length == 0 ? 0 : TextHeight(text, PointSize(paragraph.Style), columnWidth, columns)) + tables;
         }
 
         /// <summary>The plain metric: characters half the point size wide, lines 1.2 times as high, columns side by side.</summary>
