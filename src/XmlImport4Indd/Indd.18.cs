@@ -16,19 +16,20 @@ namespace XmlImport4Indd
             {
                 case idFitSpecial.idVerticalFit:
                     {
-                        frameBounds[3] = pathPoints[3];
+                        frameBounds[2] = pathPoints[2];
                         frame.GeometricBounds = frameBounds;
                         break;
                     }
                 case idFitSpecial.idHorizontalFit:
                     {
-                        frameBounds[2] = pathPoints[2];
+                        frameBounds[3] = pathPoints[3];
                         frame.GeometricBounds = frameBounds;
                         break;
                     }
                 case idFitSpecial.idProportionallyWidth:
                     {
                         double ratio = (frameBounds[3] - frameBounds[1]) / (pathPoints[3] - pathPoints[1]);
+                        pathPoints[1] = frameBounds[1];
                         pathPoints[3] = frameBounds[3];
                         pathPoints[2] = pathPoints[0] + (pathPoints[2] - pathPoints[0]) * ratio;
                         image.GeometricBounds = pathPoints;
@@ -37,6 +38,7 @@ namespace XmlImport4Indd
                 case idFitSpecial.idProportionallyHeight:
                     {
                         double ratio = (frameBounds[2] - frameBounds[0]) / (pathPoints[2] - pathPoints[0]);
+                        pathPoints[0] = frameBounds[0];
                         pathPoints[2] = frameBounds[2];
                         pathPoints[3] = pathPoints[1] + (pathPoints[3] - pathPoints[1]) * ratio;
                         image.GeometricBounds = pathPoints;

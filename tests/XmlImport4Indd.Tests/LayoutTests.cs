@@ -135,11 +135,23 @@ namespace XmlImport4Indd.Tests
         [InlineData("contentToFrame", new double[] { 450, 40, 650, 300 })]
         [InlineData("proportionallyHeight", new double[] { 450, 40, 650, 1080 })]
         [InlineData("proportionallyWidth", new double[] { 450, 40, 500, 300 })]
+        [InlineData("centerContent;proportionallyWidth", new double[] { 512.5, 40, 562.5, 300 })]
+        [InlineData("centerContent;proportionallyHeight", new double[] { 450, -25, 650, 1015 })]
         public void PicturesFitByTheServersOptionsOrTheLibrarysOwn(string option, double[] expected)
         {
             _workspace.Picture("wide.png", 520, 100);
             var indd = Import($"<image id='30' source='wide.png' fitoptions='{option}'/>");
             Assert.Equal(expected, Bounds(((Rectangle)Item(indd, 30)).AllGraphics[1]));
+        }
+
+        [Theory]
+        [InlineData("verticalFit", new double[] { 450, 40, 525, 300 })]
+        [InlineData("horizontalFit", new double[] { 450, 40, 650, 430 })]
+        public void AFrameFitsToItsPictureAlongOneAxis(string option, double[] expected)
+        {
+            _workspace.Picture("wide.png", 520, 100);
+            var indd = Import($"<image id='30' source='wide.png' fitoptions='{option}'/>");
+            Assert.Equal(expected, Bounds(Item(indd, 30)));
         }
 
         [Theory]
