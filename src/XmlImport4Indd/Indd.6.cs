@@ -48,6 +48,8 @@ namespace XmlImport4Indd
                {
                   statusHash.Add(xEl.Id, new Status(true, false));
                }
+               else
+                  statusHash.Add(xEl.Id, new Status(false, false));
             }
             catch
             {

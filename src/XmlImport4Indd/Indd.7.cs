@@ -19,7 +19,7 @@ namespace XmlImport4Indd
             string filePath = XML.GetAttribute("source", xmlNode);
             if (Convert.ToBoolean(Win32.PathIsURL(filePath)))
             {
-                string temporaryFileName = Path.GetTempFileName() + ".jpg";
+                string temporaryFileName = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".jpg");
                 System.Drawing.Image image = this.DownloadImage(filePath);
                 image.Save(temporaryFileName);
                 image.Dispose();
@@ -55,7 +55,7 @@ namespace XmlImport4Indd
 
                 if (captionNodeList.Count > 0)
                 {
-                    dynamic frames = new object[captionNodeList.Count + 1];
+                    object[] frames = new object[captionNodeList.Count + 1];
                     frames[0] = container;
                     int i = 1;
 
@@ -65,11 +65,13 @@ namespace XmlImport4Indd
                         if (captionStory != null)
                         {
                             frames[i] = captionStory.TextContainers[1];
+                            i++;
                         }
-                        i++;
                     }
 
-                    this.Document.Groups.Add(frames);
+                    Array.Resize(ref frames, i);
+                    if (i > 1)
+                        this.Document.Groups.Add(frames);
                 }
                 this.UpdateContainer(container, xmlNode);
 

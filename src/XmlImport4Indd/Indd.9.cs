@@ -44,7 +44,7 @@ namespace XmlImport4Indd
                         {
                             if (Convert.ToBoolean(Win32.PathIsURL(picLoc)))
                             {
-                                string tempFileName = System.IO.Path.GetTempFileName() + ".jpg";
+                                string tempFileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName() + ".jpg");
                                 Image activeImage = DownloadImage(picLoc);
 
                                 activeImage.Save(tempFileName);
@@ -233,9 +233,11 @@ namespace XmlImport4Indd
                 httpWebRequest1.Timeout = 20000;
                 var webResponse = httpWebRequest1.GetResponse();
                 var httpWebStream = webResponse.GetResponseStream();
-                activeImage = Image.FromStream(httpWebStream);
+                var imageStream = new MemoryStream();
+                httpWebStream.CopyTo(imageStream);
                 webResponse.Close();
                 httpWebStream.Close();
+                activeImage = Image.FromStream(imageStream);
             }
             catch (Exception ex)
             {

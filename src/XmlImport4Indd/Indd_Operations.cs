@@ -47,7 +47,7 @@ namespace XmlImport4Indd
 
             if (Convert.ToBoolean(Win32.PathIsURL(source)))
             {
-                string tempPath = System.IO.Path.GetTempFileName() + ".jpg";
+                string tempPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName() + ".jpg");
 
                 System.Drawing.Image image = DownloadImage(source);
                 image.Save(tempPath);

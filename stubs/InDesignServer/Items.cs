@@ -433,10 +433,13 @@ namespace InDesignServerStandIn
             _document = document;
         }
 
-        /// <summary>Groups the items (a collection or an array) where the first one stands.</summary>
+        /// <summary>Groups the items (a collection or an array) where the first one stands. Like the server, it refuses
+        /// fewer than two items, or anything in their place that is not a page item.</summary>
         public ID.Group Add(object GroupItems, object Layer = null, ID.idLocationOptions At = ID.idLocationOptions.idUnknown, object Reference = null)
         {
-            var items = ((IEnumerable)GroupItems).Cast<object>().OfType<PageItem>().ToList();
+            var items = ((IEnumerable)GroupItems).Cast<object>().Select(i => i as PageItem).ToList();
+            if (items.Count < 2 || items.Contains(null))
+                throw new System.Runtime.InteropServices.COMException("Invalid value for parameter 'GroupItems'", unchecked((int)0x80070057));
             var parent = items[0].Parent;
             var group = new Group(_document, parent);
             if (parent is Page page)

@@ -13,13 +13,13 @@ namespace XmlImport4Indd.Tests
 
         public ImportXmlTests()
         {
-            // A template with a tagged title story, a bloc story and a tagged picture frame
+            // A template with a tagged title story, a bloc story, a tagged picture frame and a tagged element that holds nothing
             _workspace.Write("template.indt", "<document width='600' height='800'>"
                 + "<paragraphStyle name='Title' pointSize='20'/><paragraphStyleGroup name='Group'><paragraphStyle name='Body'/></paragraphStyleGroup>"
                 + "<characterStyle name='Strong'/><story id='10'/><story id='20'/>"
                 + "<spread><page><textframe id='11' bounds='50 40 150 560' story='10'/><textframe id='21' bounds='200 40 400 560' story='20'/>"
                 + "<rectangle id='30' bounds='450 40 650 300'/></page></spread>"
-                + "<xml><element tag='Title' story='10'/><element tag='Photo' item='30'/></xml></document>");
+                + "<xml><element tag='Title'/><element tag='Title' story='10'/><element tag='Photo' item='30'/></xml></document>");
             _workspace.Picture("photo.png", 260, 200);
         }
 
@@ -218,8 +218,22 @@ namespace XmlImport4Indd.Tests
 
             Assert.True(serving.Wait(5000));
             var image = (Image)((Rectangle)document.AllPageItems.Cast<PageItem>().First(i => i.Id == 30)).AllGraphics[1];
-            using var downloaded = System.Drawing.Image.FromFile((string)image.ItemLink.FilePath);
+            string link = image.ItemLink.FilePath;
+            using var downloaded = System.Drawing.Image.FromFile(link);
             Assert.Equal((260, 200), (downloaded.Width, downloaded.Height));
+            // no empty temporary file is left beside the downloaded picture
+            Assert.False(File.Exists(link.Substring(0, link.Length - ".jpg".Length)));
+        }
+
+        [Fact]
+        public void APictureIsGroupedWithTheFramesOfItsCaptionsThatAreFound()
+        {
+            var document = Saved(Import("<image id='30' source='photo.png'/><bloc id='20'><p attachToImage='30'><chars>Caption</chars></p></bloc>"
+                + "<bloc id='99'><p attachToImage='30'><chars>Lost</chars></p></bloc>"));
+
+            var group = document.AllPageItems.Cast<PageItem>().OfType<Group>().Single();
+            Assert.Equal(new[] { 30, 21 }, group.PageItems.Cast<PageItem>().Select(i => i.Id));
+            Assert.Single(((Rectangle)group.PageItems.Cast<PageItem>().First()).AllGraphics);
         }
 
         [Fact]
