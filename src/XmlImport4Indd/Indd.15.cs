@@ -14,7 +14,7 @@ namespace XmlImport4Indd
 
         double ConvertUnit(string position, double pageWidthOrHeight = 0, double marginTopOrLeft = 0, double marginBottomOrRight = 0, double ppi = 96)
         {
-            var value = Convert.ToDouble(Regex.Replace(position, "[^0-9.]", ""));
+            var value = Convert.ToDouble(Regex.Replace(position, "[^0-9.-]", ""), System.Globalization.CultureInfo.InvariantCulture);
 
             if (position.Contains("%"))
                 value = value * (pageWidthOrHeight - marginTopOrLeft - marginBottomOrRight) / 100;

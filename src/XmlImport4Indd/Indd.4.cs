@@ -1,6 +1,7 @@
 using InDesignServer;
 using DAJ_Library;
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace XmlImport4Indd
@@ -32,12 +33,12 @@ namespace XmlImport4Indd
          writer.WriteAttributeString("Id", pageItem.Id.ToString());
          writer.WriteAttributeString("Kind", contentType);
          dynamic bounds = pageItem.GeometricBounds;
-         writer.WriteAttributeString("Top", bounds[0].ToString());
-         writer.WriteAttributeString("Left", bounds[1].ToString());
-         writer.WriteAttributeString("Bottom", bounds[2].ToString());
-         writer.WriteAttributeString("Right", bounds[3].ToString());
-         writer.WriteAttributeString("Width", (bounds[3] - bounds[1]).ToString());
-         writer.WriteAttributeString("Height", (bounds[2] - bounds[0]).ToString());
+         writer.WriteAttributeString("Top", bounds[0].ToString(CultureInfo.InvariantCulture));
+         writer.WriteAttributeString("Left", bounds[1].ToString(CultureInfo.InvariantCulture));
+         writer.WriteAttributeString("Bottom", bounds[2].ToString(CultureInfo.InvariantCulture));
+         writer.WriteAttributeString("Right", bounds[3].ToString(CultureInfo.InvariantCulture));
+         writer.WriteAttributeString("Width", (bounds[3] - bounds[1]).ToString(CultureInfo.InvariantCulture));
+         writer.WriteAttributeString("Height", (bounds[2] - bounds[0]).ToString(CultureInfo.InvariantCulture));
          writer.WriteEndElement();
       }
 

@@ -111,78 +111,84 @@ namespace XmlImport4Indd
 
             var source = LoadDocument(fileName, false);
 
-            Page myPage = source.Pages[1];
-            dynamic pageItems = myPage.PageItems;
-
-            dynamic myGroup = null;
-            if ( pageItems.Count > 1)
+            try
             {
-                myGroup = source.Groups.Add(pageItems);
-            }
-            else
-            {
-                myGroup = pageItems[1];
-            }
-            bool returnPlugin = true;
-            if (PlugIn != null)
-            {
-                try
-                {
-                    returnPlugin = PlugIn.Before_ImportExternalIndd(source);
-                }
-                catch (NotImplementedException ex)
-                {
-                    Log.ErrorException("The method Before_ImportExternalItems is not implemented", ex);
-                }
-                catch (Exception ex)
-                {
-                    Log.ErrorException("Error in plugin for the method Before_ImportExternalItems", ex);
-                    returnPlugin = false;
-                    throw;
-                }
-            }
-            dynamic myObject = null;
+                Page myPage = source.Pages[1];
+                dynamic pageItems = myPage.PageItems;
 
-            if (returnPlugin)
-            {
-                myObject = myGroup.Duplicate(Document.Pages[pageNumber.HasValue ? Convert.ToInt32(pageNumber) : 1]);
-
-                if(left != null && top != null)
+                dynamic myGroup = null;
+                if ( pageItems.Count > 1)
                 {
-                    myObject.Move(new double[2] { Convert.ToDouble(left), Convert.ToDouble(top) });
+                    myGroup = source.Groups.Add(pageItems);
                 }
-                else if (left != null || top != null)
-                { 
-                    dynamic undestroyedGB = myObject.GeometricBounds;
-
-                    if (left != null)
+                else
+                {
+                    myGroup = pageItems[1];
+                }
+                bool returnPlugin = true;
+                if (PlugIn != null)
+                {
+                    try
                     {
-                        myObject.Move(new double[2] { Convert.ToDouble(left), undestroyedGB[0] });
+                        returnPlugin = PlugIn.Before_ImportExternalIndd(source);
                     }
-                    else
+                    catch (NotImplementedException ex)
                     {
-                        myObject.Move(new double[2] { undestroyedGB[1], Convert.ToDouble(top) });
+                        Log.ErrorException("The method Before_ImportExternalItems is not implemented", ex);
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.ErrorException("Error in plugin for the method Before_ImportExternalItems", ex);
+                        returnPlugin = false;
+                        throw;
                     }
                 }
+                dynamic myObject = null;
+
+                if (returnPlugin)
+                {
+                    myObject = myGroup.Duplicate(Document.Pages[pageNumber.HasValue ? Convert.ToInt32(pageNumber) : 1]);
+
+                    if(left != null && top != null)
+                    {
+                        myObject.Move(new double[2] { Convert.ToDouble(left), Convert.ToDouble(top) });
+                    }
+                    else if (left != null || top != null)
+                    { 
+                        dynamic undestroyedGB = myObject.GeometricBounds;
+
+                        if (left != null)
+                        {
+                            myObject.Move(new double[2] { Convert.ToDouble(left), undestroyedGB[0] });
+                        }
+                        else
+                        {
+                            myObject.Move(new double[2] { undestroyedGB[1], Convert.ToDouble(top) });
+                        }
+                    }
+                }
+                if (PlugIn != null)
+                {
+                    try
+                    {
+                        PlugIn.After_ImportExternalItems(myObject);
+                    }
+                    catch (NotImplementedException ex)
+                    {
+                        Log.ErrorException("The method After_ImportExternalItems is not implemented", ex);
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.ErrorException("Error in plugin for the method After_ImportExternalItems", ex);
+                        throw;
+                    }
+                }
             }
-            if (PlugIn != null)
+            finally
             {
-                try
-                {
-                    PlugIn.After_ImportExternalItems(myObject);
-                }
-                catch (NotImplementedException ex)
-                {
-                    Log.ErrorException("The method After_ImportExternalItems is not implemented", ex);
-                }
-                catch (Exception ex)
-                {
-                    Log.ErrorException("Error in plugin for the method After_ImportExternalItems", ex);
-                    throw;
-                }
+                // CLOSE THE SOURCE
+                CloseDocument(source, false);
             }
-            // CLOSE THE SOURCE
-            CloseDocument(source, false);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using InDesignServer;
 using NLog;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -78,15 +79,15 @@ namespace XmlImport4Indd
                     double rightMinusDelta = right - screenDelta;
 
                     XmlAttribute type = doc.CreateAttribute("Type");
-                    if (page.SelectNodes(string.Format("Item[@Top>='{0}' and @Left>='{1}' and @Bottom<='{2}' and @Right<='{3}' and @Id!='{4}']", topMinusDelta, leftMinusDelta, bottomPlusDelta, rightPlusDelta, id)).Count > 0)
+                    if (page.SelectNodes(string.Format(CultureInfo.InvariantCulture, "Item[@Top>='{0}' and @Left>='{1}' and @Bottom<='{2}' and @Right<='{3}' and @Id!='{4}']", topMinusDelta, leftMinusDelta, bottomPlusDelta, rightPlusDelta, id)).Count > 0)
                     {
                         type.Value = "Container";
 
                     }
-                    else if (page.SelectNodes(string.Format("Item[@Top<='{0}' and @Left<='{1}'  and @Bottom>='{2}' and @Right>='{3}' and @Id!='{4}']", topPlusDelta, leftPlusDelta, bottomMinusDelta, rightMinusDelta, id)).Count > 0)
+                    else if (page.SelectNodes(string.Format(CultureInfo.InvariantCulture, "Item[@Top<='{0}' and @Left<='{1}'  and @Bottom>='{2}' and @Right>='{3}' and @Id!='{4}']", topPlusDelta, leftPlusDelta, bottomMinusDelta, rightMinusDelta, id)).Count > 0)
                     {
                         type.Value = "Containing";
-                        XmlNode container = page.SelectSingleNode(string.Format("Item[@Top<='{0}' and @Left<='{1}'  and @Bottom>='{2}' and @Right>='{3}' and @Id!='{4}']", topPlusDelta, leftPlusDelta, bottomMinusDelta, rightMinusDelta, id));
+                        XmlNode container = page.SelectSingleNode(string.Format(CultureInfo.InvariantCulture, "Item[@Top<='{0}' and @Left<='{1}'  and @Bottom>='{2}' and @Right>='{3}' and @Id!='{4}']", topPlusDelta, leftPlusDelta, bottomMinusDelta, rightMinusDelta, id));
                         XmlAttribute containerRef = doc.CreateAttribute("Container");
                         containerRef.Value = XML.GetAttribute("Id", container);
                         item.Attributes.Append(containerRef);
@@ -129,19 +130,19 @@ namespace XmlImport4Indd
                     dynamic fittedBounds = innTextFrame.GeometricBounds;
                     double deltaBottom = fittedBounds[2] - originalBounds[2];
                     double originalBottom = XML.GetAttributeToDouble("Bottom", xmlItem);
-                    xmlItem.Attributes["Top"].Value = fittedBounds[0].ToString();
-                    xmlItem.Attributes["Bottom"].Value = fittedBounds[2].ToString();
+                    xmlItem.Attributes["Top"].Value = fittedBounds[0].ToString(CultureInfo.InvariantCulture);
+                    xmlItem.Attributes["Bottom"].Value = fittedBounds[2].ToString(CultureInfo.InvariantCulture);
                     
 
-                    XmlNodeList XmlItemsToMove = page.SelectNodes(string.Format("Item[@Top>={0}]", originalBottom));
+                    XmlNodeList XmlItemsToMove = page.SelectNodes(string.Format(CultureInfo.InvariantCulture, "Item[@Top>={0}]", originalBottom));
                     foreach (XmlNode xmlItemToMove in XmlItemsToMove)
                     {
                         int ItemToMoveID = XML.GetAttributeToInt("Id", xmlItemToMove);
                         dynamic itemToMove = ItemFromId(Document, ItemToMoveID);
                         itemToMove.Move(By: new double[] { 0, deltaBottom });
                         var bounds = itemToMove.GeometricBounds;
-                        xmlItemToMove.Attributes["Top"].Value = bounds[0].ToString();
-                        xmlItemToMove.Attributes["Bottom"].Value = bounds[2].ToString();
+                        xmlItemToMove.Attributes["Top"].Value = bounds[0].ToString(CultureInfo.InvariantCulture);
+                        xmlItemToMove.Attributes["Bottom"].Value = bounds[2].ToString(CultureInfo.InvariantCulture);
                     }
                 }
                 FitArticleFitRecursive(doc, page);

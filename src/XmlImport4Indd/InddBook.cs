@@ -477,83 +477,92 @@ namespace XmlImport4Indd
 				Log.ErrorException(string.Format("The document {0} could not be load", fileName), ex);
 				return;
 			}
-			bool continueProcess = true;
-			if (PlugIn != null)
+			try
 			{
-				try
+				bool continueProcess = true;
+				if (PlugIn != null)
 				{
-					continueProcess = PlugIn.Before_UpdateToc_Book(book, document, ref style);
-				}
-				catch (NotImplementedException ex)
-				{
-					Log.ErrorException(string.Format("The method Before_UpdateToc_Book is not implemented"), ex);
-				}
-				catch (Exception ex)
-				{
-					Log.ErrorException(string.Format("Error in plugin for the method Before_UpdateToc_Book"), ex);
-					continueProcess = false;
-					throw ex;
-				}
-			}
-			Story storyToc = null;
-			if (continueProcess)
-			{
-				var indexTocStyle = IsTocStyleExists(document, style);
-				// When the style is missing, the document is closed unsaved and
-				// After_UpdateToc_Book is not called.
-				if (indexTocStyle == 0)
-				{
-					Log.Error(string.Format("The TOCStyle {0} does not exist in the document {1}", style, fileName));
-					CloseDocument(document);
-					return;
-				}
-				tocStyle = document.TOCStyles[indexTocStyle];
-				var stories = document.Stories;
-				var countStories = stories.Count;
-				bool wasFound = false;
-				for (int i = 1; i <= countStories; i++)
-				{
-					Story story = stories[i];
-					if (story.StoryType == idStoryTypes.idTocStory)
+					try
 					{
-						// If a TOC story already exists, no place point is given. frames[1] is the
-						// first item of the 1-based result.
-						var frames = document.CreateTOC(tocStyle, true, book, Missing.Value, true, Missing.Value);
-						storyToc = frames[1];
-						wasFound = true;
-						break;
+						continueProcess = PlugIn.Before_UpdateToc_Book(book, document, ref style);
+					}
+					catch (NotImplementedException ex)
+					{
+						Log.ErrorException(string.Format("The method Before_UpdateToc_Book is not implemented"), ex);
+					}
+					catch (Exception ex)
+					{
+						Log.ErrorException(string.Format("Error in plugin for the method Before_UpdateToc_Book"), ex);
+						continueProcess = false;
+						throw ex;
 					}
 				}
-				if (!wasFound)
+				Story storyToc = null;
+				if (continueProcess)
 				{
-					// Without an existing TOC, the new one is placed at the first page's left and
-					// top margins, in points, because of SetPreferences.
-					var page = new double[2];
-					page[0] = document.Pages[1].MarginPreferences.Left;
-					page[1] = document.Pages[1].MarginPreferences.Top;
-					var frames = document.CreateTOC(tocStyle, true, book, page, true, Missing.Value);
-					storyToc = frames[1];
+					var indexTocStyle = IsTocStyleExists(document, style);
+					// When the style is missing, the document is closed unsaved and
+					// After_UpdateToc_Book is not called.
+					if (indexTocStyle == 0)
+					{
+						Log.Error(string.Format("The TOCStyle {0} does not exist in the document {1}", style, fileName));
+						CloseDocument(document);
+						return;
+					}
+					tocStyle = document.TOCStyles[indexTocStyle];
+					var stories = document.Stories;
+					var countStories = stories.Count;
+					bool wasFound = false;
+					for (int i = 1; i <= countStories; i++)
+					{
+						Story story = stories[i];
+						if (story.StoryType == idStoryTypes.idTocStory)
+						{
+							// If a TOC story already exists, no place point is given. frames[1] is the
+							// first item of the 1-based result.
+							var frames = document.CreateTOC(tocStyle, true, book, Missing.Value, true, Missing.Value);
+							storyToc = frames[1];
+							wasFound = true;
+							break;
+						}
+					}
+					if (!wasFound)
+					{
+						// Without an existing TOC, the new one is placed at the first page's left and
+						// top margins, in points, because of SetPreferences.
+						var page = new double[2];
+						page[0] = document.Pages[1].MarginPreferences.Left;
+						page[1] = document.Pages[1].MarginPreferences.Top;
+						var frames = document.CreateTOC(tocStyle, true, book, page, true, Missing.Value);
+						storyToc = frames[1];
+					}
 				}
+				if (PlugIn != null)
+				{
+					try
+					{
+						// If Before_UpdateToc_Book returned false, tocStyle and storyToc are still
+						// null here.
+						PlugIn.After_UpdateToc_Book(book, document, tocStyle, storyToc);
+					}
+					catch (NotImplementedException ex)
+					{
+						Log.ErrorException(string.Format("The method After_UpdateToc_Book is not implemented"), ex);
+					}
+					catch (Exception ex)
+					{
+						Log.ErrorException(string.Format("Error in plugin for the method After_UpdateToc_Book"), ex);
+						throw ex;
+					}
+				}
+				RollBackPreferences(document, preferences);
 			}
-			if (PlugIn != null)
+			catch
 			{
-				try
-				{
-					// If Before_UpdateToc_Book returned false, tocStyle and storyToc are still
-					// null here.
-					PlugIn.After_UpdateToc_Book(book, document, tocStyle, storyToc);
-				}
-				catch (NotImplementedException ex)
-				{
-					Log.ErrorException(string.Format("The method After_UpdateToc_Book is not implemented"), ex);
-				}
-				catch (Exception ex)
-				{
-					Log.ErrorException(string.Format("Error in plugin for the method After_UpdateToc_Book"), ex);
-					throw ex;
-				}
+				// A hook or the TOC that fails leaves no document open
+				CloseDocument(document);
+				throw;
 			}
-			RollBackPreferences(document, preferences);
 			// Saves to the document's full name only when its Saved flag is true; otherwise it
 			// closes without saving.
 			CloseDocument(document, true);

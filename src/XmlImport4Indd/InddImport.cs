@@ -275,7 +275,7 @@ namespace XmlImport4Indd
     /// <param name="preferences"></param>
     public void RollBackPreferences(Document document, PreferencesDocument preferences)
     {
-      if (Document != null)
+      if (document != null)
       {
         document.ViewPreferences.HorizontalMeasurementUnits = preferences.docHorizontalUnits;
         document.ViewPreferences.VerticalMeasurementUnits = preferences.docVerticalUnits;
@@ -342,6 +342,7 @@ namespace XmlImport4Indd
           throw;
         }
         var node = doc.SelectSingleNode("//pages");
+        var referentFile = ReferentPath;
         //Open the document to import node
         if (File.Exists(inddFile))
         {
@@ -357,7 +358,7 @@ namespace XmlImport4Indd
             {
               inddFile = Path.Combine(ReferentPath, inddFile);
             }
-            ReferentPath = inddFile;
+            referentFile = inddFile;
             Log.Debug(String.Format("Using referent: {0}", inddFile));
           }
           else
@@ -400,8 +401,8 @@ namespace XmlImport4Indd
 
         //load the referent file if exists to get the corresponding paragraph
         //styles for the content of this file.
-        if (!string.IsNullOrEmpty(ReferentPath))
-          ImportStyleFromReferent(ReferentPath);
+        if (!string.IsNullOrEmpty(referentFile))
+          ImportStyleFromReferent(referentFile);
 
         //max width and height of the document
         var docWidth = Convert.ToDouble(Document.DocumentPreferences.PageWidth);
@@ -858,7 +859,7 @@ namespace XmlImport4Indd
     /// <returns>the new measure as a temporary system</returns>
     private double ConvertPosition(string position, double pageWidthOrHeight, double marginTopOrLeft = 0, double marginBottomOrRight = 0)
     {
-      double positionDouble = Convert.ToDouble(Regex.Replace(position, "[^0-9.]", ""));
+      double positionDouble = Convert.ToDouble(Regex.Replace(position, "[^0-9.-]", ""), System.Globalization.CultureInfo.InvariantCulture);
       if (position.Contains("%"))
       {
         // if left = 5% width document of 297mm then 5*297/100
@@ -936,6 +937,12 @@ namespace XmlImport4Indd
               Log.Error(error);
               throw new Exception(error);
             }
+          }
+          else
+          {
+            string error = string.Format("The file InDesign file is not setup");
+            Log.Error(error);
+            throw new Exception(error);
           }
         }
 
@@ -1101,167 +1108,173 @@ namespace XmlImport4Indd
         // main preference file
         PreferencesDocument preferences = SetPreferences(doc);
 
-        // call a plugin ?
-        var useImport = true;
-        if (PlugIn != null)
+        try
         {
-          try
+          // call a plugin ?
+          var useImport = true;
+          if (PlugIn != null)
           {
-            useImport = PlugIn.Before_ImportExternalIndd(doc);
-          }
-          catch (NotImplementedException e)
-          {
-            Log.ErrorException("The method Before_ImportExternalIndd is not implemented", e);
-          }
-          catch (Exception e)
-          {
-            Log.ErrorException("Error in plugin for the method Before_ImportExternalIndd", e);
-            useImport = false;
-            throw;
-          }
-        }
-
-        if (!useImport) return;
-
-
-        //take the number of pages of the document we want to copy
-        var pages = doc.Pages;
-        var count = pages.Count;
-        int endPageNumber;
-        if (numberOfPage == 0)
-        {
-          //copy the entire doc
-          endPageNumber = count;
-        }
-        else
-        {
-          endPageNumber = sourcePageNumber + numberOfPage - 1;
-        }
-        // take the start page
-        var currentSourcePageNumber = sourcePageNumber;
-        //for each page
-        while ((currentSourcePageNumber <= count) && (currentSourcePageNumber <= endPageNumber))
-        {
-          //check that the target document has the good number of page ?
-          while (targetDocument.Pages.Count < targetPageNumber)
-          {
-            // CAREFULL: The insert Of Pages's method can add more than 1 page
-            targetDocument.Pages.Add();
-          }
-
-          #region Document Master
-
-          // 1. Use the master!
-          if (useMaster == idMaster.idImportMaster)
-          {
-            ImportMaster(doc, targetDocument, currentSourcePageNumber, targetPageNumber, baseName, false);
-
-            // if the page is pano use the next master page
-            if (pano && targetPageNumber != 0)
+            try
             {
-              ImportMaster(doc, targetDocument, currentSourcePageNumber, targetPageNumber + 1, baseName, false);
+              useImport = PlugIn.Before_ImportExternalIndd(doc);
+            }
+            catch (NotImplementedException e)
+            {
+              Log.ErrorException("The method Before_ImportExternalIndd is not implemented", e);
+            }
+            catch (Exception e)
+            {
+              Log.ErrorException("Error in plugin for the method Before_ImportExternalIndd", e);
+              useImport = false;
+              throw;
             }
           }
-          InDesignServer.Page temppage = doc.Pages[currentSourcePageNumber];
 
-          // 2. set the appliedMaster and the targetPage
-          if (useMaster == idMaster.idApplyMaster)
+          if (!useImport) return;
+
+
+          //take the number of pages of the document we want to copy
+          var pages = doc.Pages;
+          var count = pages.Count;
+          int endPageNumber;
+          if (numberOfPage == 0)
           {
-            MasterSpread masterSpreadToApply = temppage.AppliedMaster;
-            if (masterSpreadToApply != null)
-            {
-              var masterName = masterSpreadToApply.Name;
-              // take only the name that the document contain
-              masterSpreadToApply = GetMasterFromName(targetDocument, masterName);
-              ApplyMaster(targetDocument, masterSpreadToApply, targetPageNumber, keepAppliedMaster);
-            }
+            //copy the entire doc
+            endPageNumber = count;
           }
-          #endregion
-
-          #region Copy/Paste content and modify Label and position
-
-          //AND MOVE THEM AT THE CORRECT PAGE NUMBER
-
-          dynamic pageItems;
-          if (!pano)
-            pageItems = temppage.PageItems;
-          else
-            pageItems = temppage.Parent.PageItems;
-          dynamic pageItem = null;
-
-          // Check if there is one element at least in the PageItem list
-          if (pageItems.Count == 0)
-            Log.Info("The page does not contains anything to import");
           else
           {
-            // group the elements to copy them all at once
-            if (pageItems.Count > 1)
-              pageItem = doc.Groups.Add(pageItems);
+            endPageNumber = sourcePageNumber + numberOfPage - 1;
+          }
+          // take the start page
+          var currentSourcePageNumber = sourcePageNumber;
+          //for each page
+          while ((currentSourcePageNumber <= count) && (currentSourcePageNumber <= endPageNumber))
+          {
+            //check that the target document has the good number of page ?
+            while (targetDocument.Pages.Count < targetPageNumber)
+            {
+              // CAREFULL: The insert Of Pages's method can add more than 1 page
+              targetDocument.Pages.Add();
+            }
+
+            #region Document Master
+
+            // 1. Use the master!
+            if (useMaster == idMaster.idImportMaster)
+            {
+              ImportMaster(doc, targetDocument, currentSourcePageNumber, targetPageNumber, baseName, false);
+
+              // if the page is pano use the next master page
+              if (pano && targetPageNumber != 0)
+              {
+                ImportMaster(doc, targetDocument, currentSourcePageNumber, targetPageNumber + 1, baseName, false);
+              }
+            }
+            InDesignServer.Page temppage = doc.Pages[currentSourcePageNumber];
+
+            // 2. set the appliedMaster and the targetPage
+            if (useMaster == idMaster.idApplyMaster)
+            {
+              MasterSpread masterSpreadToApply = temppage.AppliedMaster;
+              if (masterSpreadToApply != null)
+              {
+                var masterName = masterSpreadToApply.Name;
+                // take only the name that the document contain
+                masterSpreadToApply = GetMasterFromName(targetDocument, masterName);
+                ApplyMaster(targetDocument, masterSpreadToApply, targetPageNumber, keepAppliedMaster);
+              }
+            }
+            #endregion
+
+            #region Copy/Paste content and modify Label and position
+
+            //AND MOVE THEM AT THE CORRECT PAGE NUMBER
+
+            dynamic pageItems;
+            if (!pano)
+              pageItems = temppage.PageItems;
             else
-              pageItem = pageItems[1];
+              pageItems = temppage.Parent.PageItems;
+            dynamic pageItem = null;
 
-            var copiedItem = pageItem.Duplicate(targetDocument.Pages[targetPageNumber]);
-
-            targetDocument.Pages[targetPageNumber].Label = temppage.Label;
-
-            // copy only the article is it is different than 0 
-            // other wise we have the base position of the object we copy.
-            if ((left.HasValue && top.HasValue))
+            // Check if there is one element at least in the PageItem list
+            if (pageItems.Count == 0)
+              Log.Info("The page does not contains anything to import");
+            else
             {
-              copiedItem.Move(new[] { Convert.ToDouble(left), Convert.ToDouble(top) });
-            }
-            else if ((left.HasValue || top.HasValue))
-            {
-              var gb = copiedItem.GeometricBounds;
-              if (left.HasValue)
-              {
-                copiedItem.Move(new[] { Convert.ToDouble(left), (double)gb[0] });
-              }
+              // group the elements to copy them all at once
+              if (pageItems.Count > 1)
+                pageItem = doc.Groups.Add(pageItems);
               else
+                pageItem = pageItems[1];
+
+              var copiedItem = pageItem.Duplicate(targetDocument.Pages[targetPageNumber]);
+
+              targetDocument.Pages[targetPageNumber].Label = temppage.Label;
+
+              // copy only the article is it is different than 0 
+              // other wise we have the base position of the object we copy.
+              if ((left.HasValue && top.HasValue))
               {
-                copiedItem.Move(new[] { (double)gb[1], Convert.ToDouble(top) });
+                copiedItem.Move(new[] { Convert.ToDouble(left), Convert.ToDouble(top) });
+              }
+              else if ((left.HasValue || top.HasValue))
+              {
+                var gb = copiedItem.GeometricBounds;
+                if (left.HasValue)
+                {
+                  copiedItem.Move(new[] { Convert.ToDouble(left), (double)gb[0] });
+                }
+                else
+                {
+                  copiedItem.Move(new[] { (double)gb[1], Convert.ToDouble(top) });
+                }
+              }
+
+              if (!groupElement)
+              {
+                if (copiedItem is InDesignServer.Group)
+                  copiedItem.Ungroup();
               }
             }
 
-            if (!groupElement)
+            #endregion
+
+            // update counters
+            currentSourcePageNumber++;
+            targetPageNumber++;
+          }
+
+          #region Plugin
+
+          if (PlugIn != null)
+          {
+            try
             {
-              if (copiedItem is InDesignServer.Group)
-                copiedItem.Ungroup();
+              PlugIn.After_ImportExternalIndd(doc);
+            }
+            catch (NotImplementedException e)
+            {
+              Log.ErrorException("The method After_ImportExternalIndd is not implemented", e);
+            }
+            catch (Exception e)
+            {
+              Log.ErrorException("Error in plugin for the method After_ImportExternalIndd", e);
+              throw;
             }
           }
 
           #endregion
 
-          // update counters
-          currentSourcePageNumber++;
-          targetPageNumber++;
+          RollBackPreferences(doc, preferences);
+
+          Log.Info("ImportFile : " + fileName);
         }
-
-        #region Plugin
-
-        if (PlugIn != null)
+        finally
         {
-          try
-          {
-            PlugIn.After_ImportExternalIndd(doc);
-          }
-          catch (NotImplementedException e)
-          {
-            Log.ErrorException("The method After_ImportExternalIndd is not implemented", e);
-          }
-          catch (Exception e)
-          {
-            Log.ErrorException("Error in plugin for the method After_ImportExternalIndd", e);
-            throw;
-          }
+          CloseDocument(doc);
         }
-
-        #endregion
-
-        RollBackPreferences(doc, preferences);
-
-        Log.Info("ImportFile : " + fileName);
-        CloseDocument(doc);
       }
       else
       {
@@ -1428,7 +1441,7 @@ namespace XmlImport4Indd
             }
             catch (Exception e)
             {
-              Log.InfoException(String.Format("The master {0} is already applied", appliedMasterBefore.Name), e);
+              Log.InfoException(String.Format("The master {0} is already applied", appliedMasterBefore?.Name), e);
             }
           }
         }

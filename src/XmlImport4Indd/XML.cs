@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace XmlImport4Indd
@@ -58,7 +59,7 @@ namespace XmlImport4Indd
             if (attribute == null)
                 return 0;
             else
-                return Convert.ToDouble(attribute.Value);
+                return Convert.ToDouble(attribute.Value, CultureInfo.InvariantCulture);
         }
 
         public static bool GetAttributeToBool(string attributeName, System.Xml.XmlNode node)
@@ -78,7 +79,7 @@ namespace XmlImport4Indd
             if (attribute == null)
                 return null;
             else
-                return Convert.ToDouble(attribute.Value);
+                return Convert.ToDouble(attribute.Value, CultureInfo.InvariantCulture);
         }
 
         public static bool HasSiblingNode(System.Xml.XmlNode startNode, string nodeName)

@@ -162,10 +162,10 @@ namespace XmlImport4Indd.Tests
         [Fact]
         public void AReserveWithoutItsFileIsDrawnThereAndPlaced()
         {
-            var document = Saved(Import("<reserve id='5' reference='ad.jpg' name='Ad' left='10' top='20' width='100' height='50'/>"));
+            var document = Saved(Import("<reserve id='5' reference='ad.jpg' name='Ad' left='-10' top='20' width='100' height='50'/>"));
             Assert.True(File.Exists(_workspace.Path("ad.jpg")));
             var reserve = document.AllPageItems.Cast<PageItem>().OfType<Rectangle>().Single(r => r.Label.Contains("\"res\""));
-            Assert.Equal(new object[] { 20d, 10d, 70d, 110d }, (object[])reserve.GeometricBounds);
+            Assert.Equal(new object[] { 20d, -10d, 70d, 90d }, (object[])reserve.GeometricBounds);
             Assert.Equal(_workspace.Path("ad.jpg"), ((Image)reserve.AllGraphics[1]).ItemLink.FilePath);
         }
 

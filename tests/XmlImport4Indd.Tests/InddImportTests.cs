@@ -137,6 +137,7 @@ namespace XmlImport4Indd.Tests
         [InlineData("30pt", 80)]
         [InlineData("30px", 80)]
         [InlineData("10%", 120)]
+        [InlineData("-30pt", 20)]
         public void PositionsAreConvertedFromTheirUnitUnderTheMargin(string top, double expected)
         {
             var bounds = PlaceArticle("<page><margins top='50' left='40' bottom='50' right='40'/></page>", $"left='0' top='{top}'");
@@ -170,6 +171,8 @@ namespace XmlImport4Indd.Tests
             _workspace.Write("referent.indd", "<document width='300' height='400'><paragraphStyle name='Lead' pointSize='14'/><swatch name='Red'/></document>");
             string xml = _workspace.Write("pages.xml", "<pages referent='referent.indd' gabarit='gabarit.indt' output='out.indd'><page/></pages>");
 
+            _import.ImportSnippetsFromFile(xml);
+            // the referent folder stays the same for the next composition
             _import.ImportSnippetsFromFile(xml);
 
             var document = _workspace.Open("out.indd");
@@ -219,6 +222,15 @@ namespace XmlImport4Indd.Tests
             var items = ((Page)target.Pages[1]).PageItems.Cast<PageItem>().ToList();
             Assert.Equal(new double[] { 100, 10, 200, 210 }, Bounds(items[0]));
             Assert.Equal(new double[] { 20, 50, 120, 250 }, Bounds(items[1]));
+        }
+
+        [Fact]
+        public void PreferencesAreRolledBackOnTheDocumentGiven()
+        {
+            var document = _import.LoadDocument(_workspace.Path("gabarit.indt"));
+            var preferences = _import.SetPreferences(document);
+            _import.RollBackPreferences(document, preferences);
+            Assert.Equal(InDesignServer.idRulerOrigin.idSpreadOrigin, document.ViewPreferences.RulerOrigin);
         }
 
         private class Tolerance : System.Collections.Generic.IEqualityComparer<double>

@@ -114,7 +114,17 @@ namespace XmlImport4Indd.Tests
             var indd = Import($"<bloc id='10'><p><chars>{LongText.Substring(0, 600)}</chars></p></bloc>"
                 + "<image id='12' source='photo.png'/><image id='31' source='photo.png'/><bloc id='20'><p><chars>Box</chars></p></bloc>");
 
-            indd.FitArticle(_workspace.Path("overview.xml"));
+            // on a server whose culture writes a decimal comma, the overview's numbers stay readable
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+            try
+            {
+                indd.FitArticle(_workspace.Path("overview.xml"));
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
 
             var items = XElement.Load(_workspace.Path("overview.xml")).Element("Page").Elements("Item")
                 .ToDictionary(i => (int)i.Attribute("Id"), i => ((string)i.Attribute("Kind"), (string)i.Attribute("Type"), (double)i.Attribute("Top")));
