@@ -27,22 +27,34 @@ namespace XmlImport4Indd
                 if (item is Document)
                 {
                     SetWatermark(Document, _watermark);
-                    if ((idExport.idPDF & export) == idExport.idPDF)
-                        ExportItemToPdf(item, fileName, preset);
-                    if ((idExport.idJPEG & export) == idExport.idJPEG)
-                        ExportItemToJpg(item, fileName);
-                    UnsetWatermark(Document);
+                    try
+                    {
+                        if ((idExport.idPDF & export) == idExport.idPDF)
+                            ExportItemToPdf(item, fileName, preset);
+                        if ((idExport.idJPEG & export) == idExport.idJPEG)
+                            ExportItemToJpg(item, fileName);
+                    }
+                    finally
+                    {
+                        UnsetWatermark(Document);
+                    }
                     return;
                 }
                 if (item is Page)
                 {
                     SetWatermark(Document, _watermark);
-                    Document parentdoc = item.Parent.Parent;
-                    if ((idExport.idPDF & export) == idExport.idPDF)
-                        ExportItemToPdf(parentdoc, fileName, preset, item.Name);
-                    if ((idExport.idJPEG & export) == idExport.idJPEG)
-                        ExportItemToJpg(parentdoc, fileName, item.Name);
-                    UnsetWatermark(Document);
+                    try
+                    {
+                        Document parentdoc = item.Parent.Parent;
+                        if ((idExport.idPDF & export) == idExport.idPDF)
+                            ExportItemToPdf(parentdoc, fileName, preset, item.Name);
+                        if ((idExport.idJPEG & export) == idExport.idJPEG)
+                            ExportItemToJpg(parentdoc, fileName, item.Name);
+                    }
+                    finally
+                    {
+                        UnsetWatermark(Document);
+                    }
                     return;
                 }
                 dynamic bounds = item.GeometricBounds;
@@ -87,38 +99,44 @@ namespace XmlImport4Indd
                 preset_doc.PageWidth = pageheight + pagebleed * 2;
 
                 Document document = Application.Documents.Add(preset);
-
-                MarginPreference preferencesMargins = document.MarginPreferences;
-                preferencesMargins.Left = 0;
-                preferencesMargins.Right = 0;
-                preferencesMargins.Top = 0;
-                preferencesMargins.Bottom = 0;
-                preferencesMargins.ColumnCount = 1;
-
-                double baselineDiv = (double)Document.GridPreferences.BaselineDivision;
-                double baselineStart = (double)(pagebleed - (bounds[0] - Document.GridPreferences.BaselineStart) % baselineDiv);
-                document.GridPreferences.BaselineDivision = baselineDiv;
-                document.GridPreferences.BaselineStart = baselineStart;
-
-                var page = item.Duplicate(document.Pages[1]);
-                page.Move(new double[2] { pagebleed, pagebleed });
-
-                SetWatermark(document, _watermark);
                 var rng = this.ExportParameter.ExportRange;
-                this.ExportParameter.ExportRange = idExportRangeOrAllPages.idExportAll;
-                if ((idExport.idPDF & export) == idExport.idPDF)
-                    this.ExportItemToPdf(document, fileName, preset, null);
-                if ((idExport.idJPEG & export) == idExport.idJPEG)
-                    this.ExportItemToJpg(document, fileName);
-                this.ExportParameter.ExportRange = rng;
+                try
+                {
+                    MarginPreference preferencesMargins = document.MarginPreferences;
+                    preferencesMargins.Left = 0;
+                    preferencesMargins.Right = 0;
+                    preferencesMargins.Top = 0;
+                    preferencesMargins.Bottom = 0;
+                    preferencesMargins.ColumnCount = 1;
 
-                document.Close(idSaveOptions.idNo, Type.Missing, Type.Missing, false);
+                    double baselineDiv = (double)Document.GridPreferences.BaselineDivision;
+                    double baselineStart = (double)(pagebleed - (bounds[0] - Document.GridPreferences.BaselineStart) % baselineDiv);
+                    document.GridPreferences.BaselineDivision = baselineDiv;
+                    document.GridPreferences.BaselineStart = baselineStart;
 
-                preset_doc.Delete();
+                    var page = item.Duplicate(document.Pages[1]);
+                    page.Move(new double[2] { pagebleed, pagebleed });
+
+                    SetWatermark(document, _watermark);
+                    this.ExportParameter.ExportRange = idExportRangeOrAllPages.idExportAll;
+                    if ((idExport.idPDF & export) == idExport.idPDF)
+                        this.ExportItemToPdf(document, fileName, preset, null);
+                    if ((idExport.idJPEG & export) == idExport.idJPEG)
+                        this.ExportItemToJpg(document, fileName);
+                }
+                finally
+                {
+                    this.ExportParameter.ExportRange = rng;
+
+                    document.Close(idSaveOptions.idNo, Type.Missing, Type.Missing, false);
+
+                    preset_doc.Delete();
+                }
             }
             catch (Exception ex)
             {
                 Log.ErrorException("Error while exporting the item", ex);
+                throw;
             }
         }
     }

@@ -65,40 +65,46 @@ namespace XmlImport4Indd
 
             var document = Application.Documents.Add(preset);
 
-            var marginPreferences = document.MarginPreferences;
-            marginPreferences.Left = 0;
-            marginPreferences.Right = 0;
-            marginPreferences.Top = 0;
-            marginPreferences.Bottom = 0;
-            marginPreferences.ColumnCount = 1;
-
-            InDesignServer.TextFrame textFrame = document.TextFrames.Add(
-                   Type.Missing,
-                   idLocationOptions.idAtBeginning,
-                   document);
-
-            dynamic bounds = textFrame.GeometricBounds;
-
-            bounds[0] = 0;
-            bounds[1] = 0;
-            bounds[2] = height;
-            bounds[3] = width;
-
-            textFrame.GeometricBounds = bounds;
-
-            var texts = textFrame.Texts;
-            character.Duplicate(idLocationOptions.idAtBeginning, texts[1]);
-            if ((idExport.idPDF & export) == idExport.idPDF)
+            try
             {
-                ExportItemToPdf(document, fileName, preset, null);
-            }
-            if ((idExport.idJPEG & export) == idExport.idJPEG)
-            {
-                ExportItemToJpg(textFrame, fileName, null);
-            }
-            document.Close(idSaveOptions.idNo, Missing.Value, Missing.Value, false);
+                var marginPreferences = document.MarginPreferences;
+                marginPreferences.Left = 0;
+                marginPreferences.Right = 0;
+                marginPreferences.Top = 0;
+                marginPreferences.Bottom = 0;
+                marginPreferences.ColumnCount = 1;
 
-            documentPreset.Delete();
+                InDesignServer.TextFrame textFrame = document.TextFrames.Add(
+                       Type.Missing,
+                       idLocationOptions.idAtBeginning,
+                       document);
+
+                dynamic bounds = textFrame.GeometricBounds;
+
+                bounds[0] = 0;
+                bounds[1] = 0;
+                bounds[2] = height;
+                bounds[3] = width;
+
+                textFrame.GeometricBounds = bounds;
+
+                var texts = textFrame.Texts;
+                character.Duplicate(idLocationOptions.idAtBeginning, texts[1]);
+                if ((idExport.idPDF & export) == idExport.idPDF)
+                {
+                    ExportItemToPdf(document, fileName, preset, null);
+                }
+                if ((idExport.idJPEG & export) == idExport.idJPEG)
+                {
+                    ExportItemToJpg(textFrame, fileName, null);
+                }
+            }
+            finally
+            {
+                document.Close(idSaveOptions.idNo, Missing.Value, Missing.Value, false);
+
+                documentPreset.Delete();
+            }
         }
 
         public object GetAnchorText(Document document, string name)

@@ -209,6 +209,7 @@ namespace XmlImport4Indd
             var dfJPEGQuality = jpegPref.JPEGQuality;
             var dfJpegColorSpace = jpegPref.JpegColorSpace;
             var dfJPEGRenderingStyle = jpegPref.JPEGRenderingStyle;
+            var dfPageString = jpegPref.PageString;
             
             jpegPref.ExportingSpread = ExportParameter.ExportSpread;
             jpegPref.JPEGExportRange = ExportParameter.ExportRange;
@@ -231,14 +232,18 @@ namespace XmlImport4Indd
             catch (Exception ex)
             {
                 Log.ErrorException("Unable to export as JPG", ex);
+                throw;
             }
-
-            jpegPref.ExportingSpread = dfExportingSpread;
-            jpegPref.JPEGExportRange = dfJPEGExportRange;
-            jpegPref.ExportResolution = dfExportResolution;
-            jpegPref.JPEGQuality = dfJPEGQuality;
-            jpegPref.JpegColorSpace = dfJpegColorSpace;
-            jpegPref.JPEGRenderingStyle = dfJPEGRenderingStyle;
+            finally
+            {
+                jpegPref.ExportingSpread = dfExportingSpread;
+                jpegPref.JPEGExportRange = dfJPEGExportRange;
+                jpegPref.ExportResolution = dfExportResolution;
+                jpegPref.JPEGQuality = dfJPEGQuality;
+                jpegPref.JpegColorSpace = dfJpegColorSpace;
+                jpegPref.JPEGRenderingStyle = dfJPEGRenderingStyle;
+                jpegPref.PageString = dfPageString;
+            }
         }
 
         /// <summary>
@@ -291,6 +296,7 @@ namespace XmlImport4Indd
             if (String.IsNullOrEmpty(fileInfo.Extension))
                 fileName = fileName + ".pdf";
 
+            var pageRange = Application.PDFExportPreferences.PageRange;
             try
             {
                 if (!String.IsNullOrEmpty(pageName))
@@ -301,6 +307,11 @@ namespace XmlImport4Indd
             catch (Exception ex)
             {
                 Log.ErrorException("Unable to export as PDF", ex);
+                throw;
+            }
+            finally
+            {
+                Application.PDFExportPreferences.PageRange = pageRange;
             }
         }
     }

@@ -59,13 +59,16 @@ namespace InDesignServerStandIn
                     }
                     break;
                 case ID.idExportFormat.idPDFType:
-                    // the page range names pages of the exported document; one that names none of them (left
-                    // from a page export of another document, before a page item is exported alone) applies not
+                    // the page range names pages of the exported document, or none for all of them; like the
+                    // server, it refuses a range that names none of the document's pages
                     var pages = document.PageList.ToList();
-                    string[] range = Convert.ToString(document.Application.PDFExportPreferences.PageRange).Split(',');
-                    var named = pages.Where(p => range.Contains(p.Name)).ToList();
-                    if (item is Document && named.Count > 0)
-                        pages = named;
+                    string range = Convert.ToString(document.Application.PDFExportPreferences.PageRange);
+                    if (range.Length > 0)
+                    {
+                        pages = pages.Where(p => range.Split(',').Contains(p.Name)).ToList();
+                        if (pages.Count == 0)
+                            throw new System.Runtime.InteropServices.COMException("Invalid page range: " + range, unchecked((int)0x80070057));
+                    }
                     WritePdf(document, pages, fileName, ((PDFExportPreset)preset)?.Name);
                     break;
                 default:

@@ -60,6 +60,23 @@ namespace XmlImport4Indd.Tests
             var indd = Import("");
             indd.ExportItem(indd.Document.Pages[2], _workspace.Path("page.pdf"), Indd.idExport.idPDF, "Press");
             Assert.Equal("600x800|Second page;|Press", Pdf("page.pdf"));
+            // the page range is the server's again for the next export
+            indd.ExportItem(indd.Document, _workspace.Path("all.pdf"), Indd.idExport.idPDF, "Press");
+            Assert.Equal("600x800 600x800|Hello;Second page;|Press", Pdf("all.pdf"));
+        }
+
+        [Fact]
+        public void AFailedExportIsReportedAndLeavesTheWatermarkDocumentsAndPresetsAsTheyWere()
+        {
+            var indd = Import("<watermarkexport/>");
+            _workspace.Write("blocked", "");
+            string fileName = _workspace.Path("blocked/out");
+
+            Assert.Throws<IOException>(() => indd.ExportItem(indd.Document, fileName, Indd.idExport.idPDF, "Press"));
+            Assert.False(((Document)indd.Document).WatermarkPreferences.WatermarkVisibility);
+            Assert.Throws<IOException>(() => { indd.ExportItem(indd.Document.Pages[1].PageItems[1], fileName, Indd.idExport.idJPEG, "Press"); });
+            Assert.Single(_workspace.Application.OpenDocuments);
+            Assert.Empty(_workspace.Application.Presets);
         }
 
         [Fact]
