@@ -32,11 +32,11 @@ namespace XmlImport4Indd {
                 }
 
                 int count = pageItems.Count;
-                bool success = (count == 0);
+                bool success = true;
 
                 for (int i = 1; i <= count; i++) {
                     pageItem = pageItems[i];
-                    success = OverrideItem(pageFrom, pageTo, pageItem);
+                    success &= OverrideItem(pageFrom, pageTo, pageItem);
                 }
 
                 result = success;
@@ -61,7 +61,7 @@ namespace XmlImport4Indd {
                 }
             } else {
                 InDesignServer.Page nextPageFrom = pageFrom.AppliedMaster.Pages[pageFrom.Index + 1];
-                result = OverridePageItems(nextPageFrom, pageTo);
+                result = OverrideItem(nextPageFrom, pageTo, item);
             }
 
             return result;
@@ -104,6 +104,7 @@ namespace XmlImport4Indd {
         public void ResetArticleSize() {
             ArticleWidth = 0d;
             ArticleHeight = 0d;
+            ArticleColumn = 0;
         }
 
         public double ArticleWidth {

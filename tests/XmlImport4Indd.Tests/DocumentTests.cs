@@ -76,8 +76,8 @@ namespace XmlImport4Indd.Tests
         [Fact]
         public void OverridingAPageCopiesTheItemsOfItsMastersOntoIt()
         {
-            // the parent master's items are overridden once, though the library asks once for each of them
-            _indd.OverridePage((Page)_document.Pages[1]);
+            // each of the parent master's items is overridden once, and the page answers that all were
+            Assert.True(_indd.OverridePage((Page)_document.Pages[1]));
             _indd.ExportFileName = _workspace.Path("out.indd");
             _indd.CloseTemplate(true);
 
