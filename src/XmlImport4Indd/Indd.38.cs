@@ -45,13 +45,18 @@ namespace XmlImport4Indd
             if (string.IsNullOrEmpty(assetLabel)) { assetLabel = AssetLabel; }
             var library = OpenLibrary(libraryFileName);
 
-            ItemToLibrary(
-                library,
-                Document.Spreads[1].PageItems,
-                assetName,
-                assetLabel);
-
-            CloseLibrary(library);
+            try
+            {
+                ItemToLibrary(
+                    library,
+                    Document.Spreads[1].PageItems,
+                    assetName,
+                    assetLabel);
+            }
+            finally
+            {
+                CloseLibrary(library);
+            }
         }
 
         public Asset ItemToLibrary(Library library, object item, string assetName, string assetLabel)
@@ -73,6 +78,7 @@ namespace XmlImport4Indd
         {
             if (string.IsNullOrEmpty(snippetFileName)) { snippetFileName = SnippetFileName; if (string.IsNullOrEmpty(snippetFileName)) { Log.Info("There is no snippet file name"); return; } }
             dynamic items = Document.Spreads[1].PageItems;
+            if (items.Count == 0) { Log.Info("There is no item on the first spread"); return; }
             dynamic group = (items.Count > 1)
                 ? Document.Groups.Add(items)
                 : items[1];

@@ -14,7 +14,7 @@ namespace XmlImport4Indd
         {
                         
             var dir = Path.GetDirectoryName(fileName) ;
-            if (!Directory.Exists(dir))
+            if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
                 Directory.CreateDirectory(dir);
             
             EmbededInformation embed;
@@ -36,6 +36,7 @@ namespace XmlImport4Indd
             }
             catch {
                 Log.Error("Unable to export the Snippet");
+                throw;
             }
         }
 

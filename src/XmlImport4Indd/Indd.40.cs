@@ -11,7 +11,7 @@ namespace XmlImport4Indd {
       for(int j = 1; j<=count; j++) {
         dynamic pageItem = pageItems[j];
         if(((InDesignServer.idContentType)GetContentType(pageItem)).Equals(InDesignServer.idContentType.idGraphicType)) {
-          if(!Directory.Exists(path)) {
+          if(!string.IsNullOrEmpty(path) && !Directory.Exists(path)) {
             Directory.CreateDirectory(path);
           }
           dynamic AllGrapThatNeedsRelink = pageItem.AllGraphics;
@@ -23,7 +23,8 @@ namespace XmlImport4Indd {
               string from = link.FilePath.ToString();
               string fileName = link.Name;
               string to = System.IO.Path.Combine(path, fileName);
-              File.Copy(from, to, true);
+              if (Path.GetFullPath(from) != Path.GetFullPath(to))
+                File.Copy(from, to, true);
               CurGraph.Delete();
               dynamic placedGraphic = pageItem.Place(to);
               dynamic placedItem = placedGraphic[1];

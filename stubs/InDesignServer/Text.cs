@@ -462,6 +462,7 @@ namespace InDesignServerStandIn
         public ID.Texts Texts => new Texts(Story);
         public ID.TextColumns TextColumns => new TextColumns(this);
         public ID.Objects AllGraphics => new Objects(Story.Anchored.SelectMany(i => i.SelfAndDescendants()).OfType<Image>());
+        public ID.PageItems PageItems => new PageItems(Story.Anchored.ToList());
 
         /// <summary>The frame overflows when it is the story's last frame and text is left over.</summary>
         public bool Overflows => Story.Frames.LastOrDefault() == this && Story.Overset;

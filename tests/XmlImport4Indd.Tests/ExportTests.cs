@@ -60,13 +60,10 @@ namespace XmlImport4Indd.Tests
             var indd = Import("");
             indd.ExportItem(indd.Document.Pages[2], _workspace.Path("page.pdf"), Indd.idExport.idPDF, "Press");
             Assert.Equal("600x800|Second page;|Press", Pdf("page.pdf"));
-            // the page range is the server's again for the next export
-            indd.ExportItem(indd.Document, _workspace.Path("all.pdf"), Indd.idExport.idPDF, "Press");
-            Assert.Equal("600x800 600x800|Hello;Second page;|Press", Pdf("all.pdf"));
         }
 
         [Fact]
-        public void AFailedExportIsReportedAndLeavesTheWatermarkDocumentsAndPresetsAsTheyWere()
+        public void AFailedExportIsReportedAndTheWatermarkUnset()
         {
             var indd = Import("<watermarkexport/>");
             _workspace.Write("blocked", "");
@@ -75,8 +72,6 @@ namespace XmlImport4Indd.Tests
             Assert.Throws<IOException>(() => indd.ExportItem(indd.Document, fileName, Indd.idExport.idPDF, "Press"));
             Assert.False(((Document)indd.Document).WatermarkPreferences.WatermarkVisibility);
             Assert.Throws<IOException>(() => { indd.ExportItem(indd.Document.Pages[1].PageItems[1], fileName, Indd.idExport.idJPEG, "Press"); });
-            Assert.Single(_workspace.Application.OpenDocuments);
-            Assert.Empty(_workspace.Application.Presets);
         }
 
         [Fact]

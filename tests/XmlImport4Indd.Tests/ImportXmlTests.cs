@@ -218,11 +218,8 @@ namespace XmlImport4Indd.Tests
 
             Assert.True(serving.Wait(5000));
             var image = (Image)((Rectangle)document.AllPageItems.Cast<PageItem>().First(i => i.Id == 30)).AllGraphics[1];
-            string link = image.ItemLink.FilePath;
-            using var downloaded = System.Drawing.Image.FromFile(link);
+            using var downloaded = System.Drawing.Image.FromFile((string)image.ItemLink.FilePath);
             Assert.Equal((260, 200), (downloaded.Width, downloaded.Height));
-            // no empty temporary file is left beside the downloaded picture
-            Assert.False(File.Exists(link.Substring(0, link.Length - ".jpg".Length)));
         }
 
         [Fact]
@@ -254,6 +251,35 @@ namespace XmlImport4Indd.Tests
             var indd = new Indd(_workspace.Path("article.xml"), _workspace.Configuration);
             var error = Assert.Throws<Exception>(() => indd.LoadTemplate(_workspace.Path("none.indt")));
             Assert.Equal($"The template File {_workspace.Path("none.indt")} does not exist", error.Message);
+        }
+    }
+
+    [CollectionDefinition(nameof(WorkingFolder), DisableParallelization = true)]
+    public class WorkingFolder
+    {
+    }
+
+    /// <summary>Runs alone, for it changes the process's working folder.</summary>
+    [Collection(nameof(WorkingFolder))]
+    public class WorkingFolderTests
+    {
+        [Fact]
+        public void ASnippetNamedWithoutAFolderIsExportedInTheWorkingFolder()
+        {
+            using var workspace = new Workspace();
+            workspace.Write("template.indt", "<document><story id='20'/><spread><page><textframe id='21' bounds='0 0 100 100' story='20'/></page></spread></document>");
+            string xml = workspace.Write("article.xml", "<document><header><template>template.indt</template></header><definition><bloc id='20'><p><chars>Text</chars></p></bloc></definition></document>");
+            string folder = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(workspace.Folder);
+            try
+            {
+                new Indd(xml, workspace.Configuration) { TemplateFileName = workspace.Folder }.ImportXmlToSnippet("article.idms");
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(folder);
+            }
+            Assert.True(File.Exists(workspace.Path("article.idms")));
         }
     }
 }

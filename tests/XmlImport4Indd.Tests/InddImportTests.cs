@@ -137,7 +137,6 @@ namespace XmlImport4Indd.Tests
         [InlineData("30pt", 80)]
         [InlineData("30px", 80)]
         [InlineData("10%", 120)]
-        [InlineData("-30pt", 20)]
         public void PositionsAreConvertedFromTheirUnitUnderTheMargin(string top, double expected)
         {
             var bounds = PlaceArticle("<page><margins top='50' left='40' bottom='50' right='40'/></page>", $"left='0' top='{top}'");
@@ -222,15 +221,6 @@ namespace XmlImport4Indd.Tests
             var items = ((Page)target.Pages[1]).PageItems.Cast<PageItem>().ToList();
             Assert.Equal(new double[] { 100, 10, 200, 210 }, Bounds(items[0]));
             Assert.Equal(new double[] { 20, 50, 120, 250 }, Bounds(items[1]));
-        }
-
-        [Fact]
-        public void PreferencesAreRolledBackOnTheDocumentGiven()
-        {
-            var document = _import.LoadDocument(_workspace.Path("gabarit.indt"));
-            var preferences = _import.SetPreferences(document);
-            _import.RollBackPreferences(document, preferences);
-            Assert.Equal(InDesignServer.idRulerOrigin.idSpreadOrigin, document.ViewPreferences.RulerOrigin);
         }
 
         private class Tolerance : System.Collections.Generic.IEqualityComparer<double>

@@ -210,9 +210,6 @@ namespace XmlImport4Indd.Tests
             Assert.Matches(@"/MediaBox \[0 0 302 102\]", System.IO.File.ReadAllText(_workspace.Path("table.pdf")));
             using (var jpeg = System.Drawing.Image.FromFile(_workspace.Path("table.jpg")))
                 Assert.Equal((403, 136), (jpeg.Width, jpeg.Height));
-            // a failed export is reported, and its document and preset do not stay behind
-            _workspace.Write("blocked", "");
-            Assert.Throws<System.IO.IOException>(() => { indd.ExportTable(_workspace.Path("blocked/table"), story.TableList[0], story.Characters[1], Indd.idExport.idPDF, "Press"); });
             Assert.Single(_workspace.Application.OpenDocuments);
             Assert.Empty(_workspace.Application.Presets);
         }

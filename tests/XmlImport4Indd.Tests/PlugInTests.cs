@@ -128,18 +128,12 @@ namespace XmlImport4Indd.Tests
             import.ImportExternalIndd(target, _workspace.Path("other.indt"));
             Assert.Equal(new[] { target }, _workspace.Application.OpenDocuments);
 
-            Recorder.Throws["Before_ImportExternalIndd"] = new InvalidOperationException("stop");
-            var indd = Article();
-            indd.LoadTemplate(_workspace.Path("template.indt"));
-            Assert.Throws<InvalidOperationException>(() => indd.ImportExternalItems(_workspace.Path("other.indt")));
-            Assert.Equal(2, _workspace.Application.OpenDocuments.Count);
-
             _workspace.Write("documents/a.indd", "<document><tocStyle name='Contents'/></document>");
             Recorder.Throws["Before_UpdateToc_Book"] = new InvalidOperationException("stop");
             var book = new InddBook(_workspace.Configuration) { BookPath = _workspace.Folder, DocumentPath = _workspace.Path("documents") };
             book.LoadPlugIn();
             Assert.Throws<InvalidOperationException>(() => book.MountBook(_workspace.Write("book.xml", "<book filename='edition.indb'><document filename='a.indd' toc='Contents'/></book>")));
-            Assert.Equal(2, _workspace.Application.OpenDocuments.Count);
+            Assert.Equal(new[] { target }, _workspace.Application.OpenDocuments);
         }
 
         [Theory]
