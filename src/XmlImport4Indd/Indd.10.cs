@@ -167,7 +167,7 @@ namespace XmlImport4Indd
                         string unicode = XML.GetAttribute("unicode", node);
                         if (!string.IsNullOrEmpty(unicode))
                         {
-                            InDesignServer.InsertionPoint insertionPoint = ((dynamic)containerText).InsertionPoints.LastItem();
+                            InDesignServer.InsertionPoint insertionPoint = (containerText is InDesignServer.TextFrame ? ((dynamic)containerText).ParentStory : (dynamic)containerText).InsertionPoints.LastItem();
                             bool sendCharacterChar = true;
                             if (PlugIn != null)
                             {
@@ -222,7 +222,7 @@ namespace XmlImport4Indd
                         try
                         {
                             oSpecialCharType = (InDesignServer.idSpecialCharacters)Enum.Parse(oSpecialCharType.GetType(), ConvertOption(charName), true);
-                            InDesignServer.InsertionPoint insertionPoint = ((dynamic)containerText).InsertionPoints.LastItem();
+                            InDesignServer.InsertionPoint insertionPoint = (containerText is InDesignServer.TextFrame ? ((dynamic)containerText).ParentStory : (dynamic)containerText).InsertionPoints.LastItem();
                             bool sendCharacterSpecial = true;
                             if (PlugIn != null)
                             {
@@ -267,7 +267,7 @@ namespace XmlImport4Indd
                             }
                             insertionPoint = null;
                         }
-                        catch (Exception ex)
+                        catch (ArgumentException ex)
                         {
                             Log.ErrorException("Error whil adding a special character", ex);
                         }

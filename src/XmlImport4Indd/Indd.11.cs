@@ -13,7 +13,7 @@ namespace XmlImport4Indd
     {
         private void AddTableElement(dynamic containerText, XmlNode nodeTable)
         {
-            InsertionPoint oTxtPoint = containerText.InsertionPoints.LastItem();
+            InsertionPoint oTxtPoint = (containerText is TextFrame ? containerText.ParentStory : containerText).InsertionPoints.LastItem();
             bool bStop = true;
             if (this.PlugIn != null)
             {
@@ -70,7 +70,7 @@ namespace XmlImport4Indd
                     }
                     else
                     {
-                        iTableW = iTableW / iColumnCount - ((iColumnCount - 1) * oContainer.TextFramePreferences.TextColumnGutter) / 2;
+                        iTableW = iTableW / iColumnCount - ((iColumnCount - 1) * oContainer.TextFramePreferences.TextColumnGutter) / iColumnCount;
                         if ((oContainer.TextColumns.Count > 0 && oTxtPoint.TextColumns.Count == 0) || oTxtPoint.TextColumns.LastItem().Index == oContainer.TextColumns.LastItem().Index)
                         {
                             iTableW = iTableW - oContainer.TextFramePreferences.InsetSpacing[3];

@@ -27,7 +27,7 @@ namespace XmlImport4Indd
                     cornerOption = (idCornerOptions)Enum.Parse(cornerOption.GetType(), ConvertOption(strCorner), true);
                 }
 
-                int[] elementsCount = new int[4];
+                double[] elementsCount = new double[4];
 
                 string strokeWeights = XML.GetAttribute("strokeweight", node);
                 if (!string.IsNullOrEmpty(strokeWeights))
@@ -37,14 +37,14 @@ namespace XmlImport4Indd
                     {
                         for (int s = 0; s < 4; s++)
                         {
-                            elementsCount[s] = Convert.ToInt32(strokeWeight[s]);
+                            elementsCount[s] = Convert.ToDouble(strokeWeight[s], System.Globalization.CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
                         for (int s = 0; s < 4; s++)
                         {
-                            elementsCount[s] = Convert.ToInt32(strokeWeight[0]);
+                            elementsCount[s] = Convert.ToDouble(strokeWeight[0], System.Globalization.CultureInfo.InvariantCulture);
                         }
                     }
                 }

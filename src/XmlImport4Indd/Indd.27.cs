@@ -79,8 +79,9 @@ namespace XmlImport4Indd
                         if (curChild.Id != Id)
                         {
                             dynamic curGB = curChild.GeometricBounds;
-                            if (curGB[2] <= opg[2] + PercW
-                                && curGB[1] >= opg[1] - PercH
+                            if (curGB[2] <= opg[2] + PercH
+                                && curGB[0] >= opg[0] - PercH
+                                && curGB[1] >= opg[1] - PercW
                                 && curGB[3] <= opg[3] + PercW
                                 && curGB[2] > opg[2] - FitBottom)
                                 TMP.ContainingItem.Add(curChild);

@@ -16,16 +16,17 @@ namespace XmlImport4Indd
 				InsertionPoint insertPoint;
 				InsertionPoint insertPoint2;
 				dynamic text;
+				dynamic story = containerText is TextFrame ? containerText.ParentStory : containerText;
 
 				if (node.HasChildNodes)
 				{
-					int cnt = containerText.InsertionPoints.Count;
+					int cnt = story.InsertionPoints.Count;
 
 					AddCharacters(containerText, node, format);
-					insertPoint = (InsertionPoint)containerText.InsertionPoints[cnt];
-					insertPoint2 = containerText.InsertionPoints.LastItem();
+					insertPoint = (InsertionPoint)story.InsertionPoints[cnt];
+					insertPoint2 = story.InsertionPoints.LastItem();
 
-					text = containerText.Texts.ItemByRange(insertPoint, insertPoint2);
+					text = story.Texts.ItemByRange(insertPoint, insertPoint2);
 
 					HyperlinkTextSource source = Document.HyperlinkTextSources.Add(text);
 					source.Label = label;
@@ -33,7 +34,7 @@ namespace XmlImport4Indd
 				}
 				else
 				{
-					HyperlinkTextDestination destination = Document.HyperlinkTextDestinations.Add(containerText.InsertionPoints.LastItem());
+					HyperlinkTextDestination destination = Document.HyperlinkTextDestinations.Add(story.InsertionPoints.LastItem());
 					destination.Label = label;
 					destination.Name = name;
 				}

@@ -59,7 +59,8 @@ namespace XmlImport4Indd
                             cType.GetInterface("IPlugIn").FullName == "XmlImport4Indd.IPlugIn")
                         {
                             // Create a new instance of the plug-in class (Note cType.FullName is the Namespace and the Type name)
-                            PlugIns.Add(Path.GetFileName(plugInName), (IPlugIn)a.CreateInstance(cType.FullName));
+                            if (!PlugIns.Contains(Path.GetFileName(plugInName)))
+                                PlugIns.Add(Path.GetFileName(plugInName), (IPlugIn)a.CreateInstance(cType.FullName));
                             PlugIns2.Add((IPlugIn)a.CreateInstance(cType.FullName));
                         }
                     }

@@ -355,18 +355,21 @@ namespace InDesignServerStandIn
         }
     }
 
-    /// <summary>The insertion points of a story: one before each character, and one at the end. The story
-    /// keeps each one handed out, which moves with the edits before it.</summary>
+    /// <summary>The insertion points of a story: one before each character, and one at the end (or, for a
+    /// frame, at the end of the text it shows). The story keeps each one handed out, which moves with the
+    /// edits before it.</summary>
     public class InsertionPoints : ID.InsertionPoints
     {
         private readonly Story _story;
+        private readonly Func<int> _end;
 
-        public InsertionPoints(Story story)
+        public InsertionPoints(Story story, Func<int> end = null)
         {
             _story = story;
+            _end = end;
         }
 
-        public int Count => ((string)_story.Contents).Length + 1;
+        public int Count => (_end?.Invoke() ?? ((string)_story.Contents).Length) + 1;
 
         public dynamic this[object index]
         {
@@ -457,12 +460,24 @@ namespace InDesignServerStandIn
         ID.TextFramePreference ID.TextFrame.TextFramePreferences => TextFramePreferences;
         public ID.Story ParentStory => Story;
         public dynamic Contents { get => Story.Contents; set => Story.Contents = value; }
-        public ID.InsertionPoints InsertionPoints => Story.InsertionPoints;
+        public ID.InsertionPoints InsertionPoints => new InsertionPoints(Story, ShownEnd);
         public dynamic Paragraphs => Story.Paragraphs;
         public ID.Texts Texts => new Texts(Story);
         public ID.TextColumns TextColumns => new TextColumns(this);
         public ID.Objects AllGraphics => new Objects(Story.Anchored.SelectMany(i => i.SelfAndDescendants()).OfType<Image>());
         public ID.PageItems PageItems => new PageItems(Story.Anchored.ToList());
+
+        /// <summary>The offset after the last paragraph that the frame shows.</summary>
+        private int ShownEnd()
+        {
+            var paragraphs = Story.ParagraphList();
+            var frames = Story.Layout();
+            int end = 0;
+            for (int i = 0; i < paragraphs.Count; i++)
+                if (frames[i] == this)
+                    end = paragraphs[i].Start + paragraphs[i].Text.Length;
+            return end;
+        }
 
         /// <summary>The frame overflows when it is the story's last frame and text is left over.</summary>
         public bool Overflows => Story.Frames.LastOrDefault() == this && Story.Overset;

@@ -143,8 +143,11 @@ namespace XmlImport4Indd.Tests
         [Fact]
         public void SpecialCharactersAreInsertedByNameOrCode()
         {
-            var document = Saved(Import("<bloc id='20'><p><chars>A<EmDash/>B<char unicode='00A9'/><Unknown/>C</chars></p></bloc>"));
-            Assert.Equal("A—B<00A9>C", Text(document, 20));
+            var document = Saved(Import("<bloc id='20'><p><chars>A<EmDash/>B<char unicode='00A9'/><Unknown/>C</chars>"
+                + "<textframe><p><chars>D<EmDash/>E<char unicode='00A9'/>F</chars></p></textframe></p></bloc>"));
+            Assert.Equal("A—B<00A9>C\uFFFC", Text(document, 20));
+            // in a new frame, which shows none of its text yet, they follow the text of its story too
+            Assert.Contains(document.Stories.Cast<Story>(), s => (string)s.Contents == "D—E<00A9>F");
         }
 
         [Fact]
