@@ -9,86 +9,86 @@ namespace XmlImport4Indd
     {
         private void AddCharacters(object containerText, XmlNode charNode, FormatStyle format)
         {
-            InDesignServer.InsertionPoint indesignoPointLocal;
+            InDesignServer.InsertionPoint textInsertionPoint;
             foreach (XmlNode node in charNode.ChildNodes)
             {
                 if (node.NodeType == XmlNodeType.Text || node.NodeType == XmlNodeType.EntityReference)
                 {
-                    indesignoPointLocal = null;
+                    textInsertionPoint = null;
                     if(containerText is InDesignServer.TextFrame)
                     {
-                        indesignoPointLocal = ((dynamic)containerText).ParentStory.InsertionPoints.LastItem();
+                        textInsertionPoint = ((dynamic)containerText).ParentStory.InsertionPoints.LastItem();
                     }
                     else
                     {
-                        indesignoPointLocal = ((dynamic)containerText).InsertionPoints.LastItem();
+                        textInsertionPoint = ((dynamic)containerText).InsertionPoints.LastItem();
                     }
                     if (format.Italic == FormatStyle.Status.activated)
                     {
                         try
                         {
-                            format.ItalicStyle = indesignoPointLocal.FontStyle;
-                            indesignoPointLocal.FontStyle = format.ItalicStyle;
+                            format.ItalicStyle = textInsertionPoint.FontStyle;
+                            textInsertionPoint.FontStyle = format.ItalicStyle;
                         }
                         catch
                         {
                             Log.Info("Italic font not found : using skew");
-                            indesignoPointLocal.Skew = format.ItalicSkew;
+                            textInsertionPoint.Skew = format.ItalicSkew;
                         } // La mise en italique fonctionne seulement si la fonte italique est installée sur le système
                     }
                     else if (format.Italic == FormatStyle.Status.unactivated)
                     {
-                        indesignoPointLocal.FontStyle = format.ItalicStyle;
-                        indesignoPointLocal.Skew = format.ItalicSkew;
+                        textInsertionPoint.FontStyle = format.ItalicStyle;
+                        textInsertionPoint.Skew = format.ItalicSkew;
                     }
                     if (format.Underline == FormatStyle.Status.activated)
                     {
-                        indesignoPointLocal.Underline = format.UnderlineStyle;
+                        textInsertionPoint.Underline = format.UnderlineStyle;
                         Log.Info("Start Undeline: " + node.Value);
                     }
                     else if (format.Underline == FormatStyle.Status.unactivated)
                     {
-                        indesignoPointLocal.Underline = format.UnderlineStyle; 
+                        textInsertionPoint.Underline = format.UnderlineStyle; 
                         Log.Info("End Underline: " + node.Value);
                     }
                     if (format.Bold == FormatStyle.Status.activated)
                     {
                         try
                         {
-                            format.StrokeWeight = indesignoPointLocal.StrokeWeight;
-                            format.BoldStyle = indesignoPointLocal.FontStyle;
-                            indesignoPointLocal.FontStyle = format.BoldStyle;
+                            format.StrokeWeight = textInsertionPoint.StrokeWeight;
+                            format.BoldStyle = textInsertionPoint.FontStyle;
+                            textInsertionPoint.FontStyle = format.BoldStyle;
                         }
                         catch
                         {
                             // La mise en gras fonctionne seulement si la fonte gras est installée sur le système
                             // Sinon on simule le gras on augmetant l'épaisseur du trait
                             Log.Info("Bold font not found : using default StrokeWeight");
-                            indesignoPointLocal.OverprintStroke = true;
-                            indesignoPointLocal.StrokeWeight = format.StrokeWeight * 2;
+                            textInsertionPoint.OverprintStroke = true;
+                            textInsertionPoint.StrokeWeight = format.StrokeWeight * 2;
                         }
                     }
                     else if (format.Bold == FormatStyle.Status.unactivated)
                     {
-                        indesignoPointLocal.FontStyle = format.BoldStyle;
+                        textInsertionPoint.FontStyle = format.BoldStyle;
                         // Reset StrokeWeight
-                        indesignoPointLocal.StrokeWeight = format.StrokeWeight;
+                        textInsertionPoint.StrokeWeight = format.StrokeWeight;
                     }
                     if (format.Superscript == FormatStyle.Status.activated)
                     {
-                        indesignoPointLocal.Position = format.SuperscriptStyle;
+                        textInsertionPoint.Position = format.SuperscriptStyle;
                     }
                     else if (format.Superscript == FormatStyle.Status.unactivated)
                     {
-                        indesignoPointLocal.Position = format.SuperscriptStyle;
+                        textInsertionPoint.Position = format.SuperscriptStyle;
                     }
                     if (format.Subscript == FormatStyle.Status.activated)
                     {
-                        indesignoPointLocal.Position = format.SubscriptStyle;
+                        textInsertionPoint.Position = format.SubscriptStyle;
                     }
                     else if (format.Subscript == FormatStyle.Status.unactivated)
                     {
-                        indesignoPointLocal.Position = format.SubscriptStyle;
+                        textInsertionPoint.Position = format.SubscriptStyle;
                     }
 
                     bool sendCharacter = true;
@@ -96,9 +96,9 @@ namespace XmlImport4Indd
                     {
                         try
                         {
-                            dynamic _x = indesignoPointLocal;
-                            sendCharacter = PlugIn.Before_InsertCharacter(ref _x, containerText, node);
-                            indesignoPointLocal = _x;
+                            dynamic _insertionPoint = textInsertionPoint;
+                            sendCharacter = PlugIn.Before_InsertCharacter(ref _insertionPoint, containerText, node);
+                            textInsertionPoint = _insertionPoint;
                         }
                         catch (NotImplementedException e1)
                         {
@@ -113,15 +113,15 @@ namespace XmlImport4Indd
                     }
                     if (sendCharacter)
                     {
-                        indesignoPointLocal.Contents = FormatNodeValue(node.Value);
+                        textInsertionPoint.Contents = FormatNodeValue(node.Value);
                     }
                     if(PlugIn != null)
                     {
                         try
                         {
-                            dynamic _insertionPoint = indesignoPointLocal;
+                            dynamic _insertionPoint = textInsertionPoint;
                             PlugIn.After_InsertCharacter(ref _insertionPoint, containerText, node);
-                            indesignoPointLocal = _insertionPoint;
+                            textInsertionPoint = _insertionPoint;
                         }
                         catch (NotImplementedException e2)
                         {
@@ -173,9 +173,9 @@ namespace XmlImport4Indd
                             {
                                 try
                                 {
-                                    dynamic _x = insertionPoint;
-                                    sendCharacterChar = PlugIn.Before_InsertCharacter(ref _x, containerText, node);
-                                    insertionPoint = _x;
+                                    dynamic _insertionPoint = insertionPoint;
+                                    sendCharacterChar = PlugIn.Before_InsertCharacter(ref _insertionPoint, containerText, node);
+                                    insertionPoint = _insertionPoint;
                                 }
                                 catch (NotImplementedException e1)
                                 {
@@ -228,9 +228,9 @@ namespace XmlImport4Indd
                             {
                                 try
                                 {
-                                    dynamic _x = insertionPoint;
-                                    sendCharacterSpecial = PlugIn.Before_InsertCharacter(ref _x, containerText, node);
-                                    insertionPoint = _x;
+                                    dynamic _insertionPoint = insertionPoint;
+                                    sendCharacterSpecial = PlugIn.Before_InsertCharacter(ref _insertionPoint, containerText, node);
+                                    insertionPoint = _insertionPoint;
                                 }
                                 catch (NotImplementedException e1)
                                 {

@@ -38,7 +38,7 @@ namespace XmlImport4Indd
                         AddTableElement(containerText, cNode);
                         break;
                     case "image":
-                        bool abort = true;
+                        bool continueProcess = true;
                         string picLoc = XML.GetAttribute("source", cNode);
                         if (!string.IsNullOrEmpty(picLoc))
                         {
@@ -64,9 +64,9 @@ namespace XmlImport4Indd
                         {
                             try
                             {
-                                dynamic containerText1 = iPointToStyle;
-                                abort = PlugIn.Before_InsertNewImage(ref picLoc, ref containerText1, cNode);
-                                iPointToStyle = containerText1;
+                                dynamic temp = iPointToStyle;
+                                continueProcess = PlugIn.Before_InsertNewImage(ref picLoc, ref temp, cNode);
+                                iPointToStyle = temp;
                             }
                             catch (NotImplementedException ex)
                             {
@@ -75,14 +75,14 @@ namespace XmlImport4Indd
                             catch (Exception ex)
                             {
                                 Log.ErrorException("Error in plugin for the method Before_InsertNewImage", ex);
-                                abort = false;
+                                continueProcess = false;
                                 throw ex;
                             }
                         }
 
                         dynamic newRectangle = null;
                         dynamic newImage = null;
-                        if(abort == true && System.IO.File.Exists( picLoc))
+                        if(continueProcess == true && System.IO.File.Exists( picLoc))
                         { 
                             // The top and left attributes denote where an object should be. 
                             // These attributes require that we start a new inset text frame at the point where the 'image' node is found.
@@ -110,9 +110,9 @@ namespace XmlImport4Indd
                         {
                             try
                             {
-                                dynamic containerText2 = iPointToStyle; // Pointer
-                                PlugIn.After_InsertNewImage(ref containerText2, newRectangle, newImage, cNode);
-                                iPointToStyle = containerText2; // Pointer
+                                dynamic temp = iPointToStyle; // Pointer
+                                PlugIn.After_InsertNewImage(ref temp, newRectangle, newImage, cNode);
+                                iPointToStyle = temp; // Pointer
                             }
                             catch (NotImplementedException ex)
                             {
@@ -133,14 +133,14 @@ namespace XmlImport4Indd
                         break;
 
                     case "textframe":
-                        abort = true;
+                        continueProcess = true;
                         if (PlugIn != null)
                         {
                             try
                             {
-                                dynamic containerText3 = iPointToStyle;
-                                abort = PlugIn.Before_InsertNewTextFrame(ref containerText3, cNode);
-                                iPointToStyle = containerText3;
+                                dynamic temp = iPointToStyle;
+                                continueProcess = PlugIn.Before_InsertNewTextFrame(ref temp, cNode);
+                                iPointToStyle = temp;
                             }
                             catch (NotImplementedException ex)
                             {
@@ -149,13 +149,13 @@ namespace XmlImport4Indd
                             catch (Exception ex)
                             {
                                 Log.ErrorException("Error in plugin for the method Before_InsertNewTextFrame", ex);
-                                abort = false;
+                                continueProcess = false;
                                 throw ex;
                             }
                         }
 
                         InDesignServer.TextFrame newTextFrame = null;
-                        if (abort)
+                        if (continueProcess)
                         {
                             if (((XmlElement)cNode).HasAttribute("top") || ((XmlElement)cNode).HasAttribute("left"))
                             {
@@ -197,9 +197,9 @@ namespace XmlImport4Indd
                         {
                             try
                             {
-                                dynamic containerText4 = iPointToStyle;
-                                PlugIn.After_InsertNewTextFrame(ref containerText4, newTextFrame, cNode);
-                                iPointToStyle = containerText4;
+                                dynamic temp = iPointToStyle;
+                                PlugIn.After_InsertNewTextFrame(ref temp, newTextFrame, cNode);
+                                iPointToStyle = temp;
                             }
                             catch (NotImplementedException ex)
                             {
@@ -222,16 +222,16 @@ namespace XmlImport4Indd
         #endregion
 
         #region DownloadImage
-        private Image DownloadImage(string _URL)
+        private Image DownloadImage(string url)
         {
             Image activeImage = null;
             try
             {
-                System.Net.HttpWebRequest httpWebRequest1 = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(_URL);
-                httpWebRequest1.AllowWriteStreamBuffering = true;
-                httpWebRequest1.UserAgent = "Mozilla/4.0 (compatible; MSIE 7.0; Windows NT 5.1)";
-                httpWebRequest1.Timeout = 20000;
-                var webResponse = httpWebRequest1.GetResponse();
+                System.Net.HttpWebRequest httpWebRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
+                httpWebRequest.AllowWriteStreamBuffering = true;
+                httpWebRequest.UserAgent = "Mozilla/4.0 (compatible; MSIE 7.0; Windows NT 5.1)";
+                httpWebRequest.Timeout = 20000;
+                var webResponse = httpWebRequest.GetResponse();
                 var httpWebStream = webResponse.GetResponseStream();
                 var imageStream = new MemoryStream();
                 httpWebStream.CopyTo(imageStream);
@@ -241,7 +241,7 @@ namespace XmlImport4Indd
             }
             catch (Exception ex)
             {
-                Log.ErrorException("Error while downloading the image: " + _URL, ex);
+                Log.ErrorException("Error while downloading the image: " + url, ex);
                 throw ex;
             }
             return activeImage;

@@ -14,25 +14,25 @@ namespace XmlImport4Indd
         private void AddTableElement(dynamic containerText, XmlNode nodeTable)
         {
             InsertionPoint oTxtPoint = (containerText is TextFrame ? containerText.ParentStory : containerText).InsertionPoints.LastItem();
-            bool bStop = true;
+            bool bContinue = true;
             if (this.PlugIn != null)
             {
                 try
                 {
-                    dynamic plugIn = oTxtPoint;
-                    bStop = PlugIn.Before_InsertTable(ref plugIn, containerText, nodeTable);
-                    oTxtPoint = (InsertionPoint)plugIn;
+                    dynamic oTmp = oTxtPoint;
+                    bContinue = PlugIn.Before_InsertTable(ref oTmp, containerText, nodeTable);
+                    oTxtPoint = (InsertionPoint)oTmp;
                 }
                 catch (NotImplementedException ex)
                 { Log.ErrorException("The method Before_InsertTable is not implemented", ex); }
                 catch (Exception ex)
                 {
                     Log.ErrorException("Error in plugin for the method Before_InsertTable", ex);
-                    bStop = false;
+                    bContinue = false;
                     throw ex;
                 }
             }
-            if (!bStop) return;
+            if (!bContinue) return;
             InDesignServer.Table oTable = oTxtPoint.Tables.Add(idLocationOptions.idUnknown);
             FormatBorder(oTable, nodeTable);
             SetBackGroundColor(oTable, nodeTable);
@@ -92,7 +92,7 @@ namespace XmlImport4Indd
                 }
             }
             int iTableRow = 0;
-            int iTableColupdate = 0;
+            int iTableColCount = 0;
             foreach (XmlNode nTR in nodeTable)
             {
                 if (nTR.Name.Equals("tr"))
@@ -114,18 +114,18 @@ namespace XmlImport4Indd
                             }
                         }
                     }
-                    if (col > iTableColupdate) iTableColupdate = col;
+                    if (col > iTableColCount) iTableColCount = col;
                 }
             }
 
-            if (iTableRow == 0 || iTableColupdate == 0)
+            if (iTableRow == 0 || iTableColCount == 0)
             {
                 oTable.Delete();
                 return;
             }
 
             oTable.BodyRowCount = iTableRow;
-            oTable.ColumnCount = iTableColupdate;
+            oTable.ColumnCount = iTableColCount;
             oTable.Width = iTableW;
 
             {
@@ -194,7 +194,7 @@ namespace XmlImport4Indd
 
                                 // calcul de la largeur des colonnes
                                 System.Collections.Hashtable oTabCellWidth = new Hashtable();
-                                int iCountCol = iTableColupdate;
+                                int iCountCol = iTableColCount;
                                 {
                                     int iAutoCount = 0;
                                     {
@@ -230,7 +230,7 @@ namespace XmlImport4Indd
                                                 iRow += 1;
                                             }
 
-                                            for (int i = 1; i <= iTableColupdate; i++)
+                                            for (int i = 1; i <= iTableColCount; i++)
                                             {
                                                 if (iCountCol <= 0)
                                                     break;
@@ -265,7 +265,7 @@ namespace XmlImport4Indd
                                             }
                                         }
 
-                                        for (int i = 1; i <= iTableColupdate; i++)
+                                        for (int i = 1; i <= iTableColCount; i++)
                                         {
                                             if (oTabCellWidth.ContainsKey(i) && oTabCellWidth[i] is string)
                                             {
@@ -275,7 +275,7 @@ namespace XmlImport4Indd
 
                                         if (oTabCellWidth.Count > 0)
                                         {
-                                            if (oTabCellWidth.Count < iTableColupdate)
+                                            if (oTabCellWidth.Count < iTableColCount)
                                             {
                                                 double v = 0;
                                                 foreach (var vw in oTabCellWidth.Values)
@@ -283,10 +283,10 @@ namespace XmlImport4Indd
                                                     v += (double)vw;
                                                 }
                                                 v = iTableW - v;
-                                                v /= (iTableColupdate - oTabCellWidth.Count);
+                                                v /= (iTableColCount - oTabCellWidth.Count);
                                                 if (v > 0)
                                                 {
-                                                    for (int i = 1; i <= iTableColupdate; i++)
+                                                    for (int i = 1; i <= iTableColCount; i++)
                                                     {
                                                         if (!oTabCellWidth.ContainsKey(i))
                                                         {
@@ -296,7 +296,7 @@ namespace XmlImport4Indd
                                                 }
                                             }
 
-                                            for (int i = 1; i <= iTableColupdate; i++)
+                                            for (int i = 1; i <= iTableColCount; i++)
                                             {
                                                 if (oTabCellWidth.ContainsKey(i))
                                                 {

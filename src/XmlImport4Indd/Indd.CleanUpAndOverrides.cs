@@ -58,15 +58,15 @@ namespace XmlImport4Indd
 
         public bool OverrideSpread(InDesignServer.Spread spread)
         {
-            var shouldCreateNewSpread = true;
+            var overridden = true;
             var pages = spread.Pages;
             var nbrOfPages = pages.Count;
             for (var i = 1; i <= nbrOfPages; i++)
             {
-                shouldCreateNewSpread = OverridePage(pages[i]);
-                if (!shouldCreateNewSpread) break;
+                overridden = OverridePage(pages[i]);
+                if (!overridden) break;
             }
-            return shouldCreateNewSpread;
+            return overridden;
         }
 
         public bool OverridePage(InDesignServer.Page page)

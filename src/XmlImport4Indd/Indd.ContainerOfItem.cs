@@ -15,47 +15,47 @@ namespace XmlImport4Indd
             int containerId = 0;
             double? minDist = null;
 
-            var item2 = new CBloc();
-            item2.Id = item.Id;
+            var bloc = new CBloc();
+            bloc.Id = item.Id;
 
             dynamic geo = item.GeometricBounds;
 
-            item2.X = geo[1];
-            item2.Y = geo[0];
-            item2.Height = geo[2] - geo[0];
-            item2.Width = geo[3] - geo[1];
+            bloc.X = geo[1];
+            bloc.Y = geo[0];
+            bloc.Height = geo[2] - geo[0];
+            bloc.Width = geo[3] - geo[1];
 
             // Zatím získáváme pouze vnitřní prvky.
-            Spread pageItem = item.ParentPage.Parent;
+            Spread spread = item.ParentPage.Parent;
 
-            var allPageItems = pageItem.AllPageItems;
-            int what = allPageItems.Count;
+            var allPageItems = spread.AllPageItems;
+            int count = allPageItems.Count;
 
-            CBloc item3 = new CBloc();
-            for(int cWhat = 1; cWhat <= what; cWhat++)
+            CBloc candidate = new CBloc();
+            for(int i = 1; i <= count; i++)
             {
-                dynamic pgi = allPageItems[cWhat];
+                dynamic pageItem = allPageItems[i];
 
-                if (pgi is TextFrame)
+                if (pageItem is TextFrame)
                 {
-                    if (pgi.Id == item2.Id) continue;                    
+                    if (pageItem.Id == bloc.Id) continue;                    
 
-                    item3.Id = pgi.Id;
+                    candidate.Id = pageItem.Id;
                     
-                    dynamic geo2 = pgi.GeometricBounds;
-                    item3.X = geo2[1];
-                    item3.Y = geo2[0];
-                    item3.Height = geo2[2] - geo2[0];
-                    item3.Width = geo2[3] - geo2[1];
+                    dynamic candidateGeo = pageItem.GeometricBounds;
+                    candidate.X = candidateGeo[1];
+                    candidate.Y = candidateGeo[0];
+                    candidate.Height = candidateGeo[2] - candidateGeo[0];
+                    candidate.Width = candidateGeo[3] - candidateGeo[1];
 
-                    double dist = ComputeRectDistance(item3.X, item3.Y, item3.Width, item3.Height,
-                        item2.X, item2.Y, item2.Width, item2.Height);
+                    double dist = ComputeRectDistance(candidate.X, candidate.Y, candidate.Width, candidate.Height,
+                        bloc.X, bloc.Y, bloc.Width, bloc.Height);
 
                     if(dist <= 0)
                     {
                         if (!minDist.HasValue || dist< minDist) {
                             minDist = dist;
-                            containerId = item3.Id;
+                            containerId = candidate.Id;
                         }
                     }
 

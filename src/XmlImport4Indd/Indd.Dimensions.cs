@@ -12,14 +12,14 @@ namespace XmlImport4Indd
         {
             try
             {
-                dynamic description = container.GeometricBounds;
+                dynamic bounds = container.GeometricBounds;
 
                 Magnet magnet = GetMagnetPosition(container, node);
                 
                 string heightStr = XML.GetAttribute("height", node);
                 if (!string.IsNullOrEmpty(heightStr))
                 {
-                    description[2] = Convert.ToDouble(description[0]) + Convert.ToDouble(heightStr);
+                    bounds[2] = Convert.ToDouble(bounds[0]) + Convert.ToDouble(heightStr);
                 }
                 
                 string widthStr = XML.GetAttribute("width", node);
@@ -41,7 +41,7 @@ namespace XmlImport4Indd
                         }
 
                         // Get the frame bounds and the inset spacing
-                        object[] insetSpace = (object[])textFrame.GeometricBounds;
+                        object[] frameBounds = (object[])textFrame.GeometricBounds;
                         InDesignServer.TextFramePreference tfPref = textFrame.TextFramePreferences;
 
                         object[] insets;
@@ -51,12 +51,12 @@ namespace XmlImport4Indd
                         }
                         else insets = (object[])tfPref.InsetSpacing;
 
-                        double containerWidth = Convert.ToDouble(description[3]) - Convert.ToDouble(description[1]);
+                        double containerWidth = Convert.ToDouble(bounds[3]) - Convert.ToDouble(bounds[1]);
 
                         InDesignServer.TextColumn column = null;
                         if (tfPref.TextColumnCount == 1)
                         {
-                            width = Convert.ToDouble(insetSpace[3]) - Convert.ToDouble(insets[3]) - Convert.ToDouble(point.HorizontalOffset) + containerWidth;
+                            width = Convert.ToDouble(frameBounds[3]) - Convert.ToDouble(insets[3]) - Convert.ToDouble(point.HorizontalOffset) + containerWidth;
                         }
                         else
                         {
@@ -86,11 +86,11 @@ namespace XmlImport4Indd
                     
                     if (width > 0)
                     {
-                        description[3] = Convert.ToDouble(description[1]) + width;
+                        bounds[3] = Convert.ToDouble(bounds[1]) + width;
                     }
                 }
                 
-                container.GeometricBounds = description;                
+                container.GeometricBounds = bounds;                
                 SetMagnetPosition(container, node, magnet);
             }
             catch (Exception e)

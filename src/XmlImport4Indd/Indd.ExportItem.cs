@@ -58,8 +58,8 @@ namespace XmlImport4Indd
                     return;
                 }
                 dynamic bounds = item.GeometricBounds;
-                double pageheight = bounds[3] - bounds[1];
-                double pagewidth = bounds[2] - bounds[0];
+                double itemWidth = bounds[3] - bounds[1];
+                double itemHeight = bounds[2] - bounds[0];
                 double pagebleed = 10.0;
                 DocumentPreset preset_doc = null;
                 try
@@ -83,7 +83,7 @@ namespace XmlImport4Indd
                 preset_doc.DocumentBleedOutsideOrRightOffset = 0;
                 preset_doc.DocumentBleedTopOffset = 0;
                 preset_doc.Left = 0;
-                if (pagewidth > pageheight)
+                if (itemHeight > itemWidth)
                     preset_doc.PageOrientation = idPageOrientation.idPortrait;
                 else
                     preset_doc.PageOrientation = idPageOrientation.idLandscape;
@@ -95,11 +95,11 @@ namespace XmlImport4Indd
                 preset_doc.Top = 0;
                 preset_doc.Bottom = 0;
 
-                preset_doc.PageHeight = pagewidth + pagebleed * 2;
-                preset_doc.PageWidth = pageheight + pagebleed * 2;
+                preset_doc.PageHeight = itemHeight + pagebleed * 2;
+                preset_doc.PageWidth = itemWidth + pagebleed * 2;
 
                 Document document = Application.Documents.Add(preset);
-                var rng = this.ExportParameter.ExportRange;
+                var exportRange = this.ExportParameter.ExportRange;
                 try
                 {
                     MarginPreference preferencesMargins = document.MarginPreferences;
@@ -126,7 +126,7 @@ namespace XmlImport4Indd
                 }
                 finally
                 {
-                    this.ExportParameter.ExportRange = rng;
+                    this.ExportParameter.ExportRange = exportRange;
 
                     document.Close(idSaveOptions.idNo, Type.Missing, Type.Missing, false);
 

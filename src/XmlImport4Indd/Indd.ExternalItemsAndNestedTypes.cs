@@ -155,15 +155,15 @@ namespace XmlImport4Indd
                     }
                     else if (left != null || top != null)
                     { 
-                        dynamic undestroyedGB = myObject.GeometricBounds;
+                        dynamic bounds = myObject.GeometricBounds;
 
                         if (left != null)
                         {
-                            myObject.Move(new double[2] { Convert.ToDouble(left), undestroyedGB[0] });
+                            myObject.Move(new double[2] { Convert.ToDouble(left), bounds[0] });
                         }
                         else
                         {
-                            myObject.Move(new double[2] { undestroyedGB[1], Convert.ToDouble(top) });
+                            myObject.Move(new double[2] { bounds[1], Convert.ToDouble(top) });
                         }
                     }
                 }

@@ -41,14 +41,14 @@ namespace XmlImport4Indd
             {
                 case idFitSpecial.idVerticalStretch:
                     if (textFrame.Overflows)
-                        FitTextFrameVerticlally(textFrame, magnet);
+                        FitTextFrameVertically(textFrame, magnet);
                     break;
                 case idFitSpecial.idVerticalShrink:
                     if (!textFrame.Overflows)
-                        FitTextFrameVerticlally(textFrame, magnet);
+                        FitTextFrameVertically(textFrame, magnet);
                     break;
                 case idFitSpecial.idVerticalFit:
-                    FitTextFrameVerticlally(textFrame, magnet);
+                    FitTextFrameVertically(textFrame, magnet);
                     break;
                 case idFitSpecial.idHorizontalStretch:
                     if (textFrame.Overflows)

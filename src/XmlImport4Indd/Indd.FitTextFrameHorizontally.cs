@@ -37,43 +37,43 @@ namespace XmlImport4Indd
                 frameDimensionsCopy[3] = frameDimensionsCopy[1] + textFrame.StrokeWeight * 2 + 1;
                 textFrame.GeometricBounds = frameDimensionsCopy;
             }
-			double conW = System.Math.Abs(frameDimensionsCopy[3] - frameDimensions[3]);
-			while (conW > 1)
+			double step = System.Math.Abs(frameDimensionsCopy[3] - frameDimensions[3]);
+			while (step > 1)
 			{
-				conW /= 2;
+				step /= 2;
                 if (textFrame.Overflows)
                 {
-                    frameDimensionsCopy[3] = frameDimensionsCopy[3] + conW;
+                    frameDimensionsCopy[3] = frameDimensionsCopy[3] + step;
                 }
                 else
                 {
-                    frameDimensionsCopy[3] = frameDimensionsCopy[3] - conW;
+                    frameDimensionsCopy[3] = frameDimensionsCopy[3] - step;
                 }
 				textFrame.GeometricBounds = frameDimensionsCopy;
 			}
             if (textFrame.Overflows)
             {
-                frameDimensionsCopy[3] = frameDimensionsCopy[3] + conW;
+                frameDimensionsCopy[3] = frameDimensionsCopy[3] + step;
                 textFrame.GeometricBounds = frameDimensionsCopy;
             }
 			dynamic graphic;
-			double graphicW, graphicW2;
+			double graphicsRight, graphicRight;
 			Objects topGraphics = textFrame.AllGraphics;
 			int topCount = topGraphics.Count;
 			if(topCount > 0)
 			{
-				graphicW = 0;
+				graphicsRight = 0;
 				for (int g = 1; g <= topCount; g++)
 				{
 					graphic = topGraphics[g].Parent;
-					graphicW2 = graphic.GeometricBounds[3];
-					graphicW2 += graphic.StrokeWeight;
-					if(graphicW < graphicW2) graphicW = graphicW2; 
+					graphicRight = graphic.GeometricBounds[3];
+					graphicRight += graphic.StrokeWeight;
+					if(graphicsRight < graphicRight) graphicsRight = graphicRight; 
 				}
-				if(graphicW > spreadWidth) graphicW = spreadWidth;
-				if(graphicW > frameDimensionsCopy[3]) 
+				if(graphicsRight > spreadWidth) graphicsRight = spreadWidth;
+				if(graphicsRight > frameDimensionsCopy[3]) 
 				{
-					frameDimensionsCopy[3] = graphicW;
+					frameDimensionsCopy[3] = graphicsRight;
 					textFrame.GeometricBounds = frameDimensionsCopy;
 				}
 			}

@@ -6,7 +6,7 @@ namespace XmlImport4Indd
     public partial class Indd: IDisposable
     {
         #region FitTextFrameVertically
-        private void FitTextFrameVerticlally(InDesignServer.TextFrame textFrame, Magnet magnet = null)
+        private void FitTextFrameVertically(InDesignServer.TextFrame textFrame, Magnet magnet = null)
         {
             // Fit Text Frame Height to Text
 

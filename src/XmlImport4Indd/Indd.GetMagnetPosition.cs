@@ -15,27 +15,27 @@ namespace XmlImport4Indd
         #region Magnet
         private Magnet GetMagnetPosition(dynamic container, XmlNode node)
         {
-            Magnet TMP = new Magnet();
+            Magnet magnet = new Magnet();
             try
             {
-                TMP.Kind = XML.GetAttribute("magnet", node);
-                if (TMP.Kind == "container")
+                magnet.Kind = XML.GetAttribute("magnet", node);
+                if (magnet.Kind == "container")
                 {
                     dynamic DocContainer;
                     if (container is Story) DocContainer = container.TextContainers.LastItem();
                     else DocContainer = container;
-                    TMP.OriginalGB = DocContainer.GeometricBounds;
+                    magnet.OriginalGB = DocContainer.GeometricBounds;
 
                     int tmpContainerId = GetContainerOfItem(DocContainer);
                     if (tmpContainerId != 0)
                     {
-                        dynamic gb;
+                        dynamic parentItem;
                         if (node.Name == "image")
                         {
                             dynamic imageItem = ItemFromId(Document, XML.GetAttributeToInt("id", node));
-                            TMP.OriginalGB = imageItem.GeometricBounds;
+                            magnet.OriginalGB = imageItem.GeometricBounds;
 
-                            gb = (imageItem.Parent is Group) ? imageItem.Parent : imageItem;
+                            parentItem = (imageItem.Parent is Group) ? imageItem.Parent : imageItem;
                         }
                         else if (node.SelectNodes("*[@attachToImage!='False']").Count != 0)
                         {
@@ -43,34 +43,34 @@ namespace XmlImport4Indd
                             int id = XML.GetAttributeToInt("attachToImage", parentImage);
                             dynamic imageItem = ItemFromId(Document, id);
 
-                            gb = (imageItem.Parent is Group) ? imageItem.Parent : imageItem;
+                            parentItem = (imageItem.Parent is Group) ? imageItem.Parent : imageItem;
                         }
-                        else gb = DocContainer;
+                        else parentItem = DocContainer;
 
-                        dynamic parentGB = gb.GeometricBounds;
+                        dynamic parentGB = parentItem.GeometricBounds;
                         dynamic childGB = ItemFromId(Document, tmpContainerId).GeometricBounds;
-                        if (Math.Abs(parentGB[3] - childGB[3]) < Math.Abs(parentGB[1] - childGB[1])) TMP.MagnetPos.Add("right", childGB[3]);
-                        else TMP.MagnetPos.Add("left", childGB[1]);
+                        if (Math.Abs(parentGB[3] - childGB[3]) < Math.Abs(parentGB[1] - childGB[1])) magnet.MagnetPos.Add("right", childGB[3]);
+                        else magnet.MagnetPos.Add("left", childGB[1]);
 
-                        if (Math.Abs(parentGB[2] - childGB[2]) < Math.Abs(parentGB[0] - childGB[0])) TMP.MagnetPos.Add("bottom", childGB[2]);
-                        else TMP.MagnetPos.Add("top", childGB[0]);
+                        if (Math.Abs(parentGB[2] - childGB[2]) < Math.Abs(parentGB[0] - childGB[0])) magnet.MagnetPos.Add("bottom", childGB[2]);
+                        else magnet.MagnetPos.Add("top", childGB[0]);
 
                         Log.Info("id found when checking container of picture : " + tmpContainerId);
                     }
                 }
-                else if (TMP.Kind == "containing")
+                else if (magnet.Kind == "containing")
                 {
                     dynamic DocContainer;
                     if (container is Story) DocContainer = container.TextContainers.LastItem();
                     else DocContainer = container;
-                    TMP.OriginalGB = DocContainer.GeometricBounds;
-                    dynamic opg = TMP.OriginalGB;
-                    Spread tmp = DocContainer.ParentPage.Parent;
+                    magnet.OriginalGB = DocContainer.GeometricBounds;
+                    dynamic originalGB = magnet.OriginalGB;
+                    Spread spread = DocContainer.ParentPage.Parent;
 
-                    var ChildrenList = tmp.PageItems;
+                    var ChildrenList = spread.PageItems;
                     int Id = DocContainer.Id;
-                    double Width = opg[3] - opg[1];
-                    double Height = opg[2] - opg[0];
+                    double Width = originalGB[3] - originalGB[1];
+                    double Height = originalGB[2] - originalGB[0];
                     double PercW = Width * 5 / 100;
                     double PercH = Height * 5 / 100;
                     for (int i = 1, j = ChildrenList.Count; i <= j; i++)
@@ -79,12 +79,12 @@ namespace XmlImport4Indd
                         if (curChild.Id != Id)
                         {
                             dynamic curGB = curChild.GeometricBounds;
-                            if (curGB[2] <= opg[2] + PercH
-                                && curGB[0] >= opg[0] - PercH
-                                && curGB[1] >= opg[1] - PercW
-                                && curGB[3] <= opg[3] + PercW
-                                && curGB[2] > opg[2] - FitBottom)
-                                TMP.ContainingItem.Add(curChild);
+                            if (curGB[2] <= originalGB[2] + PercH
+                                && curGB[0] >= originalGB[0] - PercH
+                                && curGB[1] >= originalGB[1] - PercW
+                                && curGB[3] <= originalGB[3] + PercW
+                                && curGB[2] > originalGB[2] - FitBottom)
+                                magnet.ContainingItem.Add(curChild);
                         }
                     }
                 }
@@ -92,9 +92,9 @@ namespace XmlImport4Indd
             catch (Exception ex)
             {
                 Log.ErrorException(string.Format("Could not get the Magnet position for the item {0}", container.Id), ex);
-                TMP.Kind = string.Empty;
+                magnet.Kind = string.Empty;
             }
-            return TMP;
+            return magnet;
         }
         #endregion
     }

@@ -164,15 +164,15 @@ namespace XmlImport4Indd
         /// <returns>The first TextFrame found</returns>
         public TextFrame GetFirstTextFrame(Story parentStory)
         {
-            dynamic textContainters;
+            dynamic textContainers;
             TextFrame textFrame;
 
             try
             {
-                textContainters = parentStory.TextContainers;
-                if (textContainters.Count > 0)
+                textContainers = parentStory.TextContainers;
+                if (textContainers.Count > 0)
                 {
-                    textFrame = textContainters[1];
+                    textFrame = textContainers[1];
                 }
                 else
                 {

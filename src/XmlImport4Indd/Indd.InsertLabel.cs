@@ -18,32 +18,29 @@ namespace XmlImport4Indd
 
             PageItems pageItems = ((dynamic)item).PageItems;
             var count = pageItems.Count;
-            var count_indices = 1;
-            dynamic o;
+            var index = 1;
+            dynamic pageItem;
 
             while (true)
             {
-                int last = count;
-                int current = count_indices;
-
-                if (current > last)
+                if (index > count)
                     break;
 
-                o = pageItems[count_indices];
-                var contentType = (idContentType)this.GetContentType(o);
+                pageItem = pageItems[index];
+                var contentType = (idContentType)this.GetContentType(pageItem);
 
                 if ((contentType == idContentType.idGraphicType) || (contentType == idContentType.idTextType))
                 {
-                    o.Label = label;
+                    pageItem.Label = label;
                 }
                 else
                 {
-                    if (o is Group)
-                        this.InsertLabel(pageItems[count_indices], label);
+                    if (pageItem is Group)
+                        this.InsertLabel(pageItems[index], label);
                 }
 
 
-                count_indices++;
+                index++;
             }
         }
 

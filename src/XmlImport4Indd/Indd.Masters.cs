@@ -25,8 +25,6 @@ namespace XmlImport4Indd {
                     return true;
                 }
 
-                bool result;
-
                 if (pageItems == null) {
                     return true;
                 }
@@ -39,9 +37,7 @@ namespace XmlImport4Indd {
                     success &= OverrideItem(pageFrom, pageTo, pageItem);
                 }
 
-                result = success;
-
-                return result;
+                return success;
             } catch {
                 Log.Info("Catch while overriding");
             }

@@ -10,8 +10,8 @@ namespace XmlImport4Indd
         public int GetPageNumber(dynamic item)
         {
             dynamic firstElement = null;
-            dynamic firstTextFrame;
-            dynamic firstPage;
+            dynamic destinationText;
+            dynamic firstSpread;
             int pageOffset;
             double pagePosition;
             int pageNumber;
@@ -19,8 +19,8 @@ namespace XmlImport4Indd
             // On récupère la première page des hyperliens
             if (item is InDesignServer.HyperlinkTextDestination)
             {
-                firstTextFrame = item.DestinationText;
-                firstElement = firstTextFrame.Paragraphs[1].ParentTextFrames[1];
+                destinationText = item.DestinationText;
+                firstElement = destinationText.Paragraphs[1].ParentTextFrames[1];
             }
             else if (item is InDesignServer.Paragraph)
             {
@@ -31,8 +31,8 @@ namespace XmlImport4Indd
                 firstElement = item;
             }
 
-            firstPage = firstElement.ParentPage.Parent;
-            pageOffset = firstPage.Pages.FirstItem().DocumentOffset + 1;
+            firstSpread = firstElement.ParentPage.Parent;
+            pageOffset = firstSpread.Pages.FirstItem().DocumentOffset + 1;
             pagePosition = firstElement.GeometricBounds[1];
             pageNumber = pageOffset + Convert.ToInt32(Math.Truncate(pagePosition / PageWidth));
             return pageNumber;

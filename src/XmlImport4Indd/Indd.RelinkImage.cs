@@ -14,21 +14,21 @@ namespace XmlImport4Indd {
           if(!string.IsNullOrEmpty(path) && !Directory.Exists(path)) {
             Directory.CreateDirectory(path);
           }
-          dynamic AllGrapThatNeedsRelink = pageItem.AllGraphics;
-          if(AllGrapThatNeedsRelink.Count>0) {
-            dynamic CurGraph = AllGrapThatNeedsRelink[1];
-            dynamic Bounds = CurGraph.GeometricBounds;
-            if(CurGraph.ItemLink!=null) {
-              InDesignServer.Link link = CurGraph.ItemLink;
+          dynamic graphics = pageItem.AllGraphics;
+          if(graphics.Count>0) {
+            dynamic graphic = graphics[1];
+            dynamic bounds = graphic.GeometricBounds;
+            if(graphic.ItemLink!=null) {
+              InDesignServer.Link link = graphic.ItemLink;
               string from = link.FilePath.ToString();
               string fileName = link.Name;
               string to = System.IO.Path.Combine(path, fileName);
               if (Path.GetFullPath(from) != Path.GetFullPath(to))
                 File.Copy(from, to, true);
-              CurGraph.Delete();
+              graphic.Delete();
               dynamic placedGraphic = pageItem.Place(to);
               dynamic placedItem = placedGraphic[1];
-              placedItem.GeometricBounds = Bounds;
+              placedItem.GeometricBounds = bounds;
             }
           }
         } else if(pageItem is InDesignServer.Group) {

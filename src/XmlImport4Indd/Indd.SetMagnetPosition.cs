@@ -14,25 +14,25 @@ namespace XmlImport4Indd
             if (magnet.Kind == "container") // the magnet is correcting a container
             {
 
-                dynamic parentR;
+                dynamic movedItem;
 
                 if (node.Name == "image") // if it's a image
                 {
 
                     // we need all the block of texts that are assigned to the image
-                    XmlNodeList xnl = node.SelectNodes(String.Format("//bloc[p[@attachToImage='{0}']]", XML.GetAttribute("id", node)));
+                    XmlNodeList captionNodes = node.SelectNodes(String.Format("//bloc[p[@attachToImage='{0}']]", XML.GetAttribute("id", node)));
 
                     dynamic parentItem = ItemFromId(Document, XML.GetAttributeToInt("id", node));
 
                     if (parentItem.Parent is Group)
-                        parentR = parentItem.Parent;
+                        movedItem = parentItem.Parent;
                     else
-                        parentR = parentItem;
+                        movedItem = parentItem;
 
                     // we find the positions values that need to be transposed to the text frames
                     dynamic parentItemGB = parentItem.GeometricBounds;
 
-                    foreach (XmlNode child in xnl)
+                    foreach (XmlNode child in captionNodes)
                     {
 
                         // we find the story of a given block of texts
@@ -42,21 +42,21 @@ namespace XmlImport4Indd
                         {
                             // the last text frame of the story is the one that gets aligned
                             dynamic lastFrame = itemStory.TextContainers.LastItem();
-                            dynamic parentFrame = lastFrame.GeometricBounds;
+                            dynamic frameBounds = lastFrame.GeometricBounds;
 
                             // we keep the travel below the original bottom of the image
-                            if (parentFrame[0] > magnet.OriginalGB[2])
+                            if (frameBounds[0] > magnet.OriginalGB[2])
                             {
-                                double travel = parentFrame[0] - magnet.OriginalGB[2];
-                                double height = parentFrame[2] - parentFrame[0];
-                                parentFrame[0] = parentItemGB[2] + travel; // top edge
-                                parentFrame[2] = parentFrame[0] + height; // bottom edge
+                                double travel = frameBounds[0] - magnet.OriginalGB[2];
+                                double height = frameBounds[2] - frameBounds[0];
+                                frameBounds[0] = parentItemGB[2] + travel; // top edge
+                                frameBounds[2] = frameBounds[0] + height; // bottom edge
                             }
 
-                            parentFrame[1] = parentItemGB[1]; // left edge
-                            parentFrame[3] = parentItemGB[3]; // right edge
+                            frameBounds[1] = parentItemGB[1]; // left edge
+                            frameBounds[3] = parentItemGB[3]; // right edge
 
-                            lastFrame.GeometricBounds = parentFrame;
+                            lastFrame.GeometricBounds = frameBounds;
                         }
 
                     }
@@ -65,13 +65,13 @@ namespace XmlImport4Indd
                 else if (node.SelectNodes("*[@attachToImage!='False']").Count != 0)
                 {
 
-                    XmlNode pn = node.SelectSingleNode("*[@attachToImage!='False']");
-                    int attachToImage = XML.GetAttributeToInt("attachToImage", pn);
+                    XmlNode attachedNode = node.SelectSingleNode("*[@attachToImage!='False']");
+                    int attachToImage = XML.GetAttributeToInt("attachToImage", attachedNode);
                     dynamic attachedItem = ItemFromId(Document, attachToImage);
                     if (attachedItem.Parent is Group)
-                        parentR = attachedItem.Parent;
+                        movedItem = attachedItem.Parent;
                     else
-                        parentR = attachedItem;
+                        movedItem = attachedItem;
 
                 }
                 else
@@ -80,7 +80,7 @@ namespace XmlImport4Indd
                 }
 
                 // we set the parent container position
-                dynamic parentItemGB1 = parentR.GeometricBounds;
+                dynamic movedItemGB = movedItem.GeometricBounds;
 
                 foreach (DictionaryEntry item in magnet.MagnetPos)
                 {
@@ -88,29 +88,29 @@ namespace XmlImport4Indd
                     switch (item.Key as string)
                     {
                         case "top": // top edge
-                            value = (double)item.Value - parentItemGB1[0];
-                            parentItemGB1[0] = parentItemGB1[0] + value;
-                            parentItemGB1[2] = parentItemGB1[2] + value;
+                            value = (double)item.Value - movedItemGB[0];
+                            movedItemGB[0] = movedItemGB[0] + value;
+                            movedItemGB[2] = movedItemGB[2] + value;
                             break;
                         case "left": // left edge
-                            value = (double)item.Value - parentItemGB1[1];
-                            parentItemGB1[1] = parentItemGB1[1] + value;
-                            parentItemGB1[3] = parentItemGB1[3] + value;
+                            value = (double)item.Value - movedItemGB[1];
+                            movedItemGB[1] = movedItemGB[1] + value;
+                            movedItemGB[3] = movedItemGB[3] + value;
                             break;
                         case "bottom": // bottom edge
-                            value = (double)item.Value - parentItemGB1[2];
-                            parentItemGB1[0] = parentItemGB1[0] + value;
-                            parentItemGB1[2] = parentItemGB1[2] + value;
+                            value = (double)item.Value - movedItemGB[2];
+                            movedItemGB[0] = movedItemGB[0] + value;
+                            movedItemGB[2] = movedItemGB[2] + value;
                             break;
                         case "right":
-                            value = (double)item.Value - parentItemGB1[3];
-                            parentItemGB1[1] = parentItemGB1[1] + value;
-                            parentItemGB1[3] = parentItemGB1[3] + value;
+                            value = (double)item.Value - movedItemGB[3];
+                            movedItemGB[1] = movedItemGB[1] + value;
+                            movedItemGB[3] = movedItemGB[3] + value;
                             break;
                     }
                 }
 
-                parentR.GeometricBounds = parentItemGB1;
+                movedItem.GeometricBounds = movedItemGB;
 
             }
 

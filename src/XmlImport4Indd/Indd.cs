@@ -246,13 +246,13 @@ namespace XmlImport4Indd
 
         public void LoadTemplate(string fileName, bool openCopy = true)
         {
-            bool log = true;
+            bool continueProcess = true;
             if (PlugIn != null)
             {
                 // Call the plugIn method
                 try
                 {
-                    log = PlugIn.Before_LoadTemplate(ref fileName);
+                    continueProcess = PlugIn.Before_LoadTemplate(ref fileName);
                 }
                 catch (NotImplementedException e)
                 {
@@ -261,11 +261,11 @@ namespace XmlImport4Indd
                 catch (Exception e)
                 {
                     Log.ErrorException("Error in plugin for the method Before_LoadTemplate", e);
-                    log = false;
+                    continueProcess = false;
                     throw e;
                 }
             }
-            if (log)
+            if (continueProcess)
             {
                 if (File.Exists(fileName))
                 {
