@@ -14,7 +14,6 @@ namespace XmlImport4Indd
             {
                 if (node.NodeType == XmlNodeType.Text || node.NodeType == XmlNodeType.EntityReference)
                 {
-                    textInsertionPoint = null;
                     if(containerText is InDesignServer.TextFrame)
                     {
                         textInsertionPoint = ((dynamic)containerText).ParentStory.InsertionPoints.LastItem();
@@ -210,7 +209,6 @@ namespace XmlImport4Indd
                                     throw e3;
                                 }
                             }
-                            insertionPoint = null;
                         }
                         break;
                     case "anchor":
@@ -265,7 +263,6 @@ namespace XmlImport4Indd
                                     throw e3;
                                 }
                             }
-                            insertionPoint = null;
                         }
                         catch (ArgumentException ex)
                         {

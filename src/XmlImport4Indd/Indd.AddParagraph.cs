@@ -100,7 +100,6 @@ namespace XmlImport4Indd
                             // A place operation generates a group of one item
                             InDesignServer.Objects containerImages = newRectangle.Place(picLoc);
                             newImage = containerImages[1];
-                            containerImages = null;
 
                             FitContainer(newImage, cNode);
                         }
@@ -125,10 +124,6 @@ namespace XmlImport4Indd
                             }
 
                         }
-
-                        //Setting to null helps the garbage collector release sooner
-                        newRectangle = null;
-                        newImage = null;
 
                         break;
 

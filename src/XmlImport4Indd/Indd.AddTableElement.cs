@@ -359,14 +359,6 @@ namespace XmlImport4Indd
                                                 throw ex;
                                             }
                                         }
-
-                                        oTabCellWidth.Clear();
-                                        oTabCellWidth = null;
-                                        oMC = null;
-                                        oCol = null;
-                                        oRow = null;
-                                        oTable = null;
-                                        oTxtPoint = null;
                                     }
                                 }
                             }

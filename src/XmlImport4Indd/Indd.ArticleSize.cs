@@ -60,15 +60,15 @@ namespace XmlImport4Indd
                 }
             }
 
-            ArticleWidth = Convert.ToDouble(bounds[3] - bounds[1]);
-            ArticleHeight = Convert.ToDouble(bounds[2] - bounds[0]);
+            ArticleWidth = bounds[3] - bounds[1];
+            ArticleHeight = bounds[2] - bounds[0];
 
             int pageColumnCount;
             pageColumnCount = Document.Pages[1].MarginPreferences.ColumnCount;
 
-            var m = GetMargin(Document, 1);
+            var margin = GetMargin(Document, 1);
 
-            double pageInnerWidth = Document.DocumentPreferences.PageWidth - m[3] - m[1];
+            double pageInnerWidth = Document.DocumentPreferences.PageWidth - margin[3] - margin[1];
             var colWidth = pageInnerWidth / pageColumnCount;
             ArticleColumn = Convert.ToInt32(_articleWidth / colWidth);
         }

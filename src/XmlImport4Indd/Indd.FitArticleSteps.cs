@@ -36,7 +36,6 @@ namespace XmlImport4Indd
             }
             catch (Exception e)
             {
-                doc = null;
                 Log.ErrorException("Could not transform the document", e);
                 return null;
             }

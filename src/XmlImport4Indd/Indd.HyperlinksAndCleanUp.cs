@@ -48,9 +48,7 @@ namespace XmlImport4Indd {
                     page.Delete();
 
                 }
-                page = null;
             }
-            pages = null;
         }
 
         public void RemoveEmptyElements(InDesign.TextFrame item) {

@@ -21,7 +21,6 @@ namespace XmlImport4Indd
          /*** ON VA TAGUER TOUS LES ELEMENTS DE LA MISE EN PAGE ***/
          for (int i = 0; i < compteur; i++)
          {
-            xEl = null;
             xEl = rootTag.XMLElements[i + 1];
             
             try
@@ -130,7 +129,6 @@ namespace XmlImport4Indd
                XMLTag xTag = null;
                for (int j = 0; j < compteur; j++)
                {
-                  xEl = null;
                   xEl = rootTag.XMLElements[j + 1];
 
                   xTag = xEl.MarkupTag;
@@ -167,8 +165,6 @@ namespace XmlImport4Indd
                   }
                }
             }
-
-            node = null;
 			}
 		}
 

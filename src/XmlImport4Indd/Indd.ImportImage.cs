@@ -102,7 +102,6 @@ namespace XmlImport4Indd
                     };
                     container.Label = MelodyDocumentTag + JsonHelper.JsonSerializer<EmbededInformation>(embededInformation);
                 }
-                objs = null;
             }
 
             if (this.PlugIn != null)
@@ -121,7 +120,6 @@ namespace XmlImport4Indd
                     throw;
                 }
             }
-            newImage = null;
         }
         #endregion
     }

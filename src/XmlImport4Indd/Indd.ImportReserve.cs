@@ -85,9 +85,7 @@ namespace XmlImport4Indd
                     if (!File.Exists(source))
                     {
                         TextFrame frame = Document.Pages[1].TextFrames.Add();
-                        object objGB = frame.GeometricBounds;
-                        objGB = new double[] { dTop, dLeft, dTop + dHeight, dLeft + dWidth };
-                        frame.GeometricBounds = objGB;
+                        frame.GeometricBounds = new double[] { dTop, dLeft, dTop + dHeight, dLeft + dWidth };
                         string NomReserve = XML.GetAttribute("name", xmlNode);
                         frame.Contents = "Nom: " + NomReserve + "\r" +
                             "Fichier: " + Path.GetFileName(source) + "\r" +
@@ -105,7 +103,6 @@ namespace XmlImport4Indd
 
                         ExportItem(frame, source, System.IO.Path.GetExtension(source).ToLower() == ".pdf" ? idExport.idPDF : idExport.idJPEG);
                         frame.Delete();
-                        frame = null;
 
                         if (System.IO.Path.GetExtension(source).ToLower() != ".pdf")
                         {
@@ -151,10 +148,6 @@ namespace XmlImport4Indd
                         throw ex;
                     }
                 }
-
-                objNewImage = null;
-                objFrame = null;
-                objImage = null;
             }
             catch (Exception ex)
             {

@@ -128,8 +128,6 @@ namespace XmlImport4Indd
                     ExportItem(Document, JpgFileName, export & idExport.idJPEG, null);
                 }
             }
-
-            xd = null;
         }
     }
 }

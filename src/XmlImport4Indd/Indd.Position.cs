@@ -57,7 +57,6 @@ namespace XmlImport4Indd
                 bounds[3] = Convert.ToDouble(bounds[1]) + width;
 
                 container.GeometricBounds = bounds;
-                bounds = null;
             }
             catch (Exception e)
             {

@@ -31,8 +31,8 @@ namespace XmlImport4Indd
             }
             for (int j = 1; j <= group.ParagraphStyleGroups.Count; j++)
             {
-                var group1 = (ParagraphStyleGroup)group.ParagraphStyleGroups[j];
-                var style = (ParagraphStyle)GetParagraphStyles(paragraphStyle, group1);
+                var subGroup = (ParagraphStyleGroup)group.ParagraphStyleGroups[j];
+                var style = GetParagraphStyles(paragraphStyle, subGroup);
                 if (style != null)
                 {
                     return style;
@@ -65,8 +65,8 @@ namespace XmlImport4Indd
             }
             for (int j = 1; j <= group.CharacterStyleGroups.Count; j++)
             {
-                var group1 = (CharacterStyleGroup)group.CharacterStyleGroups[j];
-                var style = (CharacterStyle)GetCharacterStyles(characterStyle, group1);
+                var subGroup = (CharacterStyleGroup)group.CharacterStyleGroups[j];
+                var style = GetCharacterStyles(characterStyle, subGroup);
                 if (style != null)
                 {
                     return style;

@@ -27,7 +27,6 @@ namespace XmlImport4Indd
                 {
                     return Swatch;
                 }
-                Swatch = null;
             }
             // if no match, by default, return black swatch :
             return Document.Swatches[1];
@@ -54,7 +53,6 @@ namespace XmlImport4Indd
                 {   
                     return strokeStyle;
                 }
-                strokeStyle = null;
             }
             return Document.StrokeStyles[1];
         }

@@ -233,7 +233,6 @@ namespace XmlImport4Indd
             {
                 PlugIn = plugIn.SetPlugIn(plugInName);
             }
-            plugIn = null;
             if (PlugIn != null)
             {
                 this.PlugIn.Host = this;
@@ -444,8 +443,6 @@ namespace XmlImport4Indd
             {
                 PdfPresetName = node.InnerText;
             }
-
-            document = null;
         }
 
 

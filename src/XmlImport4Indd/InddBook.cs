@@ -123,7 +123,6 @@ namespace XmlImport4Indd
 				PlugIn = plugIns.SetFirstPlugIn();
 			else
 				PlugIn = plugIns.SetPlugIn(plugInName);
-			plugIns = null;
 			if (PlugIn != null)
 				PlugIn.Host = this;
 		}
@@ -231,7 +230,6 @@ namespace XmlImport4Indd
 				else
 					document.Close(idSaveOptions.idNo, Missing.Value, Missing.Value, false);
 			}
-			document = null;
 		}
 
 		/// <summary>
@@ -317,7 +315,6 @@ namespace XmlImport4Indd
 				else
 					book.Close(idSaveOptions.idYes, fileName, Missing.Value, true);
 			}
-			book = null;
 		}
 
 		public void MountBook(string xmlFile)
@@ -420,14 +417,14 @@ namespace XmlImport4Indd
 					if (!string.IsNullOrEmpty(tocStyle))
 						tocDocuments.Add(docFileName, tocStyle);
 					var count = docs.Count;
-					BookContent docIndex = null;
+					BookContent bookContent = null;
 					for (int i = 1; i <= count; i++)
 						if ((docs[i].FullName == docFileName))
 						{
-							docIndex = docs[i];
+							bookContent = docs[i];
 							break;
 						}
-					if (docIndex != null)
+					if (bookContent != null)
 					{
 						Log.Info(string.Format("The document {0} already exist in the book", docFileName));
 						// Skipping here also skips After_MountDocument_Book for this document.
@@ -530,10 +527,10 @@ namespace XmlImport4Indd
 					{
 						// Without an existing TOC, the new one is placed at the first page's left and
 						// top margins, in points, because of SetPreferences.
-						var page = new double[2];
-						page[0] = document.Pages[1].MarginPreferences.Left;
-						page[1] = document.Pages[1].MarginPreferences.Top;
-						var frames = document.CreateTOC(tocStyle, true, book, page, true, Missing.Value);
+						var placePoint = new double[2];
+						placePoint[0] = document.Pages[1].MarginPreferences.Left;
+						placePoint[1] = document.Pages[1].MarginPreferences.Top;
+						var frames = document.CreateTOC(tocStyle, true, book, placePoint, true, Missing.Value);
 						storyToc = frames[1];
 					}
 				}

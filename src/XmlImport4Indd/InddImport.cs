@@ -177,9 +177,9 @@ namespace XmlImport4Indd
     private void CloseApplication(bool saveOnQuit = false)
     {
       if (!saveOnQuit)
-        ((_Application)Application).Quit(idSaveOptions.idNo);
+        Application.Quit(idSaveOptions.idNo);
       else
-        ((_Application)Application).Quit(idSaveOptions.idYes);
+        Application.Quit(idSaveOptions.idYes);
 
     }
 
@@ -195,7 +195,7 @@ namespace XmlImport4Indd
     /// <returns>the indd document</returns>
     public Document LoadDocument(string fileName, bool openCopy = false)
     {
-      var doc = (openCopy) ? ((_Application) Application).Open(fileName, idOpenOptions.idOpenCopy) : ((_Application) Application).Open(fileName, idOpenOptions.idOpenOriginal);
+      var doc = (openCopy) ? Application.Open(fileName, idOpenOptions.idOpenCopy) : Application.Open(fileName, idOpenOptions.idOpenOriginal);
       return doc;
     }
 
@@ -242,7 +242,6 @@ namespace XmlImport4Indd
           document.Close(idSaveOptions.idNo, Missing.Value, Missing.Value, false);
         }
       }
-      document = null;
     }
 
     /// <summary>
@@ -294,19 +293,18 @@ namespace XmlImport4Indd
     /// <param name="plugInName">the plugin name you want to use or null to select the first one finded</param>
     public void LoadPlugIn(string plugInName = null)
     {
-      var mng = new PlugIn(Log);
-      mng.LoadPlugIns();
+      var plugIns = new PlugIn(Log);
+      plugIns.LoadPlugIns();
       //Select the first plugin find
       if (string.IsNullOrEmpty(plugInName))
       {
-        PlugIn = mng.SetFirstPlugIn();
+        PlugIn = plugIns.SetFirstPlugIn();
       }
       else
       {
         //or select the one the user ask for by the name
-        PlugIn = mng.SetPlugIn(plugInName);
+        PlugIn = plugIns.SetPlugIn(plugInName);
       }
-      mng = null;
       if (PlugIn != null)
       {
         //We need to host the class
@@ -526,8 +524,7 @@ namespace XmlImport4Indd
             var reserveId = XML.GetAttributeToInt("id", reserveNode);
 
             // Take the left parameter of the content node relative to the page position
-            String left = null;
-            left = XML.GetAttribute("left", reserveNode);
+            String left = XML.GetAttribute("left", reserveNode);
 
             if (string.IsNullOrEmpty(left))
             {
@@ -785,12 +782,12 @@ namespace XmlImport4Indd
       Page page = document.Pages[pageNumber];
       MarginPreference pageMargin = page.MarginPreferences;
 
-      object[] o = pageMargin.ColumnsPositions;
-      double[] columns = new double[o.Length / 2];
+      object[] columnsPositions = pageMargin.ColumnsPositions;
+      double[] columns = new double[columnsPositions.Length / 2];
 
-      for (int y = 0; y < o.Length; y = y + 2)
+      for (int y = 0; y < columnsPositions.Length; y = y + 2)
       {
-        columns[y / 2] = Convert.ToDouble(o[y]) + margin;
+        columns[y / 2] = Convert.ToDouble(columnsPositions[y]) + margin;
       }
       return columns;
     }
@@ -818,7 +815,7 @@ namespace XmlImport4Indd
       if (useMagnet == idMagnet.idAutoMagnet && columnPositions.Length < 2) return position;
 
       double value = position;
-      double? smlresult = null;
+      double? smallestResult = null;
       double result = 0;
 
       foreach (double col in columnPositions)
@@ -826,16 +823,16 @@ namespace XmlImport4Indd
         double current = Convert.ToDouble(col);
         result = (position - current) * (position - current);
 
-        if (smlresult == null)
+        if (smallestResult == null)
         {
-          smlresult = result;
+          smallestResult = result;
           value = current;
         }
         else
         {
-          if (smlresult > result && smlresult != null)
+          if (smallestResult > result && smallestResult != null)
           {
-            smlresult = result;
+            smallestResult = result;
             value = current;
           }
           else
@@ -958,10 +955,10 @@ namespace XmlImport4Indd
         var nbPages = XML.GetAttributeToInt("nbPages", node);
         // trick those lines are used when the user want to add page to the document according to the number of pages of 
         // each render document.
-        InDesignServer.Page newpage = Document.Pages[1];
+        InDesignServer.Page firstPage = Document.Pages[1];
         while (Document.Pages.Count < nbPages)
         {
-          newpage.Duplicate();
+          firstPage.Duplicate();
         }
         foreach (System.Xml.XmlNode pageNode in node.SelectNodes("page"))
         {
@@ -1171,12 +1168,12 @@ namespace XmlImport4Indd
                 ImportMaster(doc, targetDocument, currentSourcePageNumber, targetPageNumber + 1, baseName, false);
               }
             }
-            InDesignServer.Page temppage = doc.Pages[currentSourcePageNumber];
+            InDesignServer.Page sourcePage = doc.Pages[currentSourcePageNumber];
 
             // 2. set the appliedMaster and the targetPage
             if (useMaster == idMaster.idApplyMaster)
             {
-              MasterSpread masterSpreadToApply = temppage.AppliedMaster;
+              MasterSpread masterSpreadToApply = sourcePage.AppliedMaster;
               if (masterSpreadToApply != null)
               {
                 var masterName = masterSpreadToApply.Name;
@@ -1193,9 +1190,9 @@ namespace XmlImport4Indd
 
             dynamic pageItems;
             if (!pano)
-              pageItems = temppage.PageItems;
+              pageItems = sourcePage.PageItems;
             else
-              pageItems = temppage.Parent.PageItems;
+              pageItems = sourcePage.Parent.PageItems;
             dynamic pageItem = null;
 
             // Check if there is one element at least in the PageItem list
@@ -1211,7 +1208,7 @@ namespace XmlImport4Indd
 
               var copiedItem = pageItem.Duplicate(targetDocument.Pages[targetPageNumber]);
 
-              targetDocument.Pages[targetPageNumber].Label = temppage.Label;
+              targetDocument.Pages[targetPageNumber].Label = sourcePage.Label;
 
               // copy only the article is it is different than 0 
               // other wise we have the base position of the object we copy.
@@ -1221,14 +1218,14 @@ namespace XmlImport4Indd
               }
               else if ((left.HasValue || top.HasValue))
               {
-                var gb = copiedItem.GeometricBounds;
+                var bounds = copiedItem.GeometricBounds;
                 if (left.HasValue)
                 {
-                  copiedItem.Move(new[] { Convert.ToDouble(left), (double)gb[0] });
+                  copiedItem.Move(new[] { Convert.ToDouble(left), (double)bounds[0] });
                 }
                 else
                 {
-                  copiedItem.Move(new[] { (double)gb[1], Convert.ToDouble(top) });
+                  copiedItem.Move(new[] { (double)bounds[1], Convert.ToDouble(top) });
                 }
               }
 
@@ -1364,9 +1361,9 @@ namespace XmlImport4Indd
     {
       MasterSpreads masterSpreads = document.MasterSpreads;
       MasterSpread masterspread = null;
-      for (int x = masterSpreads.Count, y = 1; y <= x; y++)
+      for (int count = masterSpreads.Count, i = 1; i <= count; i++)
       {
-        masterspread = masterSpreads[y];
+        masterspread = masterSpreads[i];
         if (masterspread.Name.Equals(masterName))
         {
           return masterspread;
@@ -1389,9 +1386,9 @@ namespace XmlImport4Indd
         //for whole document
         if (pageNumber.Equals(0))
         {
-          for (int x = document.Pages.Count, y = 1; y <= x; y++)
+          for (int count = document.Pages.Count, i = 1; i <= count; i++)
           {
-            document.Pages[y].AppliedMaster = masterToApply;
+            document.Pages[i].AppliedMaster = masterToApply;
           }
         }
         else //for only one page
@@ -1418,15 +1415,15 @@ namespace XmlImport4Indd
       {
         if (pageNumber.Equals(0))
         {
-          for (int x = document.Pages.Count, y = 1; y <= x; y++)
+          for (int count = document.Pages.Count, i = 1; i <= count; i++)
           {
             appliedMasterBefore = null;
             // then check if it has any other master then change it
             if (keepAppliedMaster)
             {
-              appliedMasterBefore = document.Pages[y].AppliedMaster;
+              appliedMasterBefore = document.Pages[i].AppliedMaster;
             }
-            document.Pages[y].AppliedMaster = masterToApply;
+            document.Pages[i].AppliedMaster = masterToApply;
             MasterSpread masterSpread = masterToApply;
             // go to the last master of the chain
             while (null != masterSpread.AppliedMaster)
@@ -1527,27 +1524,24 @@ namespace XmlImport4Indd
         // Get the number of pages in the current Document
         var numberOfPages = targetDocument.Pages.Count;
         if (pageNumber > numberOfPages)
-{
-  pageNumber = numberOfPages;
-}
+        {
+          pageNumber = numberOfPages;
+        }
 
-dynamic pageItem = targetDocument.Pages[pageNumber].Place(fileName, new[] { left, top });
+        item = targetDocument.Pages[pageNumber].Place(fileName, new[] { left, top });
 
+        if (width != 0 && height != 0)
+        {
+          // resize the frame of the placed item
+          var frame = item[1].Parent;
+          var bounds = frame.GeometricBounds;
+          bounds[2] = bounds[0] + height;
+          bounds[3] = bounds[1] + width;
+          frame.GeometricBounds = bounds;
+          frame.Fit(idFitOptions.idProportionally);
 
-item = pageItem;
-
-if (width != 0 && height != 0)
-{
-  // resize the frame of the placed item
-  var frame = item[1].Parent;
-  var bounds = frame.GeometricBounds;
-  bounds[2] = bounds[0] + height;
-  bounds[3] = bounds[1] + width;
-  frame.GeometricBounds = bounds;
-  frame.Fit(idFitOptions.idProportionally);
-
-  frame.Label = label;
-}
+          frame.Label = label;
+        }
       }
       if(PlugIn != null)
       {
@@ -1619,9 +1613,6 @@ if (width != 0 && height != 0)
       //don't forget to save before cloing
       document.DocumentPreferences.StartPageNumber = startPageNumber;
       CloseDocument(document, true, targetDocument);
-
-      // big clean of the memory used
-      document = null;
     }
 
     /// <summary>

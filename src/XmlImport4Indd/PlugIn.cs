@@ -14,13 +14,13 @@ namespace XmlImport4Indd
         private Logger log;
 
         /// <summary>
-        /// Collection of assembly loaded
+        /// The plug-ins loaded, by the file name of their assembly
         /// </summary>
         private Hashtable PlugIns { get; set; }
         /// <summary>
-        /// Collection of assembly loaded
+        /// The plug-ins loaded, in the order they were loaded
         /// </summary>
-        private ArrayList PlugIns2 { get; set; }
+        private ArrayList PlugInsInLoadOrder { get; set; }
 
         /// <summary>
         /// Constructor of PlugIn
@@ -30,7 +30,7 @@ namespace XmlImport4Indd
         {
             log = logger;
             PlugIns = new Hashtable();
-            PlugIns2 = new ArrayList();
+            PlugInsInLoadOrder = new ArrayList();
         }
 
         /// <summary>
@@ -48,9 +48,9 @@ namespace XmlImport4Indd
                 try
                 {
                     // Load in the new assembly
-                    Assembly a = Assembly.LoadFrom(plugInName);
+                    Assembly assembly = Assembly.LoadFrom(plugInName);
                     // Get all of the types inside the plug-in assembly
-                    Type[] aTypes = a.GetTypes();
+                    Type[] aTypes = assembly.GetTypes();
                     // Loop through each type
                     foreach (Type cType in aTypes)
                     {
@@ -60,11 +60,10 @@ namespace XmlImport4Indd
                         {
                             // Create a new instance of the plug-in class (Note cType.FullName is the Namespace and the Type name)
                             if (!PlugIns.Contains(Path.GetFileName(plugInName)))
-                                PlugIns.Add(Path.GetFileName(plugInName), (IPlugIn)a.CreateInstance(cType.FullName));
-                            PlugIns2.Add((IPlugIn)a.CreateInstance(cType.FullName));
+                                PlugIns.Add(Path.GetFileName(plugInName), (IPlugIn)assembly.CreateInstance(cType.FullName));
+                            PlugInsInLoadOrder.Add((IPlugIn)assembly.CreateInstance(cType.FullName));
                         }
                     }
-                    a = null;
                 }
                 catch (Exception e)
                 {
@@ -104,9 +103,9 @@ namespace XmlImport4Indd
         public IPlugIn SetFirstPlugIn()
         {
             IPlugIn cPlugIn = null;
-            if (PlugIns2.Count > 0)
+            if (PlugInsInLoadOrder.Count > 0)
             {
-                cPlugIn = (IPlugIn)PlugIns2[0];
+                cPlugIn = (IPlugIn)PlugInsInLoadOrder[0];
                 if (cPlugIn.OnLoadPlugIn())
                 {
                     log.Info("Plugin loaded");

@@ -8,7 +8,7 @@ namespace XmlImport4Indd
     {
         public static string GetAttribute(string attributeName, XmlNode node)
         {
-            XmlAttribute attribute = (XmlAttribute)node.Attributes[attributeName];
+            XmlAttribute attribute = node.Attributes[attributeName];
             if (attribute == null)
                 return string.Empty;
             else
@@ -17,19 +17,16 @@ namespace XmlImport4Indd
 
         public static string[] GetAttributes(string attributeName, XmlNode node)
         {
-            XmlAttribute attribute = (XmlAttribute)node.Attributes[attributeName];
+            XmlAttribute attribute = node.Attributes[attributeName];
             if (attribute == null)
                 return null;
             else
-            {
-                string[] values = attribute.Value.Split(';');
-                return values;
-            }
+                return attribute.Value.Split(';');
         }
 
         public static string[] GetAttributes(string attributeName, XmlNode node, char separator)
         {
-            XmlAttribute attribute = (XmlAttribute)node.Attributes[attributeName];
+            XmlAttribute attribute = node.Attributes[attributeName];
             if (attribute == null)
                 return new string[0];
             return attribute.Value.Split(separator);
@@ -37,7 +34,7 @@ namespace XmlImport4Indd
 
         public static int GetAttributeToInt(string attributeName, XmlNode node)
         {
-            XmlAttribute attribute = (XmlAttribute)node.Attributes[attributeName];
+            XmlAttribute attribute = node.Attributes[attributeName];
             if (attribute == null)
                 return 0;
             else
@@ -46,7 +43,7 @@ namespace XmlImport4Indd
 
         public static Nullable<int> GetAttributeToIntNullable(string attributeName, XmlNode node)
         {
-            XmlAttribute attribute = (XmlAttribute)node.Attributes[attributeName];
+            XmlAttribute attribute = node.Attributes[attributeName];
             if (attribute == null)
                 return null;
             else
@@ -55,7 +52,7 @@ namespace XmlImport4Indd
 
         public static double GetAttributeToDouble(string attributeName, System.Xml.XmlNode node)
         {
-            XmlAttribute attribute = (XmlAttribute)node.Attributes[attributeName];
+            XmlAttribute attribute = node.Attributes[attributeName];
             if (attribute == null)
                 return 0;
             else
@@ -65,7 +62,7 @@ namespace XmlImport4Indd
         public static bool GetAttributeToBool(string attributeName, System.Xml.XmlNode node)
         {
             bool returnValue = false;
-            XmlAttribute attribute = (XmlAttribute)node.Attributes[attributeName];
+            XmlAttribute attribute = node.Attributes[attributeName];
             if (attribute == null)
                 return false;
             else
@@ -75,7 +72,7 @@ namespace XmlImport4Indd
 
         public static Nullable<double> GetAttributeToDoubleNullable(string attributeName, System.Xml.XmlNode node)
         {
-            XmlAttribute attribute = (XmlAttribute)node.Attributes[attributeName];
+            XmlAttribute attribute = node.Attributes[attributeName];
             if (attribute == null)
                 return null;
             else
