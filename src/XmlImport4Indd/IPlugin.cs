@@ -17,65 +17,49 @@ namespace XmlImport4Indd
 		/// </value>
 		Object Host { set; }
 		/// <summary>
-		/// <summary>
 		/// Called once plug-in is fully loaded.
-		/// </summary>
 		/// </summary>
 		/// <returns>true if process succeed, false otherwise</returns>
 		Boolean OnLoadPlugIn();
 		/// <summary>
-		/// <summary>
 		/// Event triggered BEFORE opening an idml/indt/indd file.
-		/// </summary>
 		/// </summary>
 		/// <param name="fileName">full path file name</param>
 		/// <returns>true if process succeed, false otherwise</returns>
 		Boolean Before_LoadTemplate(ref string fileName);
 		/// <summary>
-		/// <summary>
 		/// Event triggered AFTER opening an idml/indt/indd file.
-		/// </summary>
 		/// </summary>
 		/// <param name="fileName">full path file name</param>
 		/// <param name="document">InDesign's Document Object</param>
 		void After_LoadTemplate(string fileName, Object document);
 		/// <summary>
-		/// <summary>
 		/// Event triggered BEFORE importing an xml file.
-		/// </summary>
 		/// </summary>
 		/// <param name="xmlFileName">The XML full path file name.</param>
 		/// <returns>true if process succeed, false otherwise</returns>
 		Boolean Before_ImportXML(ref string xmlFileName);
 		/// <summary>
-		/// <summary>
 		/// Event triggered AFTER importing an xml file.
-		/// </summary>
 		/// </summary>
 		/// <param name="xmlDoc">The XmlDocument.</param>
 		/// <param name="document">The InDesign's Document Object.</param>
 		void After_ImportXML(XmlDocument xmlDoc, Object document);
 		/// <summary>
-		/// <summary>
 		/// Event triggered BEFORE importing a story.
-		/// </summary>
 		/// </summary>
 		/// <param name="currentStory">The current story.</param>
 		/// <param name="currentXmlNode">The current XML node.</param>
 		/// <returns>true if process succeed, false otherwise</returns>
 		Boolean Before_ImportStory(Object currentStory, XmlNode currentXmlNode);
 		/// <summary>
-		/// <summary>
 		/// Event triggered AFTER importing a story.
-		/// </summary>
 		/// </summary>
 		/// <param name="currentStory">The current story.</param>
 		/// <param name="currentXmlNode">The current XML node.</param>
 		void After_ImportStory(Object currentStory, XmlNode currentXmlNode);
 		/// <summary>
-		/// <summary>
 		/// Event triggered BEFORE importing an image.
-		/// </summary>
 		/// </summary>
 		/// <param name="source">The image full path file name.</param>
 		/// <param name="container">The InDesign's Overset Text Frame Object.</param>
@@ -83,18 +67,14 @@ namespace XmlImport4Indd
 		/// <returns>true if process succeed, false otherwise</returns>
 		Boolean Before_ImportImage(ref string source, Object container, XmlNode currentXmlNode);
 		/// <summary>
-		/// <summary>
 		/// Event triggered AFTER importing an image.
-		/// </summary>
 		/// </summary>
 		/// <param name="container">The InDesign's Overset Text Frame Object.</param>
 		/// <param name="image">The InDesign's (Rectangle | Oval | Polygon | ...) Object.</param>
 		/// <param name="currentXmlNode">The current XML node.</param>
 		void After_ImportImage(Object container, Object image, XmlNode currentXmlNode);
 		/// <summary>
-		/// <summary>
 		/// Event triggered BEFORE inserting an new inline/anchored image Frame.
-		/// </summary>
 		/// </summary>
 		/// <param name="source">The image full path file name.</param>
 		/// <param name="insertionPoint">The InDesign's Insertion Point Object.</param>
@@ -102,9 +82,7 @@ namespace XmlImport4Indd
 		/// <returns>true if process succeed, false otherwise</returns>
 		Boolean Before_InsertNewImage(ref string source, ref Object insertionPoint, XmlNode currentXmlNode);
 		/// <summary>
-		/// <summary>
 		/// Event triggered AFTER inserting an new inline/anchored image Frame.
-		/// </summary>
 		/// </summary>
 		/// <param name="insertionPoint">The InDesign's Insertion Point Object.</param>
 		/// <param name="container">The InDesign's Story Object.</param>
@@ -112,27 +90,21 @@ namespace XmlImport4Indd
 		/// <param name="currentXmlNode">The current XML node.</param>
 		void After_InsertNewImage(ref Object insertionPoint, Object container, Object image, XmlNode currentXmlNode);
 		/// <summary>
-		/// <summary>
 		/// Event triggered BEFORE inserting an new inline/anchored empty Text Frame.
-		/// </summary>
 		/// </summary>
 		/// <param name="insertionPoint">The InDesign's Insertion Point Object.</param>
 		/// <param name="currentXmlNode">The current XML node.</param>
 		/// <returns>true if process succeed, false otherwise</returns>
 		Boolean Before_InsertNewTextFrame(ref Object insertionPoint, XmlNode currentXmlNode);
 		/// <summary>
-		/// <summary>
 		/// Event triggered AFTER inserting an new inline/anchored empty Text Frame.
-		/// </summary>
 		/// </summary>
 		/// <param name="insertionPoint">The InDesign's Insertion Point Object.</param>
 		/// <param name="container">The InDesign's Story Object.</param>
 		/// <param name="currentXmlNode">The current XML node.</param>
 		void After_InsertNewTextFrame(ref Object insertionPoint, Object container, XmlNode currentXmlNode);
 		/// <summary>
-		/// <summary>
 		/// Event triggered BEFORE inserting an MSWord special character mark.
-		/// </summary>
 		/// </summary>
 		/// <param name="insertionPoint">The InDesign's Insertion Point Object.</param>
 		/// <param name="container">The InDesign's Story Object.</param>
@@ -140,18 +112,14 @@ namespace XmlImport4Indd
 		/// <returns>true if process succeed, false otherwise</returns>
 		Boolean Before_InsertCharacter(ref Object insertionPoint, Object container, XmlNode currentXmlNode);
 		/// <summary>
-		/// <summary>
 		/// Event triggered AFTER inserting an MSWord special character mark.
-		/// </summary>
 		/// </summary>
 		/// <param name="insertionPoint">The InDesign's Insertion Point Object.</param>
 		/// <param name="container">The InDesign's Story Object.</param>
 		/// <param name="currentXmlNode">The current XML node.</param>
 		void After_InsertCharacter(ref Object insertionPoint, Object container, XmlNode currentXmlNode);
 		/// <summary>
-		/// <summary>
 		/// Event triggered BEFORE inserting an MSWord table.
-		/// </summary>
 		/// </summary>
 		/// <param name="insertionPoint">The InDesign's Insertion Point Object.</param>
 		/// <param name="container">The InDesign's Overset Text Frame Object.</param>
@@ -159,66 +127,50 @@ namespace XmlImport4Indd
 		/// <returns>true if process succeed, false otherwise</returns>
 		Boolean Before_InsertTable(ref Object insertionPoint, Object container, XmlNode currentXmlNode);
 		/// <summary>
-		/// <summary>
 		/// Event triggered AFTER inserting an MSWord table.
-		/// </summary>
 		/// </summary>
 		/// <param name="insertionPoint">The InDesign's Insertion Point Object.</param>
 		/// <param name="container">The InDesign's Story Object.</param>
 		/// <param name="currentXmlNode">The current XML node.</param>
 		void After_InsertTable(ref Object insertionPoint, Object container, XmlNode currentXmlNode);
 		/// <summary>
-		/// <summary>
 		/// Event triggered BEFORE importing external items as inline/anchored.
-		/// </summary>
 		/// </summary>
 		/// <param name="fileName">The external IDML/XML file full path file name.</param>
 		/// <returns>true if process succeed, false otherwise</returns>
 		Boolean Before_ImportExternalItems(ref string fileName);
 		/// <summary>
-		/// <summary>
 		/// Event triggered AFTER importing external items as inline/anchored.
-		/// </summary>
 		/// </summary>
 		/// <param name="items">The internal items imported into current document.</param>
 		void After_ImportExternalItems(Object items);
 		/// <summary>
-		/// <summary>
 		/// Event triggered BEFORE reserving an image space.
-		/// </summary>
 		/// </summary>
 		/// <param name="source">The image full path file name.</param>
 		/// <param name="xmlNode">The XML node.</param>
 		/// <returns>true if process succeed, false otherwise</returns>
 		Boolean Before_ImportReserve(ref string source, XmlNode xmlNode);
 		/// <summary>
-		/// <summary>
 		/// Event triggered AFTER importing a reserved image.
-		/// </summary>
 		/// </summary>
 		/// <param name="container">The InDesign's Overset Text Frame Object.</param>
 		/// <param name="image">The InDesign's (Rectangle | Oval | Polygon | ...) Object.</param>
 		/// <param name="xmlNode">The XML node.</param>
 		void After_ImportReserve(Object container, Object image, XmlNode xmlNode);
 		/// <summary>
-		/// <summary>
 		/// Event triggered BEFORE importing an existing InDesign document.
-		/// </summary>
 		/// </summary>
 		/// <param name="document">The InDesign Document Object.</param>
 		/// <returns>true if process succeed, false otherwise</returns>
 		Boolean Before_ImportExternalIndd(Object document);
 		/// <summary>
-		/// <summary>
 		/// Event triggered AFTER importing an existing InDesign document.
-		/// </summary>
 		/// </summary>
 		/// <param name="document">The InDesign Document Object.</param>
 		void After_ImportExternalIndd(Object document);
 		/// <summary>
-		/// <summary>
 		/// Event triggered BEFORE adding a document to the book.
-		/// </summary>
 		/// </summary>
 		/// <param name="book">The InDesign's Book Object.</param>
 		/// <param name="documentPath">The document full path file name.</param>
@@ -229,16 +181,12 @@ namespace XmlImport4Indd
 		/// </remarks>
 		Boolean Before_MountDocument_Book(Object book, ref string documentPath, ref string tocStyle);
 		/// <summary>
-		/// <summary>
 		/// Event triggered AFTER adding a document to the book.
-		/// </summary>
 		/// </summary>
 		/// <param name="book">The InDesign's Book Object.</param>
 		void After_MountDocument_Book(Object book);
 		/// <summary>
-		/// <summary>
 		/// Event triggered BEFORE updating book table of contents.
-		/// </summary>
 		/// </summary>
 		/// <param name="book">The InDesign's Book Object.</param>
 		/// <param name="document">The InDesign's Document Object.</param>
@@ -246,9 +194,7 @@ namespace XmlImport4Indd
 		/// <returns>true if process succeed, false otherwise</returns>
 		Boolean Before_UpdateToc_Book(Object book, Object document, ref string tocStyle);
 		/// <summary>
-		/// <summary>
 		/// Event triggered AFTER updating book table of contents.
-		/// </summary>
 		/// </summary>
 		/// <param name="book">The InDesign's Book Object.</param>
 		/// <param name="document">The InDesign's Document Object.</param>
