@@ -23,9 +23,9 @@ namespace XmlImport4Indd
                if (pageItem is Group)
                {
                   PageItems items = pageItem.PageItems;
-                  int iLoop = items.Count;
-                  for (int xLoop = 1; xLoop <= iLoop; xLoop++)
-                     FitArticleItem(items[xLoop], writer);
+                  int count = items.Count;
+                  for (int i = 1; i <= count; i++)
+                     FitArticleItem(items[i], writer);
                }
                return;
          }

@@ -17,9 +17,9 @@ namespace XmlImport4Indd
                 if (top != null)
                 {
                     double max = 0;
-                    foreach (dynamic t in magnet.ContainingItem)
+                    foreach (dynamic item in magnet.ContainingItem)
                     {
-                        var geo = t.GeometricBounds;
+                        var geo = item.GeometricBounds;
                         double val = top - geo[0];
                         if (val > max)
                         {
@@ -27,16 +27,16 @@ namespace XmlImport4Indd
                         }
                     }
 
-                    foreach (dynamic bi in magnet.ContainingItem)
+                    foreach (dynamic item in magnet.ContainingItem)
                     {
-                        bi.Move(By: new double[] { 0, max });
+                        item.Move(By: new double[] { 0, max });
                     }
                 }
                 else
                 {
-                    foreach (dynamic bi in magnet.ContainingItem)
+                    foreach (dynamic item in magnet.ContainingItem)
                     {
-                        bi.Move(By: new double[] { 0, resized });
+                        item.Move(By: new double[] { 0, resized });
                     }
                 }
             }

@@ -649,8 +649,8 @@ namespace XmlImport4Indd
       InDesignServer.Page page = document.Pages[pageNumber];
       Guides guides = page.Guides;
       // calcul of the middle of the page
-      double docWidth = Convert.ToDouble(document.DocumentPreferences.PageWidth) / 2;
-      double docHeight = Convert.ToDouble(document.DocumentPreferences.PageHeight) / 2;
+      double halfWidth = Convert.ToDouble(document.DocumentPreferences.PageWidth) / 2;
+      double halfHeight = Convert.ToDouble(document.DocumentPreferences.PageHeight) / 2;
       //cache the value
       int count = guides.Count;
       //search for each guide
@@ -665,7 +665,7 @@ namespace XmlImport4Indd
         {
           //"Horizontal");
           //check if guide is on the top half or bottom half
-          if (position < docHeight)
+          if (position < halfHeight)
           {
             // this margin is closer to the header
             //while there is not value set
@@ -698,7 +698,7 @@ namespace XmlImport4Indd
         {
           //"Vertical");
           //check if guide is on the left half or the right one
-          if (position < docWidth)
+          if (position < halfWidth)
           {
             // this margin is closer to the left border page
             //while there is not value set
@@ -820,7 +820,7 @@ namespace XmlImport4Indd
 
       foreach (double col in columnPositions)
       {
-        double current = Convert.ToDouble(col);
+        double current = col;
         result = (position - current) * (position - current);
 
         if (smallestResult == null)
