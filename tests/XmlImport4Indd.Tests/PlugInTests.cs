@@ -107,7 +107,7 @@ namespace XmlImport4Indd.Tests
         }
 
         [Fact]
-        public void AHookNotImplementedIsLoggedWhileAnotherErrorStopsTheJob()
+        public void AHookNotImplementedIsLoggedWhileAnotherErrorStopsTheImport()
         {
             Recorder.Throws["Before_ImportStory"] = new NotImplementedException();
             var indd = Article();

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace XmlImport4Indd.Tests
 {
-    public class BuildTests
+    public class MissingFileOrServerTests
     {
         [Fact]
         public void ImportSnippetsFromAMissingFileThrowsTheLibrarysError()
