@@ -86,8 +86,8 @@ namespace XmlImport4Indd
 
                if (tFrame != null)
                {
-                  Story cnt = tFrame.ParentStory;
-                  ImportTextDatas(cnt, node);
+                  Story story = tFrame.ParentStory;
+                  ImportTextDatas(story, node);
                }
             }
             else if (node.Name.Equals("resource"))

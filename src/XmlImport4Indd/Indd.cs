@@ -465,16 +465,16 @@ namespace XmlImport4Indd
                     XmlNode node = document.SelectSingleNode(xmlNodeName);
                     if (node != null && !string.IsNullOrEmpty(node.InnerText))
                     {
-                        string pathImgXml = node.InnerText;
+                        string pathInXml = node.InnerText;
 
                         // Check if fileName path is relative.
-                        if (Convert.ToBoolean(Win32.PathIsRelative(pathImgXml)))
+                        if (Convert.ToBoolean(Win32.PathIsRelative(pathInXml)))
                         {
                             // if it is, the value specified in option ( in Catalaunch.exe ) take the priority
-                            return Path.Combine(fileName, pathImgXml);
+                            return Path.Combine(fileName, pathInXml);
                         }
                         // Path isn’t relative. return only the file name from the XML
-                        return pathImgXml;
+                        return pathInXml;
                     }
                 }
                 // if the path is not a directory and it's not a file, just check that the "Extension" isn't empty              
