@@ -13,8 +13,8 @@ namespace XmlImport4Indd
 				string name = XML.GetAttribute("name", node);
 				string label = XML.GetAttribute("label", node);
 
-				InsertionPoint insertPoint;
-				InsertionPoint insertPoint2;
+				InsertionPoint startPoint;
+				InsertionPoint endPoint;
 				dynamic text;
 				dynamic story = containerText is TextFrame ? containerText.ParentStory : containerText;
 
@@ -23,10 +23,10 @@ namespace XmlImport4Indd
 					int cnt = story.InsertionPoints.Count;
 
 					AddCharacters(containerText, node, format);
-					insertPoint = (InsertionPoint)story.InsertionPoints[cnt];
-					insertPoint2 = story.InsertionPoints.LastItem();
+					startPoint = (InsertionPoint)story.InsertionPoints[cnt];
+					endPoint = story.InsertionPoints.LastItem();
 
-					text = story.Texts.ItemByRange(insertPoint, insertPoint2);
+					text = story.Texts.ItemByRange(startPoint, endPoint);
 
 					HyperlinkTextSource source = Document.HyperlinkTextSources.Add(text);
 					source.Label = label;
