@@ -14,14 +14,7 @@ namespace XmlImport4Indd
             {
                 if (node.NodeType == XmlNodeType.Text || node.NodeType == XmlNodeType.EntityReference)
                 {
-                    if(containerText is InDesignServer.TextFrame)
-                    {
-                        textInsertionPoint = ((dynamic)containerText).ParentStory.InsertionPoints.LastItem();
-                    }
-                    else
-                    {
-                        textInsertionPoint = ((dynamic)containerText).InsertionPoints.LastItem();
-                    }
+                    textInsertionPoint = StoryOf(containerText).InsertionPoints.LastItem();
                     if (format.Italic == FormatStyle.Status.activated)
                     {
                         try
@@ -166,7 +159,7 @@ namespace XmlImport4Indd
                         string unicode = XML.GetAttribute("unicode", node);
                         if (!string.IsNullOrEmpty(unicode))
                         {
-                            InDesignServer.InsertionPoint insertionPoint = (containerText is InDesignServer.TextFrame ? ((dynamic)containerText).ParentStory : (dynamic)containerText).InsertionPoints.LastItem();
+                            InDesignServer.InsertionPoint insertionPoint = StoryOf(containerText).InsertionPoints.LastItem();
                             bool sendCharacterChar = true;
                             if (PlugIn != null)
                             {
@@ -220,7 +213,7 @@ namespace XmlImport4Indd
                         try
                         {
                             oSpecialCharType = (InDesignServer.idSpecialCharacters)Enum.Parse(oSpecialCharType.GetType(), ConvertOption(charName), true);
-                            InDesignServer.InsertionPoint insertionPoint = (containerText is InDesignServer.TextFrame ? ((dynamic)containerText).ParentStory : (dynamic)containerText).InsertionPoints.LastItem();
+                            InDesignServer.InsertionPoint insertionPoint = StoryOf(containerText).InsertionPoints.LastItem();
                             bool sendCharacterSpecial = true;
                             if (PlugIn != null)
                             {

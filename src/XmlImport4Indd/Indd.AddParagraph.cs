@@ -19,7 +19,7 @@ namespace XmlImport4Indd
             InDesignServer.ParagraphStyle thisParagraphStyle = GetParagraphStyle(style);
 
             // When the containerText is empty, a default paragraph will be used. So we should make sure we clear all overrides
-            InDesignServer.InsertionPoint iPointToStyle = (containerText is InDesignServer.TextFrame ? containerText.ParentStory : containerText).InsertionPoints.LastItem();
+            InDesignServer.InsertionPoint iPointToStyle = StoryOf(containerText).InsertionPoints.LastItem();
             iPointToStyle.ClearOverrides(InDesignServer.idOverrideType.idAll);
             iPointToStyle.ApplyParagraphStyle(thisParagraphStyle, true);
 

@@ -13,7 +13,7 @@ namespace XmlImport4Indd
     {
         private void AddTableElement(dynamic containerText, XmlNode nodeTable)
         {
-            InsertionPoint oTxtPoint = (containerText is TextFrame ? containerText.ParentStory : containerText).InsertionPoints.LastItem();
+            InsertionPoint oTxtPoint = StoryOf(containerText).InsertionPoints.LastItem();
             bool bContinue = true;
             if (this.PlugIn != null)
             {

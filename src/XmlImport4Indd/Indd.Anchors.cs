@@ -16,7 +16,7 @@ namespace XmlImport4Indd
 				InsertionPoint startPoint;
 				InsertionPoint endPoint;
 				dynamic text;
-				dynamic story = containerText is TextFrame ? containerText.ParentStory : containerText;
+				dynamic story = StoryOf(containerText);
 
 				if (node.HasChildNodes)
 				{

@@ -150,6 +150,14 @@ namespace XmlImport4Indd
             return option;
         }
 
+        /// <summary>
+        /// The story that text written into a container goes to: a text frame's story, or the container itself
+        /// </summary>
+        private static dynamic StoryOf(object containerText)
+        {
+            return containerText is InDesignServer.TextFrame ? ((dynamic)containerText).ParentStory : containerText;
+        }
+
         #endregion
     }
 }
